@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing beyond ATwoStateWidget.
+/// </summary>
+class BKToggle : ATwoStateWidget
+{
+}

@@ -1,0 +1,34 @@
+#region
+
+
+#endregion
+
+/// <summary>
+/// Pass-through state that leaves at once, to OutState or else to 2008.
+/// </summary>
+internal class Ben10OutroState : AGameState
+{
+    internal override int stateID => 2006;
+
+    internal override bool Pausable => true;
+
+    internal override void Enter()
+    {
+        base.Enter();
+    }
+
+    internal override int Manage()
+    {
+        if (OutState != null)
+        {
+            return OutState.stateID;
+        }
+
+        return 2008;
+    }
+
+    internal override void Exit()
+    {
+        base.Exit();
+    }
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// Internal, so it is usable only within this assembly.
+/// </summary>
+internal delegate void BooleanCallback(bool a_value);

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class CFX_Demo_RotateCamera : MonoBehaviour
+{
+	/// <summary>
+	/// Static, so toggling it pauses or resumes every rotating camera at once.
+	/// </summary>
+	public static bool rotating = true;
+	public Transform rotationCenter;
+	public float speed = 30;
+
+	void Update ()
+	{
+		if(rotating)
+		{
+			// rotationCenter must be assigned, or this throws every frame; speed is in degrees per
+			// second.
+			transform.RotateAround(rotationCenter.position, Vector3.up, speed * Time.deltaTime);
+		}
+	}
+}

@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+
+namespace GoogleMobileAds.Common
+{
+	/// <summary>
+	/// Assets are looked up by string key; GetAvailableAssetNames returns names as a
+	/// List&lt;string&gt;.
+	/// </summary>
+	public interface ICustomNativeTemplateClient
+	{
+		string GetTemplateId();
+		byte[] GetImageByteArray(string key);
+		List<string> GetAvailableAssetNames();
+		string GetText(string key);
+		void PerformClick(string assetName);
+		void RecordImpression();
+	}
+}

@@ -1,0 +1,23 @@
+/// <summary>
+/// Timing and exit come entirely from the timed base state.
+/// </summary>
+internal class IntroState : ATimedState
+{
+    internal override int stateID
+    {
+        get
+        {
+            return (int)EGameState.Intro;
+        }
+    }
+
+    internal override void Enter()
+    {
+        base.Enter();
+    }
+
+    internal override void Exit()
+    {
+        base.Exit();
+    }
+}

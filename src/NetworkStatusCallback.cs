@@ -1,0 +1,4 @@
+/// <summary>
+/// Receives true when the internet can be reached and false otherwise.
+/// </summary>
+internal delegate void NetworkStatusCallback(bool a_canReachInternet);

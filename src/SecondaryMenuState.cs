@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Menu state that only supplies its ID to the base state.
+/// </summary>
+class SecondaryMenuState : BKMenuState
+{
+    internal override int stateID
+    {
+        get { return (int)Ben10StateID.SecondaryMenu; }
+    }
+}

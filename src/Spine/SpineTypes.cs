@@ -1,0 +1,81 @@
+using System;
+
+namespace Spine
+{
+	public enum AttachmentType
+	{
+		Region = 0,
+		Boundingbox = 1,
+		Mesh = 2,
+		Linkedmesh = 3,
+		Path = 4,
+	}
+
+	public enum BlendMode
+	{
+		normal = 0,
+		additive = 1,
+		multiply = 2,
+		screen = 3,
+	}
+
+	public interface IUpdatable
+	{
+		void Update();
+	}
+
+	/// <summary>
+	/// Order is read-only; IConstraint adds it to IUpdatable's Update.
+	/// </summary>
+	public interface IConstraint : IUpdatable
+	{
+		int Order { get; }
+	}
+
+	public enum PositionMode
+	{
+		Fixed = 0,
+		Percent = 1,
+	}
+
+	public enum RotateMode
+	{
+		Tangent = 0,
+		Chain = 1,
+		ChainScale = 2,
+	}
+
+	public enum SpacingMode
+	{
+		Length = 0,
+		Fixed = 1,
+		Percent = 2,
+	}
+
+	public interface TextureLoader
+	{
+		void Load(AtlasPage page, string path);
+		void Unload(object texture);
+	}
+
+	public enum TextureWrap
+	{
+		MirroredRepeat = 0,
+		ClampToEdge = 1,
+		Repeat = 2,
+	}
+
+	/// <summary>
+	/// Combined flags: OnlyTranslation 7 is 1|2|4 and NoScaleOrReflection 6 is 2|4; bit 4 has no
+	/// name alone.
+	/// </summary>
+	[Flags]
+	public enum TransformMode
+	{
+		Normal = 0,
+		OnlyTranslation = 7,
+		NoRotationOrReflection = 1,
+		NoScale = 2,
+		NoScaleOrReflection = 6,
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing yet to BasicAchievement.
+/// </summary>
+internal class TimeFrequencyAchievement : BasicAchievement {
+
+    
+}

@@ -1,0 +1,23 @@
+/// <summary>
+/// Duration and exit come from the timed base state.
+/// </summary>
+internal class TransitionState : ATimedState
+{
+    internal override int stateID
+    {
+        get
+        {
+            return (int)EGameState.TransitionState;
+        }
+    }
+
+    internal override void Enter()
+    {
+        base.Enter();
+    }
+
+    internal override void Exit()
+    {
+        base.Exit();
+    }
+}
