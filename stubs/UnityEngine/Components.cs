@@ -1,0 +1,433 @@
+// Stand-in for the engine's audio, rendering, animation and physics components. They keep the state
+// the code sets and reads back; no sound is played and nothing is drawn.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class AudioClip : Object
+    {
+        /// <summary>Length in seconds (a placeholder clip lasts one second).</summary>
+        public float length = 1f;
+    }
+
+    public enum AudioVelocityUpdateMode { Auto }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public float volume = 1f;
+        public float pitch = 1f;
+        public bool loop;
+        public bool mute;
+        public bool playOnAwake = true;
+        public float time;
+        [NonSerialized] private bool _playing;
+        [NonSerialized] private bool _paused;
+
+        public AudioSource() { PlayerLoop.FrameEnded += Advance; }
+
+        public bool isPlaying { get { return _playing && !_paused; } }
+
+        public void Play()
+        {
+            _playing = true;
+            _paused = false;
+            time = 0f;
+        }
+
+        public void Stop()
+        {
+            _playing = false;
+            _paused = false;
+            time = 0f;
+        }
+
+        public void Pause() { _paused = true; }
+
+        public void UnPause() { _paused = false; }
+
+        public void PlayOneShot(AudioClip oneShot) { }
+
+        private void Advance()
+        {
+            if (_destroyed)
+            {
+                PlayerLoop.FrameEnded -= Advance;
+                return;
+            }
+            if (!_playing || _paused) return;
+            time += Time.unscaledDeltaTime * Math.Abs(pitch);
+            float length = clip != null ? clip.length : 0f;
+            if (time >= length)
+            {
+                if (loop && length > 0f) time %= length;
+                else Stop();
+            }
+        }
+    }
+
+    public class AudioListener : Behaviour
+    {
+        public static float volume = 1f;
+        public static bool pause;
+    }
+
+    public class Texture : Object
+    {
+        public int width;
+        public int height;
+        public TextureWrapMode wrapMode;
+    }
+
+    public enum TextureWrapMode
+    {
+        Repeat,
+        Clamp
+    }
+
+    public enum TextureFormat
+    {
+        RGB24 = 3,
+        RGBA32 = 4,
+        ARGB32 = 5
+    }
+
+    /// <summary>Keeps its pixels; encodes and decodes PNG.</summary>
+    public class Texture2D : Texture
+    {
+        [NonSerialized] internal Color[] _pixels;
+
+        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, false) { }
+
+        public Texture2D(int width, int height, TextureFormat format, bool mipmap)
+        {
+            Resize(width, height);
+        }
+
+        internal void Resize(int w, int h)
+        {
+            width = w;
+            height = h;
+            _pixels = new Color[w * h];
+        }
+
+        public Color GetPixel(int x, int y)
+        {
+            x = Mathf.Clamp(x, 0, width - 1);
+            y = Mathf.Clamp(y, 0, height - 1);
+            return _pixels[y * width + x];
+        }
+
+        public void SetPixel(int x, int y, Color color)
+        {
+            if (x < 0 || y < 0 || x >= width || y >= height) return;
+            _pixels[y * width + x] = color;
+        }
+
+        public Color[] GetPixels() { return (Color[])_pixels.Clone(); }
+
+        public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
+        {
+            Color[] block = new Color[blockWidth * blockHeight];
+            for (int j = 0; j < blockHeight; j++)
+                for (int i = 0; i < blockWidth; i++)
+                    block[j * blockWidth + i] = GetPixel(x + i, y + j);
+            return block;
+        }
+
+        public void SetPixels(Color[] colors) { Array.Copy(colors, _pixels, Math.Min(colors.Length, _pixels.Length)); }
+
+        public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
+        {
+            for (int j = 0; j < blockHeight; j++)
+                for (int i = 0; i < blockWidth; i++)
+                    SetPixel(x + i, y + j, colors[j * blockWidth + i]);
+        }
+
+        public void Apply() { }
+
+        public byte[] EncodeToPNG() { return Png.Encode(this); }
+
+        public bool LoadImage(byte[] data) { return Png.Decode(data, this); }
+    }
+
+    public class RenderTexture : Texture
+    {
+    }
+
+    public class Sprite : Object
+    {
+        public Texture2D texture;
+        public Rect rect;
+    }
+
+    public class Shader : Object
+    {
+        public static Shader Find(string name) { return new Shader { name = name }; }
+    }
+
+    public class Material : Object
+    {
+        public Color color = Color.white;
+        public Texture mainTexture;
+        public Shader shader;
+        [NonSerialized] private readonly Dictionary<string, object> _properties = new Dictionary<string, object>();
+
+        public Material(Shader shader) { this.shader = shader; }
+        public Material(Material source)
+        {
+            color = source.color;
+            mainTexture = source.mainTexture;
+            shader = source.shader;
+        }
+
+        public void SetTextureOffset(string propertyName, Vector2 offset) { _properties[propertyName + ".offset"] = offset; }
+        public void SetTextureScale(string propertyName, Vector2 scale) { _properties[propertyName + ".scale"] = scale; }
+        public void SetColor(string propertyName, Color value) { _properties[propertyName] = value; }
+        public void SetFloat(string propertyName, float value) { _properties[propertyName] = value; }
+    }
+
+    public class Renderer : Component
+    {
+        public bool enabled = true;
+        public Material material;
+        public Material sharedMaterial;
+        public bool receiveShadows;
+        public bool castShadows;
+        public int sortingOrder;
+        public Bounds bounds;
+    }
+
+    public class MeshRenderer : Renderer
+    {
+    }
+
+    public class SkinnedMeshRenderer : Renderer
+    {
+    }
+
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite;
+        public Color color = Color.white;
+        public bool flipX;
+        public bool flipY;
+    }
+
+    public class LineRenderer : Renderer
+    {
+        public Vector3[] positions = new Vector3[0];
+
+        public void SetVertexCount(int count)
+        {
+            Array.Resize(ref positions, count);
+        }
+
+        public void SetPosition(int index, Vector3 position) { positions[index] = position; }
+    }
+
+    public class Mesh : Object
+    {
+        public Vector3[] vertices = new Vector3[0];
+        public Vector3[] normals = new Vector3[0];
+        public Vector2[] uv = new Vector2[0];
+        public int[] triangles = new int[0];
+
+        public void RecalculateBounds() { }
+        public void RecalculateNormals() { }
+    }
+
+    public class MeshFilter : Component
+    {
+        public Mesh mesh;
+        public Mesh sharedMesh;
+    }
+
+    public class Light : Behaviour
+    {
+        public float intensity = 1f;
+        public Color color = Color.white;
+    }
+
+    public class TextMesh : Component
+    {
+        public string text = "";
+        public Color color = Color.white;
+    }
+
+    public class GUIText : Behaviour
+    {
+        public string text = "";
+        public Material material;
+    }
+
+    public class ParticleSystem : Component
+    {
+        [NonSerialized] private bool _playing;
+
+        public bool isPlaying { get { return _playing; } }
+        public void Play() { _playing = true; }
+        public void Stop() { _playing = false; }
+        public void Clear() { }
+    }
+
+    public enum CameraClearFlags
+    {
+        Skybox = 1,
+        SolidColor = 2,
+        Depth = 3,
+        Nothing = 4
+    }
+
+    public struct Ray
+    {
+        public Vector3 origin;
+        public Vector3 direction;
+
+        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
+
+        public Vector3 GetPoint(float distance) { return origin + direction * distance; }
+    }
+
+    /// <summary>An orthographic camera over a rectangle of the world, mapping viewport and screen points to it.</summary>
+    public class Camera : Behaviour
+    {
+        public float orthographicSize = 5f;
+        public bool orthographic = true;
+        public float aspect = 16f / 9f;
+        public int cullingMask = -1;
+        public float depth;
+        public Color backgroundColor = Color.black;
+
+        public static Camera main
+        {
+            get
+            {
+                GameObject go = GameObject.FindGameObjectWithTag("MainCamera");
+                return go != null ? go.GetComponent<Camera>() : null;
+            }
+        }
+
+        public static Camera[] allCameras { get { return FindObjectsOfType<Camera>(); } }
+
+        private Vector3 Origin { get { return transform.position; } }
+
+        public Vector3 ViewportToWorldPoint(Vector3 p)
+        {
+            float h = orthographicSize * 2f, w = h * aspect;
+            return Origin + new Vector3((p.x - 0.5f) * w, (p.y - 0.5f) * h, p.z);
+        }
+
+        public Vector3 WorldToViewportPoint(Vector3 p)
+        {
+            float h = orthographicSize * 2f, w = h * aspect;
+            Vector3 d = p - Origin;
+            return new Vector3(d.x / w + 0.5f, d.y / h + 0.5f, d.z);
+        }
+
+        public Vector3 WorldToScreenPoint(Vector3 p)
+        {
+            Vector3 v = WorldToViewportPoint(p);
+            return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
+        }
+
+        public Vector3 ScreenToWorldPoint(Vector3 p)
+        {
+            return ViewportToWorldPoint(new Vector3(p.x / Screen.width, p.y / Screen.height, p.z));
+        }
+
+        public Ray ViewportPointToRay(Vector3 p)
+        {
+            Vector3 o = ViewportToWorldPoint(p);
+            return new Ray(o, transform.forward);
+        }
+
+        public Ray ScreenPointToRay(Vector3 p)
+        {
+            return ViewportPointToRay(new Vector3(p.x / Screen.width, p.y / Screen.height, 0f));
+        }
+    }
+
+    public class RuntimeAnimatorController : Object
+    {
+    }
+
+    public struct AnimatorStateInfo
+    {
+        public int fullPathHash;
+        public float normalizedTime;
+        public float length;
+
+        public bool IsName(string name) { return fullPathHash == Animator.StringToHash(name); }
+    }
+
+    /// <summary>Keeps its parameters; states are not run.</summary>
+    public class Animator : Behaviour
+    {
+        public RuntimeAnimatorController runtimeAnimatorController;
+        public float speed = 1f;
+        [NonSerialized] private readonly Dictionary<string, object> _parameters = new Dictionary<string, object>();
+
+        public static int StringToHash(string name) { return name == null ? 0 : name.GetHashCode(); }
+
+        public void SetBool(string name, bool value) { _parameters[name] = value; }
+        public bool GetBool(string name) { object v; return _parameters.TryGetValue(name, out v) && (bool)v; }
+        public void SetInteger(string name, int value) { _parameters[name] = value; }
+        public int GetInteger(string name) { object v; return _parameters.TryGetValue(name, out v) ? (int)v : 0; }
+        public void SetFloat(string name, float value) { _parameters[name] = value; }
+        public float GetFloat(string name) { object v; return _parameters.TryGetValue(name, out v) ? (float)v : 0f; }
+        public void SetTrigger(string name) { _parameters[name] = true; }
+        public void ResetTrigger(string name) { _parameters.Remove(name); }
+        public void Play(string stateName) { _parameters["$state"] = stateName; }
+        public void Rebind() { _parameters.Clear(); }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            object v;
+            return new AnimatorStateInfo { fullPathHash = StringToHash(_parameters.TryGetValue("$state", out v) ? (string)v : null) };
+        }
+    }
+
+    public class StateMachineBehaviour : ScriptableObject
+    {
+        public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+    }
+
+    public enum WrapMode
+    {
+        Default = 0,
+        Once = 1,
+        Loop = 2,
+        PingPong = 4,
+        ClampForever = 8
+    }
+
+    public class AnimationClip : Object
+    {
+        public float length = 1f;
+        public WrapMode wrapMode;
+    }
+
+    /// <summary>Plays its clip for the clip's length.</summary>
+    public class Animation : Behaviour
+    {
+        public AnimationClip clip;
+        public WrapMode wrapMode;
+        [NonSerialized] private float _endTime = -1f;
+
+        public bool isPlaying { get { return _endTime >= 0f && (wrapMode == WrapMode.Loop || Time.time < _endTime); } }
+
+        public bool Play()
+        {
+            _endTime = Time.time + (clip != null ? clip.length : 0f);
+            return clip != null;
+        }
+
+        public bool Play(string animation) { return Play(); }
+
+        public void Stop() { _endTime = -1f; }
+    }
+}

@@ -1,0 +1,142 @@
+// Stand-in for the engine's editor attributes, debug drawing (Gizmos, GUI: nothing is drawn), the
+// movie player, asset bundles and the Android bridge. The bridge answers as a device that has none
+// of the asked Java classes: objects are returned, values are defaults.
+using System;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class SerializeField : Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class HideInInspector : Attribute
+    {
+    }
+
+    public abstract class PropertyAttribute : Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class TooltipAttribute : PropertyAttribute
+    {
+        public TooltipAttribute(string tooltip) { }
+    }
+
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public sealed class HeaderAttribute : PropertyAttribute
+    {
+        public HeaderAttribute(string header) { }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class RangeAttribute : PropertyAttribute
+    {
+        public RangeAttribute(float min, float max) { }
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ExecuteInEditMode : Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        public readonly Type m_Type0;
+
+        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+    }
+
+    public static class Gizmos
+    {
+        public static Color color;
+        public static Matrix4x4 matrix;
+
+        public static void DrawSphere(Vector3 center, float radius) { }
+        public static void DrawWireCube(Vector3 center, Vector3 size) { }
+        public static void DrawLine(Vector3 from, Vector3 to) { }
+    }
+
+    public class GUIStyle
+    {
+        public int fontSize;
+    }
+
+    public static class GUI
+    {
+        public static Color contentColor = Color.white;
+
+        public static void Label(Rect position, string text, GUIStyle style) { }
+        public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) { return value; }
+        public static void DrawTexture(Rect position, Texture image) { }
+        public static bool Button(Rect position, string text) { return false; }
+    }
+
+    public enum FullScreenMovieControlMode
+    {
+        Full,
+        Minimal,
+        CancelOnInput,
+        Hidden
+    }
+
+    public static class Handheld
+    {
+        /// <summary>No movie is played here; the call is logged.</summary>
+        public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode)
+        {
+            Debug.Log("[Handheld] movie " + path);
+            return false;
+        }
+    }
+
+    public class AssetBundle : Object
+    {
+        public void Unload(bool unloadAllLoadedObjects) { }
+    }
+
+    public class AndroidJavaObject : IDisposable
+    {
+        public AndroidJavaObject(string className, params object[] args) { }
+
+        public T Call<T>(string methodName, params object[] args) { return Default<T>(); }
+        public void Call(string methodName, params object[] args) { }
+        public T Get<T>(string fieldName) { return Default<T>(); }
+        public T GetStatic<T>(string fieldName) { return Default<T>(); }
+        public T CallStatic<T>(string methodName, params object[] args) { return Default<T>(); }
+        public void CallStatic(string methodName, params object[] args) { }
+
+        internal static T Default<T>()
+        {
+            if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject("java.lang.Object");
+            if (typeof(T) == typeof(string)) return (T)(object)"";
+            return default(T);
+        }
+
+        public void Dispose() { }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className) { }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    // Named only in using lines.
+    internal static class Namespace
+    {
+    }
+}
+
+namespace UnityEngine.Assertions
+{
+    // Named only in using lines.
+    internal static class Namespace
+    {
+    }
+}

@@ -1,0 +1,220 @@
+// Stand-in for the engine's MonoBehaviour: messages found by reflection, coroutines, Invoke.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class MonoBehaviour : Behaviour
+    {
+        [NonSerialized] internal bool _awakened;
+        [NonSerialized] internal bool _started;
+        [NonSerialized] internal readonly List<Coroutine> _coroutines = new List<Coroutine>();
+        [NonSerialized] internal readonly List<InvokeEntry> _invokes = new List<InvokeEntry>();
+
+        internal class InvokeEntry
+        {
+            internal string Method;
+            internal float Due;
+            internal float Rate;
+        }
+
+        public bool useGUILayout = true;
+
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            if (routine == null) return null;
+            Coroutine c = new Coroutine(this, routine);
+            _coroutines.Add(c);
+            c.Step();
+            return c;
+        }
+
+        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            object result = PlayerLoop.Call(this, methodName, value);
+            return StartCoroutine(result as IEnumerator);
+        }
+
+        public void StopCoroutine(Coroutine routine)
+        {
+            if (routine != null) routine.Stop();
+        }
+
+        public void StopCoroutine(IEnumerator routine)
+        {
+            foreach (Coroutine c in _coroutines.ToList())
+            {
+                if (c.Routine == routine) c.Stop();
+            }
+        }
+
+        public void StopCoroutine(string methodName)
+        {
+            foreach (Coroutine c in _coroutines.ToList())
+            {
+                if (c.MethodName == methodName) c.Stop();
+            }
+        }
+
+        public void StopAllCoroutines()
+        {
+            foreach (Coroutine c in _coroutines.ToList()) c.Stop();
+        }
+
+        public void Invoke(string methodName, float time)
+        {
+            _invokes.Add(new InvokeEntry { Method = methodName, Due = Time.time + time, Rate = -1f });
+        }
+
+        public void InvokeRepeating(string methodName, float time, float repeatRate)
+        {
+            _invokes.Add(new InvokeEntry { Method = methodName, Due = Time.time + time, Rate = repeatRate });
+        }
+
+        public void CancelInvoke() { _invokes.Clear(); }
+
+        public void CancelInvoke(string methodName) { _invokes.RemoveAll(i => i.Method == methodName); }
+
+        public bool IsInvoking(string methodName) { return _invokes.Any(i => i.Method == methodName); }
+
+        public bool IsInvoking() { return _invokes.Count > 0; }
+
+        public static void print(object message) { Debug.Log(message); }
+
+        internal void RunInvokes()
+        {
+            foreach (InvokeEntry entry in _invokes.ToList())
+            {
+                if (!_invokes.Contains(entry) || entry.Due > Time.time) continue;
+                if (entry.Rate > 0f) entry.Due += entry.Rate;
+                else _invokes.Remove(entry);
+                PlayerLoop.Call(this, entry.Method, null);
+            }
+        }
+
+        internal void StepCoroutines(bool endOfFrame)
+        {
+            foreach (Coroutine c in _coroutines.ToList())
+            {
+                if (_destroyed || !gameObject.activeInHierarchy) break;
+                if (!c.Done && c.IsReady(endOfFrame)) c.Step();
+            }
+            _coroutines.RemoveAll(c => c.Done);
+        }
+    }
+
+    public class YieldInstruction
+    {
+    }
+
+    public sealed class WaitForEndOfFrame : YieldInstruction
+    {
+    }
+
+    public sealed class WaitForFixedUpdate : YieldInstruction
+    {
+    }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float Seconds;
+
+        public WaitForSeconds(float seconds) { Seconds = seconds; }
+    }
+
+    public class WaitForSecondsRealtime : CustomYieldInstruction
+    {
+        private readonly float _until;
+
+        public WaitForSecondsRealtime(float time) { _until = Time.realtimeSinceStartup + time; }
+
+        public override bool keepWaiting { get { return Time.realtimeSinceStartup < _until; } }
+    }
+
+    public abstract class CustomYieldInstruction : IEnumerator
+    {
+        public abstract bool keepWaiting { get; }
+        public object Current { get { return null; } }
+        public bool MoveNext() { return keepWaiting; }
+        public void Reset() { }
+    }
+
+    /// <summary>A running coroutine: a stack of enumerators stepped by the player loop.</summary>
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal readonly MonoBehaviour Owner;
+        internal readonly IEnumerator Routine;
+        internal readonly string MethodName;
+        private readonly Stack<IEnumerator> _stack = new Stack<IEnumerator>();
+        private object _waitingOn;
+        private float _resumeAt;
+        private int _startFrame;
+        internal bool Done;
+
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
+        {
+            Owner = owner;
+            Routine = routine;
+            MethodName = routine.GetType().Name.Split('>')[0].TrimStart('<');
+            _stack.Push(routine);
+        }
+
+        internal void Stop()
+        {
+            Done = true;
+            _stack.Clear();
+        }
+
+        internal bool IsReady(bool endOfFrame)
+        {
+            if (_waitingOn is WaitForEndOfFrame) return endOfFrame;
+            if (endOfFrame) return false;
+            if (_waitingOn == null) return Time.frameCount > _startFrame;
+            if (_waitingOn is WaitForSeconds) return Time.time >= _resumeAt;
+            if (_waitingOn is Coroutine) return ((Coroutine)_waitingOn).Done;
+            if (_waitingOn is AsyncOperation) return ((AsyncOperation)_waitingOn).isDone;
+            if (_waitingOn is WWW) return ((WWW)_waitingOn).isDone;
+            if (_waitingOn is CustomYieldInstruction) return !((CustomYieldInstruction)_waitingOn).keepWaiting;
+            return true;
+        }
+
+        internal void Step()
+        {
+            while (_stack.Count > 0)
+            {
+                IEnumerator top = _stack.Peek();
+                bool more;
+                try
+                {
+                    more = top.MoveNext();
+                }
+                catch (Exception e)
+                {
+                    Done = true;
+                    Debug.LogException(e);
+                    return;
+                }
+                if (!more)
+                {
+                    _stack.Pop();
+                    continue;
+                }
+                object y = top.Current;
+                _startFrame = Time.frameCount;
+                if (y is IEnumerator && !(y is CustomYieldInstruction))
+                {
+                    _stack.Push((IEnumerator)y);
+                    continue;
+                }
+                _waitingOn = y;
+                if (y is WaitForSeconds) _resumeAt = Time.time + ((WaitForSeconds)y).Seconds;
+                return;
+            }
+            Done = true;
+        }
+    }
+}
