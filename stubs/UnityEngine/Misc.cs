@@ -37,7 +37,6 @@ namespace UnityEngine
         public RangeAttribute(float min, float max) { }
     }
 
-    [AttributeUsage(AttributeTargets.Class)]
     public sealed class ExecuteInEditMode : Attribute
     {
     }
@@ -45,9 +44,9 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public readonly Type m_Type0;
+        public readonly Type[] m_Types;
 
-        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+        public RequireComponent(params Type[] requiredComponents) { m_Types = requiredComponents; }
     }
 
     public static class Gizmos

@@ -228,7 +228,10 @@ namespace UnityEngine
         {
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                if (GetComponent(r.m_Type0) == null && !r.m_Type0.IsAbstract) AddComponent(r.m_Type0);
+                foreach (Type t in r.m_Types)
+                {
+                    if (GetComponent(t) == null && !t.IsAbstract) AddComponent(t);
+                }
             }
             Component c = (Component)Activator.CreateInstance(type, true);
             AttachComponent(c);
