@@ -73,6 +73,7 @@ namespace UnityEngine.SceneManagement
         {
             _pending.Clear();
             _active = new Scene();
+            sceneLoaded = null;
         }
     }
 }
