@@ -41,7 +41,7 @@ internal class JalleTix : Singleton<JalleTix>
         AudioManager = new DefaultAudioManager();
         ProfileManager = new DefaultProfileManager();
         UIManager = new UIManager();
-        InputManager = new InputManager();
+        InputManager = new RemoteInputManager();
 
 
         SnapshotManager = new SnapshotManager();

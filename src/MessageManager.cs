@@ -4,7 +4,7 @@ internal class MessageManager
 {
 	internal delegate void FloatCallback(float val);
 	internal delegate void IntCallback(int val);
-	internal delegate void IntBoolCallback(int val, bool up);
+	internal delegate void IntBoolCallback(int val, bool isDown);
 	internal delegate void MovementCallback(int a_id, EMovementType a_movement, EMovementDirection a_direction);
 	internal delegate void NetworkMovementCallback(int a_clientId, EMovementType a_movement, MovementData a_data);
 	
@@ -249,11 +249,11 @@ internal class MessageManager
 		MessageReceived(a_reader);
 
 		int val = a_reader.ReadInt();
-		bool up = a_reader.ReadBool();
+		bool isDown = a_reader.ReadBool();
 
 		if(onKeyCodeUpDownReceived != null)
 		{
-			onKeyCodeUpDownReceived(val,up);
+			onKeyCodeUpDownReceived(val,isDown);
 		}
 	}
 
