@@ -21,7 +21,7 @@ public abstract class ACutsceneState : AEventState
     /// <summary>
     /// Every subclass shares this one id, so only one of them goes into a mode's state map.
     /// </summary>
-    internal override int stateID { get { return (int) TutorialStateID.CUT_SCENE; } }
+    internal override int stateID { get { return (int) EState.Cutscene; } }
 
     internal override void Enter()
     {

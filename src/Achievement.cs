@@ -1,6 +1,7 @@
 public enum Achievement {
     /// <summary>
-    /// None is -1, so BronzeStar is 0 and Count equals 17 real achievements.
+    /// None is -1, so BronzeStar is 0; Count follows the 17 real achievements and the five quest
+    /// groups (NewStar to MyTime) that MellatroAchievementManager.GetProgression switches on.
     /// </summary>
     None = -1,
     BronzeStar,
@@ -20,6 +21,11 @@ public enum Achievement {
     MellatroHeat,
     MellatroFire,
     MellatroInferno,
+    NewStar,
+    MellatroTechnique,
+    HeartForIt,
+    ClassMaster,
+    MyTime,
 
     // Always keep last
     Count,

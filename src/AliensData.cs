@@ -58,8 +58,8 @@ internal class AliensData
         {
             aliensDataTab[i] = (AlienData)tab[i];
             
-			// Every alien except AmplifiedFour starts locked each time the data is loaded.
-			if ( aliensDataTab[i].NameId != AlienType.AmplifiedFour )
+			// Every alien except FourArms starts locked each time the data is loaded.
+			if ( aliensDataTab[i].NameId != AlienType.FourArms )
             {
 				aliensDataTab[i].IsLocked = true;
             }

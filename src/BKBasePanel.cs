@@ -28,9 +28,9 @@ internal class BKBasePanel : MonoBehaviour
     protected virtual void Awake()
     {
         // Set tag to "MenuPanel" so that it will be taken in charge by back button when needed
-        if (this.gameObject.tag != GameTag.MENU_PANEL)
+        if (this.gameObject.tag != "MenuPanel")
         {
-            this.gameObject.tag = GameTag.MENU_PANEL;
+            this.gameObject.tag = "MenuPanel";
         }
         panel = GetComponent<UIPanel>();
 
@@ -67,7 +67,7 @@ internal class BKBasePanel : MonoBehaviour
         gameObject.SetActive(true);
 
         // play the correct transition
-        if (transitionType != PanelTransitionType.Nothing)
+        if (transitionType != PanelTransitionType.None)
         {
             PlayShowTransition();
         }
@@ -79,7 +79,7 @@ internal class BKBasePanel : MonoBehaviour
 
     internal void Hide()
     {
-        if (transitionType != PanelTransitionType.Nothing)
+        if (transitionType != PanelTransitionType.None)
         {
             PlayHideTransition();
         }

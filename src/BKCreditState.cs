@@ -14,7 +14,7 @@ internal class BKCreditState : BKMenuState
     /// <summary>
     /// Id comes from the menu state enum.
     /// </summary>
-    internal override int stateID { get { return (int)BKMenuStateID.CREDITS; } }
+    internal override int stateID { get { return (int)EMenuStateID.Credits; } }
     #endregion
 
     #region STATE MANAGEMENT

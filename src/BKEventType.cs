@@ -1,8 +1,9 @@
 /// <summary>
-/// Values are implicit from zero, so Custom is the default. Inserting an entry renumbers every
-/// later one, and any events already stored as integers would then map to different names.
+/// BKET_None is -1 and the rest are implicit from zero, so Custom is the default. Inserting an entry
+/// renumbers every later one, and any events already stored as integers would then map to different names.
 /// </summary>
 public enum BKEventType {
+    BKET_None = -1,
     Custom,
     TogglePause,
     Back,

@@ -14,7 +14,7 @@ internal class BKGameSelectionState : BKMenuState
     /// <summary>
     /// Id comes from the menu state enum.
     /// </summary>
-    internal override int stateID { get { return (int)BKMenuStateID.GAME_MODE_SELECTION; } }
+    internal override int stateID { get { return (int)EMenuStateID.GameSelection; } }
     #endregion
 
     #region STATE MANAGEMENT

@@ -14,7 +14,7 @@ internal class BKLanguageSelectionState : BKMenuState
     /// <summary>
     /// Id comes from the menu state enum.
     /// </summary>
-    internal override int stateID { get { return (int)BKMenuStateID.LANGUAGE; } }
+    internal override int stateID { get { return (int)EMenuStateID.LanguageSelection; } }
     #endregion
 
     #region STATE MANAGEMENT

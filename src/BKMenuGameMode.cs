@@ -19,7 +19,7 @@ class BKMenuGameMode : GameMode
     {
         get
         {
-            return (int)BKGameModeType.GM_MENU;
+            return (int)EDefaultGameMode.Menu;
         }
     }
 

@@ -57,7 +57,7 @@ abstract class BKMenuState : AGameState
     {
 
         if (isQuitButtonPressed)
-            return (int)BKMenuStateID.QUIT;
+            return (int)EMenuStateID.Quit;
 
         return base.Manage();
     }

@@ -33,9 +33,9 @@ internal class BKPanel : MonoBehaviour
     protected virtual void Awake()
     {
         // Set tag to "MenuPanel" so that it will be taken in charge by back button when needed
-        if (this.gameObject.tag != GameTag.MENU_PANEL)
+        if (this.gameObject.tag != "MenuPanel")
         {
-            this.gameObject.tag = GameTag.MENU_PANEL;
+            this.gameObject.tag = "MenuPanel";
         }
 
         panel = GetComponent<UIPanel>();
@@ -93,7 +93,7 @@ internal class BKPanel : MonoBehaviour
             preferedSelectedWidget.TrySelectWidget();
 
         // play the correct transition
-        if (transitionType != PanelTransitionType.Nothing)
+        if (transitionType != PanelTransitionType.None)
         {
             PlayShowTransition();
         }
@@ -105,7 +105,7 @@ internal class BKPanel : MonoBehaviour
 
     internal void Hide()
     {
-        if (transitionType != PanelTransitionType.Nothing)
+        if (transitionType != PanelTransitionType.None)
         {
             PlayHideTransition();
         }

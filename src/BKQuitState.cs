@@ -11,7 +11,7 @@ internal class BKQuitState : BKMenuState
     /// <summary>
     /// Same id BKMenuState.Manage returns on quit.
     /// </summary>
-    internal override int stateID { get { return (int)BKMenuStateID.QUIT; } }
+    internal override int stateID { get { return (int)EMenuStateID.Quit; } }
     #endregion
 
     #region BKENVENTS CALLBACKS
@@ -60,7 +60,7 @@ internal class BKQuitState : BKMenuState
     /// </summary>
     private void OnBackPressed(BKEventParameter args)
     {
-        RequestState((int)BKMenuStateID.MAIN);
+        RequestState((int)EMenuStateID.MainMenu);
     }
 
     /// <summary>

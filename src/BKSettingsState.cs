@@ -13,7 +13,7 @@ internal class BKSettingsState : BKMenuState
 
     private int mus;
 
-    internal override int stateID { get { return (int)BKMenuStateID.SETTINGS; } }
+    internal override int stateID { get { return (int)EMenuStateID.Settings; } }
 
     internal override void Enter()
     {

@@ -189,7 +189,7 @@ internal class BaseProfileManager<T> : IProfileManager where T : SimpleProfile, 
     {
         int res = 0;
         // Counts occupied slots, not the capacity given to Initialize.
-        foreach(BaseProfile each in _profiles)
+        foreach(SimpleProfile each in _profiles)
         {
             if(each != null)
             {

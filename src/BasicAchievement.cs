@@ -187,6 +187,15 @@ internal partial class BasicAchievement : MonoBehaviour
 		return Complete();
 	}
 
+	/// <summary>
+	/// Tries to unlock this achievement with a score. The score-based achievements override it;
+	/// a basic achievement has no target, so the score is ignored and TryUnlock() decides.
+	/// </summary>
+	internal virtual bool TryUnlock(float a_newScore)
+	{
+		return TryUnlock();
+	}
+
 	internal void ResetData()
 	{
 		// This resets the shared data object, which may be the one loaded from the save.

@@ -23,7 +23,7 @@ public class Ben10BossFightStartState : AGameState
 
     private MoveLeftBossPanel panel;
 
-    internal override int stateID => BKGameStates.BossFightStart;
+    internal override int stateID => (int)Ben10GameMode.EBen10State.BossFightStart;
 
     internal override bool Pausable => true;
 

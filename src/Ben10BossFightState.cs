@@ -241,7 +241,7 @@ public class Ben10BossFightState : AGameState
         projectile.Destroy();
         var damages = JalleTix.Instance.GameManager.levelSelected.BossProjDamage;
         _gm.AlienController.HandleDamages(damages);
-        _gm.feedBackManageur.DisplayGlobalFeedback();
+        _gm.feedBackManageur.DisplayGlobalFeedback(false);
     }
 
 
@@ -249,7 +249,7 @@ public class Ben10BossFightState : AGameState
     {
       
         _gm.feedBackManageur.DisplayBombFeedBack();
-        _gm.feedBackManageur.DisplayGlobalFeedback();
+        _gm.feedBackManageur.DisplayGlobalFeedback(false);
         // A bomb always deals a fixed 10 damage, while a projectile uses the level's
         // BossProjDamage.
         _gm.AlienController.HandleDamages(10);

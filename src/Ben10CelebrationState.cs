@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 internal class Ben10CelebrationState : AGameState
 {
-    internal override int stateID { get { return (int)BKGameStates.Ben10CelebrationState; } }
+    internal override int stateID { get { return (int)Ben10GameMode.EBen10State.Celebration; } }
     public float stateTime = 5f;
     private HostageSpawner hostageSpaneur;
     private float stateTimer;

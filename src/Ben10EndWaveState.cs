@@ -29,7 +29,7 @@ internal class Ben10EndWaveState : AGameState
 
     #endregion Private Interface
 
-    internal override int stateID => BKGameStates.Ben10EndWaveState;
+    internal override int stateID => (int)EState.EndWave;
 
     internal override void Enter()
     {
@@ -103,12 +103,12 @@ internal class Ben10EndWaveState : AGameState
         {
             if (gm.WaveManagerRef.IsCurrentLevelBossFight())
             {
-                Debug.Log("Boss Fight ! Exit to " + BKGameStates.BossFightStart);
-                return BKGameStates.BossFightStart;
+                Debug.Log("Boss Fight ! Exit to " + (int)Ben10GameMode.EBen10State.BossFightStart);
+                return (int)Ben10GameMode.EBen10State.BossFightStart;
             }
             
-            Debug.Log("Next Wave ! Exit to " + BKGameStates.InGameLogicPlaying);
-            return BKGameStates.InGameLogicPlaying;
+            Debug.Log("Next Wave ! Exit to " + (int)Ben10GameMode.EBen10State.Play);
+            return (int)Ben10GameMode.EBen10State.Play;
         }
 
         return base.Manage();

@@ -3,12 +3,10 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using CalviRen;
 
 using Gameplay;
 using UnityEngine.UI;
 
-using RTLNamespace;
 
 class Ben10FeedbackManager : FeedbackManager
 {

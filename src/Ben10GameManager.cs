@@ -48,7 +48,7 @@ class Ben10GameManager : TVGameManager
     public Ben10GameManager()
     {
         // Constructing AliensData loads every alien asset and locks all of them except
-        // AmplifiedFour.
+        // FourArms.
         if (aliensData == null)
             aliensData = new AliensData();
 

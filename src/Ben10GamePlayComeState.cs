@@ -55,7 +55,7 @@ internal class Ben10GamePlayComeState : AGameState
                 return OutState.stateID;
             }
 
-            return BKGameStates.InGameLogicPlaying;
+            return (int)Ben10GameMode.EBen10State.Play;
         }
 
         return base.Manage();

@@ -20,7 +20,7 @@ internal class Ben10GamePlayEndState : AGameState
 
     #endregion
 
-    internal override int stateID => BKGameStates.Ben10GamePlayEndState;
+    internal override int stateID => (int)Ben10GameMode.EBen10State.End;
 
     internal override bool Pausable => false;
 

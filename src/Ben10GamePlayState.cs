@@ -31,7 +31,7 @@ internal class Ben10GamePlayState : AGameState
 
   
 
-    internal override int stateID => BKGameStates.InGameLogicPlaying;
+    internal override int stateID => (int)Ben10GameMode.EBen10State.Play;
 
     internal override bool Pausable => true;
 
@@ -59,7 +59,7 @@ internal class Ben10GamePlayState : AGameState
             if (JalleTix.Instance.GameManager.LoadAdsSucsess)
             {
                 gm.WaveManagerRef.currentWaveIndex--;
-                return BKGameStates.Ben10GamePlayEndState;
+                return (int)Ben10GameMode.EBen10State.End;
             }
 
             return OutState.stateID;
@@ -67,7 +67,7 @@ internal class Ben10GamePlayState : AGameState
 
         if (gm.levelend)
         {
-            return BKGameStates.Ben10CelebrationState;
+            return (int)Ben10GameMode.EBen10State.Celebration;
         }
 
         // Level end goes to the celebration; when that happens gameTime and the wave are not
@@ -152,7 +152,7 @@ internal class Ben10GamePlayState : AGameState
 
         gm.CameraShaker.DoShake();
         gm.AlienController.ResetStates();
-        RequestState(BKGameStates.Ben10EndWaveState);
+        RequestState((int)EState.EndWave);
     }
 
     private void OnLevelEnd(WaveManagerNew waveManager)
@@ -166,7 +166,7 @@ internal class Ben10GamePlayState : AGameState
             return;
         }
  
-        RequestState(BKGameStates.Ben10EndWaveState);
+        RequestState((int)EState.EndWave);
 
     }
 

@@ -93,7 +93,7 @@ internal class Ben10IntroState : AGameState
         // in Enter.
         if (timer >= introDuration && JalleTix.Instance.GameManager.levelSelected.IsBossFightLevel)
         {
-            return BKGameStates.BossFightStart;
+            return (int)Ben10GameMode.EBen10State.BossFightStart;
         }
 
         timer += Time.deltaTime;

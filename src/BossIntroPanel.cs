@@ -1,5 +1,4 @@
 using UnityEngine;
-using RTLNamespace;
 
 /// <summary>
 /// The first animator plays for the summed length of its clips, then the second takes over.

@@ -3,7 +3,6 @@ using UnityEngine;
 
 using Gameplay;
 
-using RTLNamespace;
 
 class BossPlayPanel : BKPanel
 {

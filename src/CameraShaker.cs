@@ -7,6 +7,11 @@ class CameraShaker : MonoBehaviour
 	float _shakeIntensity;
 	Vector3 _originalPos;
 	Quaternion _originalRot;
+	/// <summary>
+	/// Intensity and decay of DoShake() without arguments; set on the camera in the scene.
+	/// </summary>
+	public float defaultShakeIntensity;
+	public float defaultShakeDecay;
 	void Start()
 	{
 		isShaking = false;
@@ -45,5 +50,10 @@ class CameraShaker : MonoBehaviour
 		_shakeIntensity = shakeIntensity;
 		_shakeDecay = shakeDecay;
 		isShaking = true;
+	}
+
+	internal void DoShake()
+	{
+		DoShake(defaultShakeIntensity, defaultShakeDecay);
 	}
 }

@@ -15,7 +15,7 @@ internal class DisableTutoState : AGameState
     {
         get
         {
-            return (int)GameData.EGameState.DisableTuto;
+            return (int)Ben10GameMode.EBen10State.DisableTuto;
         }
     }
 

@@ -23,7 +23,7 @@ internal class DisclaimerState : AGameState
     {
         get
         {
-            return (int)EGameState.Disclaimer;
+            return (int)EState.Disclaimer;
         }
     }
 
@@ -49,7 +49,7 @@ internal class DisclaimerState : AGameState
 			}
 			// Tutorial is the fallback only on later entries; the first exit with no out state
 			// goes to Intro instead.
-			return (int)EGameState.Tutorial;
+			return (int)EState.Tutorial;
 		}
 
 		// Waits one second before anything else is checked, so an early Next press is only acted
@@ -91,7 +91,7 @@ internal class DisclaimerState : AGameState
 			else
 			{
 				s_firstTimeDisplay = true;
-				return (int)EGameState.Intro;
+				return (int)EState.Intro;
 			}
         }
 

@@ -9,4 +9,5 @@ public enum ESpot
 	BottomLeft = 2,
 	BottomRight = 3,
 	BossSpot = 4,
+	Ground = 5,
 }

@@ -28,4 +28,5 @@ internal enum EState
 	ResultTutoPanel = 2021,
 	FirstCalibration = 2022,
 	FirstBossCalibration = 2023,
+	Cutscene = 2024,
 }

@@ -13,7 +13,7 @@ public class ExitState : AGameState
     {
         get
         {
-            return (int)EStates.Exit;
+            return (int)EState.Exit;
         }
     }
 

@@ -7,7 +7,7 @@ using Gameplay;
 /// </summary>
 internal class FirstBossCalibrationState : BKCalibrationState
 {
-    internal override int stateID { get { return (int)GameStateManager.GameState.BossCalibration; } }
+    internal override int stateID { get { return (int)EState.FirstBossCalibration; } }
 
     public GameObject GoodTextPrefab;
     public GameObject BadTextPrefab;

@@ -7,7 +7,7 @@ using Gameplay;
 /// </summary>
 internal class FirstCalibrationMemoryState : BKCalibrationMemoryState
 {
-	internal override int stateID { get { return (int)GameStateManager.GameState.FirstCalibrationMemory; } }
+	internal override int stateID { get { return (int)EState.FirstCalibration; } }
 
 	public GameObject GoodTextPrefab;
 	public GameObject BadTextPrefab;

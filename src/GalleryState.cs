@@ -5,7 +5,7 @@ internal class GalleryState : BKMenuState
     internal override int stateID
     {
         // The only behaviour of this state is its ID; every override just calls the base.
-        get { return (int)GameStates.STATE_GALLERY; }
+        get { return (int)EMenuStateID.Gallery; }
     }
 
     internal override void Enter()

@@ -17,7 +17,7 @@ internal class GamePlayState : AEventState
     {
         get
         {
-            return (int)EGameState.GamePlay;
+            return (int)EState.Play;
         }
     }
 

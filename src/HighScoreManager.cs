@@ -203,9 +203,9 @@ public class HighScoreManager
 			Directory.CreateDirectory(HighScoreManager.path);
 		}
 
-		TinyXmlWriter writer = new TinyXmlWriter(HighScoreManager.filePath);
+		TinyXmlWriter writer = new TinyXmlWriter(HighScoreManager.filePath, false);
 		this.SaveData(writer);
-		writer.Close();
+		writer.Close(false);
 	}
 	protected virtual void SaveData(TinyXmlWriter writer)
 	{
@@ -242,7 +242,7 @@ public class HighScoreManager
 		// constructor.
 		if (File.Exists(HighScoreManager.filePath))
 		{
-			TinyXmlReader reader = new TinyXmlReader(HighScoreManager.filePath);
+			TinyXmlReader reader = new TinyXmlReader(HighScoreManager.filePath, false);
 			
 			this.LoadData(reader);
 		}

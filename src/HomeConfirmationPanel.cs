@@ -1,5 +1,4 @@
 using UnityEngine;
-using RTLNamespace;
 
 class HomeConfirmationPanel : BKMenuPanel
 

@@ -6,7 +6,7 @@ internal class InGameDisclamerState : AGameState
     {
         get
         {
-            return (int) GameData.EGameState.InGameDisclamer;
+            return (int) Ben10GameMode.EBen10State.InGameDisclamer;
         }
     }
 
@@ -39,9 +39,9 @@ internal class InGameDisclamerState : AGameState
         // The first pass goes through calibration, then the flag is cleared so later entries go
         // straight to gameplay.
         if(Singleton<JalleTix>.Instance.GameManager.firstCalibration)
-            RequestState((int)EStates.CalibrationState);
+            RequestState((int)EState.Calibration);
         else
-            RequestState((int)EStates.GamePlay);
+            RequestState((int)Ben10GameMode.EBen10State.Play);
 
         Singleton<JalleTix>.Instance.GameManager.firstCalibration = false;
     }

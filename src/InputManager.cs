@@ -249,7 +249,7 @@ internal class InputManager {
 	}
 	
 	/// <summary>
-	/// Additive only turns the target on. Exclusive turns every other type off. Override moves each
+	/// Additive only turns the target on. Exclusive turns every other type off. Replace moves each
 	/// shared action's ready state to the target and turns the current type off.
 	/// </summary>
 	internal void SwitchToInput(EInputType a_type, EInputSwitchMode a_mode = EInputSwitchMode.Additive)
@@ -282,7 +282,7 @@ internal class InputManager {
 				break;
 			}
 			
-			case EInputSwitchMode.Override:
+			case EInputSwitchMode.Replace:
 			{
 				foreach (KeyValuePair<EInputAction, InputAction> inputAction in this[CurrentInputType].Actions)
 				{
@@ -298,7 +298,7 @@ internal class InputManager {
 			}
 		}
 		
-		// The current type is set only after the switch logic, because Override still needs the
+		// The current type is set only after the switch logic, because Replace still needs the
 		// old type above.
 		_currentInputType = a_type;
 		this[CurrentInputType].IsActive = true;

@@ -7,7 +7,7 @@ internal class IntroState : ATimedState
     {
         get
         {
-            return (int)EGameState.Intro;
+            return (int)EState.Intro;
         }
     }
 

@@ -6,7 +6,7 @@ class LevelSelectionHUB : BKMenuState
     {
         get
         {
-            return (int) EBen10MenuState.LEVEL_SELECTION;
+            return (int) EMenuStateID.LevelSelection;
         }
     }
 

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Spine.Unity;
-using DiskStreamingNamespace;
 
 class LevelSelectionPanel : BKMenuPanel
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using DiskStreamingNamespace;
 
 public class LockableButton : BKButton
 {

@@ -1,5 +1,3 @@
-using DiskStreamingNamespace;
-using RTLNamespace;
 using UnityEngine;
 
 class MainMenuGameMode : BKMenuGameMode
@@ -35,7 +33,7 @@ class MainMenuGameMode : BKMenuGameMode
         switch (a_args.strArgs)
         {
             case "Credits":
-				GetCurrentState().RequestState((int) EBen10MenuState.CREDITS);
+				GetCurrentState().RequestState((int) EMenuStateID.Credits);
                 break;
             case "Private":
                 Debug.Log("Private policy");
@@ -44,16 +42,16 @@ class MainMenuGameMode : BKMenuGameMode
                 Debug.Log("more about CN");
                 break;
 			case "AdvancedMenu":
-				GetCurrentState().RequestState((int) EBen10MenuState.ADVANCEMENT);
+				GetCurrentState().RequestState((int) EMenuStateID.SecondaryMenu);
 				break;
 			case "Settings":
-				GetCurrentState().RequestState((int) EBen10MenuState.SETTINGS);
+				GetCurrentState().RequestState((int) EMenuStateID.NewSettings);
 				break;
 			case "Gallery":
-				GetCurrentState().RequestState((int) EBen10MenuState.GALLERY);
+				GetCurrentState().RequestState((int) EMenuStateID.Gallery);
 				break;
             case "PrivacyPolicy":
-                GetCurrentState().RequestState((int)EBen10MenuState.PRVPOLICIES);
+                GetCurrentState().RequestState((int)EMenuStateID.PrivacyPolicy);
                 break;
         }
     }

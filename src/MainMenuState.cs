@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using PartaGames.Android;
+using ContinuousDataActivity.Android;
 using UnityEngine;
 
 /// <summary>

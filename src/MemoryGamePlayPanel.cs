@@ -1,5 +1,4 @@
 using UnityEngine;
-using RTLNamespace;
 
 /// <summary>
 /// In-game HUD showing lives, score, combo and round, driven by static events.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SpriteDetail;
 
 /// <summary>
 /// Game board panel; it hands its buttons to the game mode when created.

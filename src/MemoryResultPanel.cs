@@ -1,5 +1,4 @@
 using UnityEngine;
-using RTLNamespace;
 
 /// <summary>
 /// Results panel: shows score and high score, then counts rounds up over time, changing the medal

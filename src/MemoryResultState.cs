@@ -32,7 +32,7 @@ class MemoryResultState : AGameState{
         // state reads it when it runs.
         ExitState stateExit = _gameMode.ExitState;
         stateExit.GameModeName = "BKMenuGameMode";
-        RequestState((int)BKStateID.ExitGameMode);
+        RequestState((int)EState.Exit);
     }
     //--------------------------------------------------------------------
     internal virtual void OnPlayAgainButtonPressed(BKEventParameter args)
@@ -41,6 +41,6 @@ class MemoryResultState : AGameState{
         // score, lives and waves start fresh.
         ExitState stateExit = _gameMode.ExitState;
         stateExit.GameModeName = "MemoryGameMode";
-        RequestState((int)BKStateID.ExitGameMode);
+        RequestState((int)EState.Exit);
     }
 }

@@ -7,7 +7,7 @@ internal class MotionGameMode : GameMode
 {
     internal override int gameMode
     {
-        get { return (int)GameModeID.MOTION_GAME_MODE; }
+        get { return (int)EDefaultGameMode.Game; }
     }
 
     /// <summary>

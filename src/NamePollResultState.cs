@@ -7,7 +7,7 @@ internal class NamePollResultState : AGameState
     {
         get
         {
-            return (int)EGameState.Result;
+            return (int)EState.Result;
         }
 
     }

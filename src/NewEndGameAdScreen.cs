@@ -37,7 +37,7 @@ internal class NewEndGameAdScreen : BKPanel
             MemoryGameMode memoryGameMode = (currentGameMode as MemoryGameMode);
             score = memoryGameMode.scoreManageur.Score;
         }
-        ScoreLabel.bitmapFont = Gameplay.FontManageur.GetCurrentFont();
+        ScoreLabel.bitmapFont = FontManageur.GetCurrentFont();
         ScoreLabel.text = getStringPointFormat(score, "GAME_SCORE_HUD_TITLE");
         
 
@@ -49,7 +49,7 @@ internal class NewEndGameAdScreen : BKPanel
             Score = score;
         }
 
-        HighScorePointLabel.bitmapFont = Gameplay.FontManageur.GetCurrentFont();
+        HighScorePointLabel.bitmapFont = FontManageur.GetCurrentFont();
         HighScorePointLabel.text = getStringPointFormat(Score, "GAME_HIGHSCORE_HUD_TITLE");
 
         if (WaveLabel != null)

@@ -20,12 +20,12 @@ internal class NewEndGameAdScreenMemory : NewEndGameAdScreen
         // Arabic puts the round number before its label, as with the score strings.
         if (Localization.language == "Arabic")
         {
-            RoundLabel.bitmapFont = Gameplay.FontManageur.GetCurrentFont();
+            RoundLabel.bitmapFont = FontManageur.GetCurrentFont();
             RoundLabel.text = currentGameMemoryMode.scoreManageur.WaveCount.ToString() + " " + Localization.Get("MEMORY_ROUND");
         }
         else
         {
-            RoundLabel.bitmapFont = Gameplay.FontManageur.GetCurrentFont();
+            RoundLabel.bitmapFont = FontManageur.GetCurrentFont();
             RoundLabel.text = Localization.Get("MEMORY_ROUND") + " " + currentGameMemoryMode.scoreManageur.WaveCount.ToString();
         }
         

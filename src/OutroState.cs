@@ -5,7 +5,7 @@ internal class OutroState : AGameState
     {
         get
         {
-            return (int)EGameState.Outro;
+            return (int)EState.Outro;
         }
     }
 

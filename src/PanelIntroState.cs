@@ -10,7 +10,7 @@ internal class PanelIntroState : AGameState {
 
     internal override int stateID
     {
-        get { return (int)GameStates.STATE_PANEL_INTRO; }
+        get { return (int)EMenuStateID.Intro; }
     }
 
     internal override void Enter()

@@ -8,7 +8,7 @@ internal class PrivacyPolicyState : BKMenuState
 {
     private PrivacyPolicyPanel _pirvacyPanel;
 
-    internal override int stateID { get { return (int)BKMenuStateID.PRIVACY_POLICY; } }
+    internal override int stateID { get { return (int)EMenuStateID.PrivacyPolicy; } }
 
     internal override void Enter()
     {

@@ -1,5 +1,4 @@
 using System;
-using UI.View;
 using UnityEngine;
 
 /// <summary>

@@ -7,7 +7,7 @@ public class ResultState : AEventState
     {
         get
         {
-            return (int)EGameState.Result;
+            return (int)EState.Result;
         }
 
     }

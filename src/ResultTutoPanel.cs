@@ -1,5 +1,4 @@
 using System;
-using ArabicSupport;
 using Gameplay;
 using UnityEngine;
 

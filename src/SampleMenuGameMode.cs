@@ -12,17 +12,17 @@ class SampleMenuGameMode : BKMenuGameMode
         switch (a_args.strArgs)
         {
             case "Credits":
-                GetCurrentState().RequestState((int)BKStateID.Credit);
+                GetCurrentState().RequestState((int)EMenuStateID.Credits);
                 break;
             case "Facebook":
-                GetCurrentState().RequestState((int)BKStateID.Facebook);
+                GetCurrentState().RequestState((int)EMenuStateID.FB);
                 break;
             case "Store":
                 // Opens the store state; the trailing empty statement has no effect.
-                GetCurrentState().RequestState((int)BKStateID.ShowStore); ;
+                GetCurrentState().RequestState((int)EMenuStateID.Store); ;
                 break;
             case "Settings":
-                GetCurrentState().RequestState((int)BKStateID.Settings);
+                GetCurrentState().RequestState((int)EMenuStateID.Settings);
                 break;
         }
     }

@@ -7,6 +7,6 @@ class SecondaryMenuState : BKMenuState
 {
     internal override int stateID
     {
-        get { return (int)Ben10StateID.SecondaryMenu; }
+        get { return (int)EMenuStateID.SecondaryMenu; }
     }
 }

@@ -119,7 +119,7 @@ class SettingsPanel : BKMenuPanel {
             gamemode.requestedWebVew = MainMenuGameMode.ERequestedWebVew.TOS;
         }
 
-        gamemode.GetCurrentState().RequestState((int)Ben10StateID.WebView);
+        gamemode.GetCurrentState().RequestState((int)EMenuStateID.PrivacyPolicy);
     }
     protected void RegisterForEvents()
     {

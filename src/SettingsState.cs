@@ -21,7 +21,7 @@ internal class SettingsState : BKMenuState
     /// <summary>
     /// State ID
     /// </summary>
-    internal override int stateID { get { return (int)Ben10StateID.Settings; } }
+    internal override int stateID { get { return (int)EMenuStateID.NewSettings; } }
 
    
     #region Public Methods

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using UI.View;
 
 /// <summary>
 /// Runs the super power: BlastQuantity bursts of _projectilPerBlast punches, TimeBetweenBlast
@@ -56,7 +55,7 @@ class SuperPowerController : MonoBehaviour
                     // Ending the super power always empties the gauge and refreshes the play
                     // panel.
                     JalleTix.Instance.GameManager.GetCurrentGameMode<Ben10GameMode>().power = 0f;
-                    JalleTix.Instance.UIManager.GetPanel<UI.View.PlayPanel>()[0].UpdatePower();
+                    JalleTix.Instance.UIManager.GetPanel<PlayPanel>()[0].UpdatePower();
                     ben10FeedbackManager.StopSuperPowerEffect();
                     JalleTix.Instance.AudioManager.StopSound(_powerSoundIndex);
                 }

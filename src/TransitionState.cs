@@ -7,7 +7,7 @@ internal class TransitionState : ATimedState
     {
         get
         {
-            return (int)EGameState.TransitionState;
+            return (int)EState.Transition;
         }
     }
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Calneren;
 
 /// <summary>
 /// Pointing hand for a menu scene that moves across targets one per confirmed click and saves
@@ -39,7 +38,7 @@ class TutoHandSelection : MonoBehaviour
     protected void Awake()
     {
         // The profile must be loaded before loadProfil reads its per-scene flags.
-        profil = (Ben10Profil)Calneren.Singleton<JalleTix>.Instance.ProfileManager.GetCurrentProfile();
+        profil = (Ben10Profil)Singleton<JalleTix>.Instance.ProfileManager.GetCurrentProfile();
         loadProfil();
         if (panelHighScore != null)
         {

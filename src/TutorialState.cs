@@ -10,7 +10,7 @@ internal class TutorialState : AEventState
     {
         get
         {
-            return (int)EGameState.Tutorial;
+            return (int)EState.Tutorial;
         }
     }
 

@@ -150,7 +150,7 @@ namespace Gameplay
         private void OnGUI()
         {
             // test si le niveau de vie doit s'afficher.
-            if (healthPoints > 50 && lifeRasio >= 0 && (lifeRasio <= 1) && currentGameMode.State == GameManager.EState.run)
+            if (healthPoints > 50 && lifeRasio >= 0 && (lifeRasio <= 1) && currentGameMode.State == (int)Ben10GameMode.EBen10State.Play)
             {
 
                 Vector2 worldpositionXY = cam.WorldToScreenPoint(LifeBarPos.position);  // on recherche la position du mob pour placer la barre de vie toujours au dessus

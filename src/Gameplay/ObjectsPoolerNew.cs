@@ -44,7 +44,7 @@ namespace Gameplay
             {
                 // This path builds a fresh instance each time and does not keep it, and it needs a
                 // fourth mob pool to exist.
-                MobController _mobGo = Instantiate(MobPools[3].Prefab) as MobController;
+                MobController _mobGo = UnityEngine.Object.Instantiate(MobPools[3].Prefab) as MobController;
                 _mobGo.Init();
                 return _mobGo;
             }
@@ -63,7 +63,7 @@ namespace Gameplay
                         }
                     }
 
-                    MobController _mobGo = Instantiate(MobPools[j].Prefab) as MobController;
+                    MobController _mobGo = UnityEngine.Object.Instantiate(MobPools[j].Prefab) as MobController;
                     _mobGo.Init();
                     MobPools[j].Prefabs.Add(_mobGo);
                     MobPools[j].Amount++;
@@ -85,7 +85,7 @@ namespace Gameplay
                 }
             }
 
-            Projectile _proj = Instantiate(ProjectilePool.Prefab) as Projectile;
+            Projectile _proj = UnityEngine.Object.Instantiate(ProjectilePool.Prefab) as Projectile;
             _proj.Init();
             ProjectilePool.Prefabs.Add(_proj);
             ProjectilePool.Amount++;
@@ -105,7 +105,7 @@ namespace Gameplay
             }
 
             // All bombs busy: the pool grows by one and keeps the new instance.
-            BombProjectile _proj = Instantiate(BombProjectilePool.Prefab) as BombProjectile;
+            BombProjectile _proj = UnityEngine.Object.Instantiate(BombProjectilePool.Prefab) as BombProjectile;
             _proj.Init();
             BombProjectilePool.Prefabs.Add(_proj);
             BombProjectilePool.Amount++;

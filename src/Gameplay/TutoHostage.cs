@@ -1,4 +1,3 @@
-using Calneren;
 using GameData;
 using UnityEngine;
 
@@ -40,7 +39,7 @@ namespace Gameplay
         protected override void DisplayPanel(int panelIndex, float notUsed1 = 0, float notUsed2 = 0)
         {
             // The time scale and duration come from members not shown in this file.
-            base.DisplayPanel(panelIndex, fw, fv);
+            base.DisplayPanel(panelIndex, _timeScaleMin, _panelDuration);
         }
 
         protected void HandleMobEvents(MobController mob)

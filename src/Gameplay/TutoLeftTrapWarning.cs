@@ -1,4 +1,3 @@
-using Calneren;
 using GameData;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using Calneren;
 using GameData;
 
 namespace Gameplay
@@ -44,7 +43,7 @@ namespace Gameplay
 
         protected override void DisplayPanel(int panelIndex, float notUsed1 = 0, float notUsed2 = 0)
         {
-            base.DisplayPanel(panelIndex, _timeScaleInTuto, fv);
+            base.DisplayPanel(panelIndex, _timeScaleInTuto, _panelDuration);
         }
         
         private void HandleMobSmashed(MobController mob)

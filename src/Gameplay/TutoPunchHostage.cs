@@ -1,4 +1,3 @@
-using Calneren;
 using UnityEngine;
 
 namespace Gameplay
@@ -71,7 +70,7 @@ namespace Gameplay
 
         protected override void DisplayPanel(int panelIndex, float notUsed1 = 0, float notUsed2 = 0)
         {
-            base.DisplayPanel(panelIndex, _timeScaleInTuto, fv);
+            base.DisplayPanel(panelIndex, _timeScaleInTuto, _panelDuration);
         }
 
         void HandleMobReadyToJump(MobController mob)

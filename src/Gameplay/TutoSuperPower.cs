@@ -1,6 +1,5 @@
 using UnityEngine;
 using GameData;
-using Gameplay.Action;
 
 namespace Gameplay
 {
@@ -58,7 +57,7 @@ namespace Gameplay
         protected override void DisplayPanel(int panelIndex , float notUsed1 =0, float notUsed2 =0)
         {
             // The panel is shown with time slowed to _timeScaleInTuto (0.5, half speed).
-            base.DisplayPanel(panelIndex, _timeScaleInTuto, fv);
+            base.DisplayPanel(panelIndex, _timeScaleInTuto, _panelDuration);
         }
 
         #region EVENTS

@@ -1,6 +1,5 @@
 using UnityEngine;
 using GameData;
-using Gameplay.Action;
 
 namespace Gameplay
 {
