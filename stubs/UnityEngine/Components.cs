@@ -146,6 +146,11 @@ namespace UnityEngine
                     SetPixel(x + i, y + j, colors[j * blockWidth + i]);
         }
 
+        public void SetPixels32(Color32[] colors)
+        {
+            for (int i = 0; i < Math.Min(colors.Length, _pixels.Length); i++) _pixels[i] = colors[i];
+        }
+
         public void Apply() { }
 
         public byte[] EncodeToPNG() { return Png.Encode(this); }
@@ -234,6 +239,7 @@ namespace UnityEngine
         public Vector3[] normals = new Vector3[0];
         public Vector2[] uv = new Vector2[0];
         public int[] triangles = new int[0];
+        public Bounds bounds;
 
         public void RecalculateBounds() { }
         public void RecalculateNormals() { }
@@ -271,6 +277,7 @@ namespace UnityEngine
         public void Play() { _playing = true; }
         public void Stop() { _playing = false; }
         public void Clear() { }
+        public bool IsAlive(bool withChildren) { return _playing; }
     }
 
     public enum CameraClearFlags
@@ -352,6 +359,7 @@ namespace UnityEngine
 
     public class RuntimeAnimatorController : Object
     {
+        public AnimationClip[] animationClips = new AnimationClip[0];
     }
 
     public struct AnimatorStateInfo
@@ -411,12 +419,29 @@ namespace UnityEngine
         public WrapMode wrapMode;
     }
 
+    public class AnimationState
+    {
+        public float speed = 1f;
+        public float time;
+    }
+
     /// <summary>Plays its clip for the clip's length.</summary>
     public class Animation : Behaviour
     {
         public AnimationClip clip;
         public WrapMode wrapMode;
         [NonSerialized] private float _endTime = -1f;
+        [NonSerialized] private readonly Dictionary<string, AnimationState> _states = new Dictionary<string, AnimationState>();
+
+        public AnimationState this[string name]
+        {
+            get
+            {
+                AnimationState s;
+                if (!_states.TryGetValue(name, out s)) _states[name] = s = new AnimationState();
+                return s;
+            }
+        }
 
         public bool isPlaying { get { return _endTime >= 0f && (wrapMode == WrapMode.Loop || Time.time < _endTime); } }
 

@@ -59,9 +59,26 @@ namespace UnityEngine
         public static void DrawLine(Vector3 from, Vector3 to) { }
     }
 
+    public enum FontStyle
+    {
+        Normal,
+        Bold,
+        Italic,
+        BoldAndItalic
+    }
+
+    public enum ScaleMode
+    {
+        StretchToFill,
+        ScaleAndCrop,
+        ScaleToFit
+    }
+
     public class GUIStyle
     {
         public int fontSize;
+        public FontStyle fontStyle;
+        public bool stretchHeight;
     }
 
     public static class GUI
@@ -71,6 +88,7 @@ namespace UnityEngine
         public static void Label(Rect position, string text, GUIStyle style) { }
         public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) { return value; }
         public static void DrawTexture(Rect position, Texture image) { }
+        public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { }
         public static bool Button(Rect position, string text) { return false; }
     }
 
@@ -90,6 +108,11 @@ namespace UnityEngine
             Debug.Log("[Handheld] movie " + path);
             return false;
         }
+    }
+
+    public static class SystemInfo
+    {
+        public static string deviceUniqueIdentifier { get { return Environment.MachineName; } }
     }
 
     public class AssetBundle : Object

@@ -162,9 +162,48 @@ namespace UnityEngine
         }
     }
 
+    public struct RaycastHit
+    {
+        public Vector3 point;
+        public float distance;
+        public Collider collider;
+    }
+
     public static class Physics
     {
         public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
+
+        /// <summary>The nearest enabled BoxCollider (as an axis-aligned box) that the ray hits.</summary>
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
+        {
+            hitInfo = new RaycastHit();
+            bool hit = false;
+            foreach (BoxCollider box in Object.FindObjectsOfType<BoxCollider>())
+            {
+                if (!box.enabled) continue;
+                Vector3 c = box.transform.TransformPoint(box.center);
+                Vector3 e = Vector3.Scale(box.size, box.transform.lossyScale) * 0.5f;
+                float tMin = 0f, tMax = float.MaxValue;
+                bool miss = false;
+                for (int i = 0; i < 3 && !miss; i++)
+                {
+                    float o = ray.origin[i], d = ray.direction[i], lo = c[i] - Math.Abs(e[i]), hi = c[i] + Math.Abs(e[i]);
+                    if (Math.Abs(d) < 1e-9f)
+                    {
+                        miss = o < lo || o > hi;
+                        continue;
+                    }
+                    float t1 = (lo - o) / d, t2 = (hi - o) / d;
+                    tMin = Math.Max(tMin, Math.Min(t1, t2));
+                    tMax = Math.Min(tMax, Math.Max(t1, t2));
+                    miss = tMin > tMax;
+                }
+                if (miss || hit && tMin >= hitInfo.distance) continue;
+                hit = true;
+                hitInfo = new RaycastHit { point = ray.GetPoint(tMin), distance = tMin, collider = box };
+            }
+            return hit;
+        }
     }
 
     public class Collider : Component
