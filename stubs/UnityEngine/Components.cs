@@ -79,6 +79,9 @@ namespace UnityEngine
         public int width;
         public int height;
         public TextureWrapMode wrapMode;
+
+        /// <summary>No graphics device here: the handle is the object's instance id.</summary>
+        public IntPtr GetNativeTexturePtr() { return new IntPtr(GetInstanceID()); }
     }
 
     public enum TextureWrapMode
@@ -147,6 +150,18 @@ namespace UnityEngine
         }
 
         public void Apply() { }
+
+        /// <summary>Nothing is drawn here: the screen reads back as opaque black.</summary>
+        public void ReadPixels(Rect source, int destX, int destY)
+        {
+            for (int j = 0; j < (int)source.height; j++)
+                for (int i = 0; i < (int)source.width; i++)
+                    SetPixel(destX + i, destY + j, Color.black);
+        }
+
+        public Color32[] GetPixels32() { return Array.ConvertAll(_pixels, c => (Color32)c); }
+
+        public void SetPixels32(Color32[] colors) { SetPixels(Array.ConvertAll(colors, c => (Color)c)); }
 
         public byte[] EncodeToPNG() { return Png.Encode(this); }
 
@@ -234,6 +249,18 @@ namespace UnityEngine
         public Vector3[] normals = new Vector3[0];
         public Vector2[] uv = new Vector2[0];
         public int[] triangles = new int[0];
+
+        /// <summary>The box around the vertices, kept up to date as the engine does.</summary>
+        public Bounds bounds
+        {
+            get
+            {
+                if (vertices.Length == 0) return new Bounds();
+                Bounds b = new Bounds(vertices[0], Vector3.zero);
+                foreach (Vector3 v in vertices) b.Encapsulate(v);
+                return b;
+            }
+        }
 
         public void RecalculateBounds() { }
         public void RecalculateNormals() { }

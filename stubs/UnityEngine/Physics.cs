@@ -1,6 +1,6 @@
 // Stand-in for the engine's physics: a Rigidbody2D moves by its velocity each physics step, and
 // colliders whose boxes start to overlap get OnTriggerEnter2D / OnCollisionEnter2D. 3D colliders
-// only keep their state.
+// keep their state; Physics.Raycast hits BoxColliders.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -165,6 +165,44 @@ namespace UnityEngine
     public static class Physics
     {
         public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
+
+        /// <summary>Casts the ray against the enabled BoxColliders (axis-aligned, rotation ignored)
+        /// and gives the nearest hit.</summary>
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
+        {
+            hitInfo = new RaycastHit();
+            float best = float.PositiveInfinity;
+            foreach (BoxCollider box in Object.FindObjectsOfType<BoxCollider>())
+            {
+                if (!box.enabled || !box.gameObject.activeInHierarchy) continue;
+                Vector3 c = box.transform.TransformPoint(box.center);
+                Vector3 e = Vector3.Scale(box.size, box.transform.lossyScale) * 0.5f;
+                float near = float.NegativeInfinity, far = float.PositiveInfinity;
+                bool miss = false;
+                for (int i = 0; i < 3 && !miss; i++)
+                {
+                    float o = ray.origin[i], d = ray.direction[i], lo = c[i] - Math.Abs(e[i]), hi = c[i] + Math.Abs(e[i]);
+                    if (Math.Abs(d) < 1e-8f) { miss = o < lo || o > hi; continue; }
+                    float t1 = (lo - o) / d, t2 = (hi - o) / d;
+                    near = Math.Max(near, Math.Min(t1, t2));
+                    far = Math.Min(far, Math.Max(t1, t2));
+                    miss = near > far || far < 0f;
+                }
+                float t = Math.Max(near, 0f);
+                if (miss || t >= best) continue;
+                best = t;
+                hitInfo = new RaycastHit { point = ray.origin + ray.direction * t, distance = t, collider = box };
+            }
+            return hitInfo.collider != null;
+        }
+    }
+
+    public struct RaycastHit
+    {
+        public Vector3 point;
+        public float distance;
+        public Collider collider;
+        public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
     public class Collider : Component
