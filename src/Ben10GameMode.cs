@@ -61,7 +61,7 @@ internal class Ben10GameMode : BKMenuGameMode
 
     public GameValueManageur ValuesManager;
 
-    public static ScoreKey Ben10ScoreKey;
+    public static ScoreKey Ben10ScoreKey = new ScoreKey(0, string.Empty);
 
     internal BaseScoreData scoreData;
 

@@ -95,8 +95,8 @@ public class LevelProfil
 	
 	public void resetLevel ()
 	{
-		// Starts at 1, so the first level stays unlocked. levels must already be a non-null loaded
-		// array.
+		// Starts at 1, so the first level stays unlocked.
+		levels = _gameManager.lockedLevels;
 		for (int i = 1; i<levels.Length; i++) {
 			levels[i].locked = true;
 		}
