@@ -194,18 +194,16 @@ internal class MotionSequence : MonoBehaviour
   }
 
   /// <summary>
-  /// At index 0 this leaves _current at -1, and the next call indexes out of range.
+  /// At index 0 the first action restarts.
   /// </summary>
   internal virtual void GoToPreviousAction()
   {
     this.Actions[this._current].Reset(false);
-    if (this._current >= 0)
+    if (this._current > 0)
     {
-      // The action being left is re-enabled before the index moves back; the previous action is
-      // not.
-      this.Actions[this._current].Reset(true);
       this._current--;
     }
+    this.Actions[this._current].Reset(true);
   }
 
   internal virtual string GetCurrentActionInfo()

@@ -15,9 +15,7 @@ internal class Process_Average : AProcess_Gesture
       if (arythmeticsToProcess == null || arythmeticsToProcess.Count == 0)
         return 0f;
       float sum = 0f;
-      // Every entry is cast to AProcess_Gesture, so a plain MotionGesture in the list throws
-      // InvalidCastException.
-      foreach (AProcess_Gesture arithmetic in arythmeticsToProcess)
+      foreach (MotionGesture arithmetic in arythmeticsToProcess)
         sum += arithmetic.GetGestureValue();
       // Example: values 0.2, 0.4 and 0.9 give 0.5.
       sum /= arythmeticsToProcess.Count;
@@ -29,14 +27,14 @@ internal class Process_Average : AProcess_Gesture
   {
     base.OnEnable();
     // Child gestures are enabled and disabled along with this one.
-    foreach (AProcess_Gesture arithmetic in arythmeticsToProcess)
+    foreach (MotionGesture arithmetic in arythmeticsToProcess)
       arithmetic.enabled = true;
   }
 
   protected override void OnDisable()
   {
     base.OnDisable();
-    foreach (AProcess_Gesture arithmetic in arythmeticsToProcess)
+    foreach (MotionGesture arithmetic in arythmeticsToProcess)
       arithmetic.enabled = false;
   }
 }

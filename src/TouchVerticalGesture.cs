@@ -14,6 +14,7 @@ class TouchVerticalGesture : MotionGesture {
 		float value = _gestureValue;
 
 		if(Input.touchCount > 0) {
+			value = 0;
 			for(int i = 0; i < Input.touchCount; i++) {
 				Touch touch = Input.GetTouch(i);
 				value += touch.position.y;
