@@ -153,6 +153,9 @@ namespace UnityEngine
             inputString = "";
             mousePosition = Vector3.zero;
             gyro.enabled = false;
+            gyro.attitude = Quaternion.identity;
+            gyro.gravity = new Vector3(0f, -1f, 0f);
+            gyro.userAcceleration = Vector3.zero;
         }
     }
 }
