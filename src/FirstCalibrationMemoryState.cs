@@ -34,6 +34,7 @@ internal class FirstCalibrationMemoryState : BKCalibrationMemoryState
         Debug.Log("<b> Enter FirstCalibrationMemoryState </b>");
 		_panel = JalleTix.Instance.UIManager.GetPanel("FirstCalibrationMemoryPanel") as BKCalibrationPanel;
         _panel.ResetSliderColor();
+        ResetScript();
 	}
 	
 	internal override int Manage()
