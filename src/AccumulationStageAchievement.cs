@@ -27,11 +27,12 @@ internal class AccumulationStageAchievement : StageAchievement
 		data.totalAccumulation += a_newScore;
 		if (data.totalAccumulation >= RealTargetScore ())
 		{
-			// Relies on Complete raising RealTargetScore each time; if the target does not rise,
-			// this loop never ends.
+			// Each Complete raises RealTargetScore; the loop also ends when Complete refuses (a
+			// non-repeatable achievement already complete).
 			while(data.totalAccumulation >= RealTargetScore ())
 			{
-				Complete();
+				if (!Complete())
+					break;
 			}
 			return true;
 		}

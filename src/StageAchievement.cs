@@ -26,11 +26,11 @@ internal class StageAchievement : TargetAchievement {
             td.bestShot = a_newScore;
         }
 
-        // One high score can clear several raised targets at once. The loop only ends if Complete
-        // raises completionCount, and it returns the last Complete result.
+        // One high score can clear several raised targets at once. The loop ends when the target
+        // rises past the score or Complete refuses (a non-repeatable achievement already complete).
         if (a_newScore >= RealTargetScore()) {
-            while (a_newScore >= RealTargetScore())
-                un = base.Complete();
+            while (a_newScore >= RealTargetScore() && base.Complete())
+                un = true;
         }
         return un;
     }
