@@ -1,0 +1,132 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>What the UI and mode scenes hold, for the language, screenshot and gallery tests.</summary>
+internal static class MiscScene
+{
+    /// <summary>The UI root that panels are parked under (BKUIRoot with its camera).</summary>
+    internal static void BuildRoot()
+    {
+        GameObject root = new GameObject("UIRoot");
+        root.SetActive(false);
+        BKUIRoot bk = root.AddComponent<BKUIRoot>();
+        bk.uiRoot = root.AddComponent<UIRoot>();
+        bk.guiCam = Child<Camera>(root, "Camera");
+        bk.guiCam.gameObject.AddComponent<UICamera>();
+        root.SetActive(true);
+    }
+
+    internal static T Child<T>(GameObject parent, string name) where T : Component
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        return go.AddComponent<T>();
+    }
+
+    /// <summary>Requests the panel scenes as the loading state does, then builds each panel as its
+    /// scene holds it: a root object with its UIPanel and panel script, fields set before Awake, named
+    /// after its script unless the build names it.</summary>
+    internal static void Panels(params Func<GameObject, BKPanel>[] builds)
+    {
+        List<GameObject> objects = new List<GameObject>();
+        foreach (Func<GameObject, BKPanel> build in builds)
+        {
+            GameObject go = new GameObject("");
+            go.SetActive(false);
+            go.AddComponent<UIPanel>();
+            BKPanel panel = build(go);
+            if (go.name == "") go.name = panel.GetType().Name;
+            objects.Add(go);
+        }
+        List<string> names = objects.ConvertAll(o => o.name);
+        Singleton<JalleTix>.Instance.UIManager.RequestLoadOfPanels(names);
+        foreach (GameObject go in objects) go.SetActive(true);
+    }
+
+    /// <summary>A mode scene's object: the mode with its states, the first one entered.</summary>
+    internal static T Mode<T>(params AGameState[] states) where T : GameMode
+    {
+        GameObject go = states[0].gameObject;
+        T mode = go.AddComponent<T>();
+        mode.EntryState = states[0];
+        go.SetActive(true);
+        for (int i = 0; i < 10 && Singleton<JalleTix>.Instance.GameManager.GetCurrentGameMode<GameMode>() != mode; i++) PlayerLoop.RunFrame();
+        return mode;
+    }
+
+    internal static T State<T>(GameObject go, params string[] panels) where T : AGameState
+    {
+        T state = go.AddComponent<T>();
+        state.panelsToShow = new List<string>(panels);
+        return state;
+    }
+}
+
+public class LanguageTests : GameTest
+{
+    public LanguageTests()
+    {
+        Localization.language = "English";
+        FontManageur.ChangeFont("English");
+    }
+
+    public override void Dispose()
+    {
+        Localization.language = "English";
+        FontManageur.ChangeFont("English");
+        base.Dispose();
+    }
+
+    [Fact]
+    public void ChoosingALanguagePicksItsFontAndTextsAndIsSavedInTheProfile()
+    {
+        SettingsPanel settings = null;
+        LanguageSelectionPanel languages = null;
+        MiscScene.BuildRoot();
+        MiscScene.Panels(go =>
+        {
+            settings = go.AddComponent<SettingsPanel>();
+            settings.NoEntry = new[] { new GameObject("NoMusic"), new GameObject("NoSfx") };
+            settings.copyrightLabel = MiscScene.Child<UILabel>(go, "Copyright");
+            MiscScene.Child<UILabel>(go, "Lock").gameObject.AddComponent<UILocalize>().key = "MENU_LOCK";
+            return settings;
+        }, go =>
+        {
+            go.name = "NewLanguageSelectionPanel";
+            languages = go.AddComponent<LanguageSelectionPanel>();
+            languages.Buttons = new CarouselButton[3];
+            for (int i = 0; i < 3; i++)
+            {
+                LanguageSelectionButton button = MiscScene.Child<LanguageSelectionButton>(go, "Flag" + i);
+                button.sprite = MiscScene.Child<UISprite>(button.gameObject, "Sprite");
+                button.eventKey = "Next";
+                languages.Buttons[i] = button;
+            }
+            return languages;
+        });
+        GameObject modeObject = new GameObject("BKMenuGameMode");
+        modeObject.SetActive(false);
+        MiscScene.Mode<BKMenuGameMode>(MiscScene.State<SettingsState>(modeObject, "SettingsPanel"));
+        RunFrames(15);
+        Assert.Equal("Settings", settings.copyrightLabel.text);
+        Assert.Equal("LatinFont", settings.copyrightLabel.bitmapFont.name);
+
+        Singleton<JalleTix>.Instance.EventManager.FireEvent(BKEventType.SettingsLanguages, new BKEventParameter { strArgs = "" });
+        RunFrames(15);
+        Assert.Equal("Flag_Arabic", languages.Buttons[0].sprite.spriteName);
+        languages.Buttons[0].SendMessage("OnClick");
+        RunFrames(15);
+
+        Assert.Equal("Arabic", Localization.language);
+        Assert.Equal("ArabicFont", FontManageur.GetCurrentFont().name);
+        Assert.Equal("ArabicFont", settings.copyrightLabel.bitmapFont.name);
+        Assert.Contains("دادات", settings.copyrightLabel.text);
+        Assert.Equal("مقفل", settings.transform.Find("Lock").GetComponent<UILabel>().text);
+        Assert.False(languages.gameObject.activeSelf);
+
+        Singleton<JalleTix>.Instance.Initialize();
+        Assert.Equal("Arabic", Singleton<JalleTix>.Instance.ProfileManager.GetCurrentProfile().PreferedLanguage);
+    }
+}
