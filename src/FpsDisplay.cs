@@ -29,7 +29,7 @@ public class FpsDisplay : MonoBehaviour
 		timeleft -= Time.deltaTime;
 		// Sums each frame's instantaneous rate. With timeScale 1 and 0.02 s frames, 25 frames in a
 		// 0.5 s interval sum to 1250, averaging 50 FPS.
-		accum += Time.timeScale/Time.deltaTime;
+		accum += 1f/Time.unscaledDeltaTime;
 		++frames;
 		
 		// Interval ended - update GUI text and start new interval

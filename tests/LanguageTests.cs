@@ -130,3 +130,48 @@ public class LanguageTests : GameTest
         Assert.Equal("Arabic", Singleton<JalleTix>.Instance.ProfileManager.GetCurrentProfile().PreferedLanguage);
     }
 }
+
+public class DebugToolsTests : GameTest
+{
+    [Fact]
+    public void DebugToolsStartWithTheBootObjectAndShowTheirValues()
+    {
+        GameObject boot = Boot.BuildEntryPoint();
+        UILabel fps = MiscScene.Child<UILabel>(boot, "FpsDisplay");
+        fps.gameObject.AddComponent<FpsDisplay>();
+        boot.GetComponent<DebugSettings>().FpsDisplay = fps.gameObject;
+        GUIText build = MiscScene.Child<GUIText>(boot, "BuildDisplay");
+        build.gameObject.AddComponent<BuildDisplay>();
+        GameObject inputs = new GameObject("InputSettings");
+        inputs.transform.parent = boot.transform;
+        inputs.SetActive(false);
+        InputCamera camera = MiscScene.Child<InputCamera>(inputs, "Camera");
+        camera.startsActive = true;
+        InputAction arms = MiscScene.Child<InputAction>(camera.gameObject, "Arms");
+        arms.gesture = arms.gameObject.AddComponent<ArmsPositionGesture>();
+        inputs.AddComponent<InputSettings>();
+        inputs.SetActive(true);
+        DebugDisplay display = MiscScene.Child<UILabel>(boot, "DebugLabel").gameObject.AddComponent<DebugDisplay>();
+        display.label = display.GetComponent<UILabel>();
+        display.slider = display.gameObject.AddComponent<UISlider>();
+        MiscScene.Child<InputDebugGesture>(boot, "DebugGesture").debugDisplay = display;
+        RunFrames(3);
+        Assert.Equal("Build 1.1", build.text);
+        Assert.False(fps.gameObject.activeSelf);
+        Assert.False(DebugMgr.Instance.IsFullscreenPreviewDisplayed());
+
+        boot.GetComponent<DebugSettings>().IsDebugging = true;
+        MotionCapture.SimulatedTracker.SetRightHand(0.5f, 0.6f);
+        MotionCapture.SimulatedTracker.SetLeftHand(0.5f, 0.2f);
+        RunFrames(20);
+        Assert.StartsWith("30.00 FPS ; 1920 ; 1080", fps.text);
+        Assert.Equal("\t\tCamera_Activity : .400\n", display.label.text);
+        Assert.Equal(0.4f, display.slider.value, 3);
+
+        Time.timeScale = 0f;
+        RunFrames(10);
+        Time.timeScale = 1f;
+        RunFrames(20);
+        Assert.StartsWith("30.00 FPS", fps.text);
+    }
+}

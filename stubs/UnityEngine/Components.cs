@@ -287,7 +287,18 @@ namespace UnityEngine
     public class GUIText : Behaviour
     {
         public string text = "";
-        public Material material;
+        [NonSerialized] private Material _material;
+
+        /// <summary>The text's material: the font's own (a default one here) until one is set.</summary>
+        public Material material
+        {
+            get
+            {
+                if (_material == null) _material = new Material((Shader)null);
+                return _material;
+            }
+            set { _material = value; }
+        }
     }
 
     public class ParticleSystem : Component
