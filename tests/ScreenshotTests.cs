@@ -77,7 +77,7 @@ public class ScreenshotTests : GameTest
         Assert.Equal(Color.white, shot.GetPixel(Screen.width - 10, Screen.height - 12));
         Assert.Equal(Color.black, shot.GetPixel(Screen.width - 20, Screen.height - 12));
         Assert.False(results.screenshotPreviewMiniatures[1].transform.parent.gameObject.activeSelf);
-        Assert.Equal("You win", results.TitleLabel.text);
+        Assert.Equal(Localization.Get("GAME_HUB_WIN"), results.TitleLabel.text);
 
         results.screenshotPreviewMiniatures[0].SendMessage("OnClick");
         Assert.Same(shot, results.screenshotPreview.mainTexture);
