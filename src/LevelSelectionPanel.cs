@@ -36,12 +36,12 @@ class LevelSelectionPanel : BKMenuPanel
 
 		Init();
 		// The first button's scale tween is turned off, and its sprite colour is then read as the
-		// base colour for all buttons.
-		Buttons[0].GetComponentInChildren<TweenScale>().enabled = false;
+		// base colour for all buttons. base.Awake has parked the panel inactive, hence includeInactive.
+		Buttons[0].GetComponentInChildren<TweenScale>(true).enabled = false;
         if(playButtonTween != null)
             playButtonTween.enabled = false;
         
-        BaseBoutonColor = Buttons[0].GetComponentInChildren<UISprite>().color;
+        BaseBoutonColor = Buttons[0].GetComponentInChildren<UISprite>(true).color;
 	}
 
     void OnDisable()
