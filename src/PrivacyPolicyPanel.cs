@@ -194,15 +194,16 @@ internal class PrivacyPolicyPanel : BKMenuPanel
 	}
 
 	/// <summary>
-	/// Treats a successful TCP connection to port 80 as being online; any exception counts as
-	/// offline. The connect blocks the calling frame until it succeeds or fails.
+	/// Treats a successful TCP connection to port 80 of the host that GAME_ONLINE_HOST names (by
+	/// default a public web server) as being online; any exception counts as offline. The connect
+	/// blocks the calling frame until it succeeds or fails.
 	/// </summary>
 	public bool IsConnectedOnInternet()
 	{
 		bool result;
 		try
 		{
-			new TcpClient("www.google.com", 80).Close();
+			new TcpClient(Environment.GetEnvironmentVariable("GAME_ONLINE_HOST") ?? "www.google.com", 80).Close();
 			result = true;
 		}
 		catch (Exception)

@@ -20,7 +20,10 @@ internal class MenuScene
     };
 
     internal readonly List<string> Loaded = new List<string>();
-    internal MainMenuGameMode Mode;
+    internal BKMenuGameMode Mode;
+    /// <summary>The mode component and the panel scenes the BKMenuGameMode scene held.</summary>
+    internal Type ModeType = typeof(MainMenuGameMode);
+    internal string[] Panels = PanelScenes;
     internal TextAsset Credits = new TextAsset("[TI1]Credits\n\n[TI2]Team\n[ITM]Someone\n");
 
     /// <summary>The levels the scene's LevelSelectionData listed, in button order.</summary>
@@ -30,17 +33,13 @@ internal class MenuScene
         new Level { name = "W1L3", locked = false }, new Level { name = "BonusLevel", locked = false },
     };
 
-    /// <summary>Builds scenes this helper does not know (another mode's), if set.</summary>
-    internal Action<string> OtherScene;
-
     internal MenuScene()
     {
         SceneManager.sceneLoaded += OnLoaded;
         // The alien selection instantiates the chosen alien's background effect prefab.
         foreach (GameData.AlienType t in Enum.GetValues(typeof(GameData.AlienType)))
         {
-            GameData.AlienData a = JalleTix.Instance.GameManager.aliensData.GetAlienData(t);
-            if (a != null) a._alienBackgroundFX = new GameObject(t + "FX");
+            if (t != GameData.AlienType.None) JalleTix.Instance.GameManager.aliensData.GetAlienData(t)._alienBackgroundFX = new GameObject(t + "FX");
         }
     }
 
@@ -61,6 +60,11 @@ internal class MenuScene
     internal T Panel<T>() where T : BKPanel
     {
         return JalleTix.Instance.UIManager.GetPanelLenient<T>()[0];
+    }
+
+    internal T Panel<T>(string name) where T : BKPanel
+    {
+        return (T)JalleTix.Instance.UIManager.GetPanel(name);
     }
 
     /// <summary>Fires an event as a button with this key and argument would.</summary>
@@ -91,7 +95,6 @@ internal class MenuScene
         Loaded.Add(scene.name);
         MethodInfo build = GetType().GetMethod("Build" + scene.name, BindingFlags.NonPublic | BindingFlags.Instance);
         if (build != null) build.Invoke(this, null);
-        else if (OtherScene != null) OtherScene(scene.name);
     }
 
     // ---- scene objects ----
@@ -160,9 +163,36 @@ internal class MenuScene
         return state;
     }
 
-    private void BuildLoadingScreen()
+    internal void BuildLoadingScreen()
     {
         Add<BKLoadingScreen>(new GameObject("LoadingScreen"));
+    }
+
+    /// <summary>The project's sample motion game mode, as its scene would hold it: camera input,
+    /// the floating-text feedback, and Loading, Play, Result and Exit states.</summary>
+    internal static SampleGameMode BuildSampleGameMode()
+    {
+        GameObject go = new GameObject("SampleGameMode");
+        go.SetActive(false);
+        Add<InputSettings>(go);
+        Add<InputCamera>(Child(go, "CameraInput"));
+        FeedbackManager feedback = Add<FeedbackManager>(go);
+        GameObject texts = Child(go, "FloatingTexts");
+        Add<UIPanel>(texts);
+        feedback.uiFloatingTextManager = Add<UIFloatingTextManager>(texts);
+        Add<UIFloatingTextConfiguration>(texts);
+        SampleGameMode mode = Add<SampleGameMode>(go);
+        BKLoadingState loading = State<BKLoadingState>(go);
+        GamePlayState play = State<GamePlayState>(go);
+        ResultState result = State<ResultState>(go);
+        mode.ExitState = State<ExitState>(go);
+        mode.ExitState.GameModeName = "BKMenuGameMode";
+        mode.EntryState = loading;
+        loading.OutState = play;
+        play.OutState = result;
+        result.OutState = mode.ExitState;
+        go.SetActive(true);
+        return mode;
     }
 
     private void BuildBKMenuGameMode()
@@ -178,10 +208,10 @@ internal class MenuScene
 
         GameObject go = new GameObject("MainMenuGameMode");
         go.SetActive(false);
-        Mode = Add<MainMenuGameMode>(go);
-        Mode.LevelData = new LevelSelectionData { Levels = Levels };
+        Mode = (BKMenuGameMode)go.AddComponent(ModeType);
+        if (Mode is MainMenuGameMode) ((MainMenuGameMode)Mode).LevelData = new LevelSelectionData { Levels = Levels };
         BKLoadingState loading = State<BKLoadingState>(go);
-        loading.panelsToLoad.AddRange(PanelScenes);
+        loading.panelsToLoad.AddRange(Panels);
         BKLanguageSelectionState language = State<BKLanguageSelectionState>(go, "LanguageSelectionPanel");
         MainMenuState main = State<MainMenuState>(go, "MainMenuPanel");
         AlienSelectionState alien = State<AlienSelectionState>(go, "AlienSelectionPanel");
