@@ -71,7 +71,8 @@ public class MenuTests : GameTest
         MenuScene.Fire("Next");
         RunFrames(2);
         Assert.Equal("Ben10TutoGameMode", _scene.Loaded[_scene.Loaded.Count - 1]);
-        Assert.Equal("W1L1", JalleTix.Instance.GameManager.levelSelected.name);
+        Assert.Same(JalleTix.Instance.GameManager.currentWorld.Levels[0], JalleTix.Instance.GameManager.levelSelected);
+        Assert.Equal("AnimalFarmWorld", JalleTix.Instance.GameManager.currentWorld.name);
     }
 
     [Fact]
@@ -179,7 +180,8 @@ public class MenuTests : GameTest
         MenuScene.Click(PlayButton);
         RunFrames(2);
         Assert.Equal("Ben10GameMode", _scene.Loaded[_scene.Loaded.Count - 1]);
-        Assert.Equal("W1L1", JalleTix.Instance.GameManager.levelSelected.name);
+        Assert.Same(JalleTix.Instance.GameManager.currentWorld.Levels[0], JalleTix.Instance.GameManager.levelSelected);
+        Assert.Equal("AnimalFarmWorld", JalleTix.Instance.GameManager.currentWorld.name);
 
         string[] expected = { "W1L3", "Ben10BossGameMode", "BonusLevel", "MemoryGameMode" };
         for (int i = 0; i < expected.Length; i += 2)
