@@ -12,17 +12,6 @@ public class InputTests : GameTest
 
     private Camera _guiCam;
 
-    public InputTests()
-    {
-        MotionSkeleton.Stop();
-    }
-
-    public override void Dispose()
-    {
-        base.Dispose();
-        MotionSkeleton.Stop();
-    }
-
     private static GameObject Inactive(string name, Transform parent = null)
     {
         GameObject go = new GameObject(name);

@@ -66,19 +66,6 @@ internal static class MiscScene
 
 public class LanguageTests : GameTest
 {
-    public LanguageTests()
-    {
-        Localization.language = "English";
-        FontManageur.ChangeFont("English");
-    }
-
-    public override void Dispose()
-    {
-        Localization.language = "English";
-        FontManageur.ChangeFont("English");
-        base.Dispose();
-    }
-
     [Fact]
     public void ChoosingALanguagePicksItsFontAndTextsAndIsSavedInTheProfile()
     {

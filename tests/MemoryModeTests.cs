@@ -320,8 +320,6 @@ public class MemoryModeTests : GameTest
     public void WithNoLivesAndNoAdTheResultSavesTheBestAndShowsTheMedal()
     {
         StartMemoryMode();
-        // Start from no saved best, whatever an earlier test in this process saved.
-        Game.HighScoreManager.resetHighScore();
         List<int> lit = WatchLights();
         RunUntil(() => Id == 1);
         Touch(lit[0]);

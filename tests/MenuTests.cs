@@ -11,14 +11,6 @@ public class MenuTests : GameTest
         _scene = new MenuScene();
     }
 
-    public override void Dispose()
-    {
-        // The high-score file's path is fixed at the first use in the process, so it outlives the test's folder.
-        JalleTix.Instance.HighScoreManager.resetHighScore();
-        Localization.language = "English";
-        base.Dispose();
-    }
-
     private int State { get { return _scene.Mode.State; } }
 
     private void Boot(int frames = 20)

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using GameData;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -13,26 +12,6 @@ using Xunit;
 /// </summary>
 public class SaveTests : GameTest
 {
-    public SaveTests()
-    {
-        // HighScoreManager takes the save folder once per process (a game's never changes): point it
-        // at this test's folder before StartMenu builds the managers.
-        string path = Application.persistentDataPath + "/scores/";
-        Field("path").SetValue(null, path);
-        Field("filePath").SetValue(null, path + "highscore_scores.sav");
-    }
-
-    public override void Dispose()
-    {
-        Localization.language = "English";
-        base.Dispose();
-    }
-
-    static FieldInfo Field(string name)
-    {
-        return typeof(HighScoreManager).GetField(name, BindingFlags.NonPublic | BindingFlags.Static);
-    }
-
     static JalleTix Game { get { return Singleton<JalleTix>.Instance; } }
     static Ben10GameManager Manager { get { return Game.GameManager; } }
     static Ben10Profil Profile { get { return (Ben10Profil)Game.ProfileManager.GetCurrentProfile(); } }

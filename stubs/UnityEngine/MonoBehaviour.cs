@@ -196,6 +196,7 @@ namespace UnityEngine
                 {
                     Done = true;
                     Debug.LogException(e);
+                    if (PlayerLoop.ThrowOnScriptError) throw new ScriptException(e);
                     return;
                 }
                 if (!more)
