@@ -12,8 +12,6 @@ namespace UnityEngine
         public float length = 1f;
     }
 
-    public enum AudioVelocityUpdateMode { Auto }
-
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
@@ -46,10 +44,6 @@ namespace UnityEngine
 
         public void Pause() { _paused = true; }
 
-        public void UnPause() { _paused = false; }
-
-        public void PlayOneShot(AudioClip oneShot) { }
-
         private void Advance()
         {
             if (_destroyed)
@@ -71,7 +65,6 @@ namespace UnityEngine
     public class AudioListener : Behaviour
     {
         public static float volume = 1f;
-        public static bool pause;
     }
 
     public class Texture : Object
@@ -200,8 +193,6 @@ namespace UnityEngine
 
         public void SetTextureOffset(string propertyName, Vector2 offset) { _properties[propertyName + ".offset"] = offset; }
         public void SetTextureScale(string propertyName, Vector2 scale) { _properties[propertyName + ".scale"] = scale; }
-        public void SetColor(string propertyName, Color value) { _properties[propertyName] = value; }
-        public void SetFloat(string propertyName, float value) { _properties[propertyName] = value; }
     }
 
     public class Renderer : Component
@@ -211,7 +202,6 @@ namespace UnityEngine
         public Material sharedMaterial;
         public bool receiveShadows;
         public bool castShadows;
-        public int sortingOrder;
         public Bounds bounds;
     }
 
@@ -228,7 +218,6 @@ namespace UnityEngine
         public Sprite sprite;
         public Color color = Color.white;
         public bool flipX;
-        public bool flipY;
     }
 
     public class LineRenderer : Renderer
@@ -261,9 +250,6 @@ namespace UnityEngine
                 return b;
             }
         }
-
-        public void RecalculateBounds() { }
-        public void RecalculateNormals() { }
     }
 
     public class MeshFilter : Component
@@ -312,31 +298,19 @@ namespace UnityEngine
         public bool IsAlive(bool withChildren) { return _playing; }
     }
 
-    public enum CameraClearFlags
-    {
-        Skybox = 1,
-        SolidColor = 2,
-        Depth = 3,
-        Nothing = 4
-    }
-
     public struct Ray
     {
         public Vector3 origin;
         public Vector3 direction;
 
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-
-        public Vector3 GetPoint(float distance) { return origin + direction * distance; }
     }
 
     /// <summary>An orthographic camera over a rectangle of the world, mapping viewport and screen points to it.</summary>
     public class Camera : Behaviour
     {
         public float orthographicSize = 5f;
-        public bool orthographic = true;
         public float aspect = 16f / 9f;
-        public int cullingMask = -1;
         public float depth;
         public Color backgroundColor = Color.black;
 
@@ -372,10 +346,6 @@ namespace UnityEngine
             return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
         }
 
-        public Vector3 ScreenToWorldPoint(Vector3 p)
-        {
-            return ViewportToWorldPoint(new Vector3(p.x / Screen.width, p.y / Screen.height, p.z));
-        }
 
         public Ray ViewportPointToRay(Vector3 p)
         {
@@ -383,10 +353,6 @@ namespace UnityEngine
             return new Ray(o, transform.forward);
         }
 
-        public Ray ScreenPointToRay(Vector3 p)
-        {
-            return ViewportPointToRay(new Vector3(p.x / Screen.width, p.y / Screen.height, 0f));
-        }
     }
 
     public class RuntimeAnimatorController : Object
@@ -396,18 +362,12 @@ namespace UnityEngine
 
     public struct AnimatorStateInfo
     {
-        public int fullPathHash;
-        public float normalizedTime;
-        public float length;
-
-        public bool IsName(string name) { return fullPathHash == Animator.StringToHash(name); }
     }
 
     /// <summary>Keeps its parameters; states are not run.</summary>
     public class Animator : Behaviour
     {
         public RuntimeAnimatorController runtimeAnimatorController;
-        public float speed = 1f;
         [NonSerialized] private readonly Dictionary<string, object> _parameters = new Dictionary<string, object>();
 
         public static int StringToHash(string name) { return name == null ? 0 : name.GetHashCode(); }
@@ -416,24 +376,14 @@ namespace UnityEngine
         public bool GetBool(string name) { object v; return _parameters.TryGetValue(name, out v) && (bool)v; }
         public void SetInteger(string name, int value) { _parameters[name] = value; }
         public int GetInteger(string name) { object v; return _parameters.TryGetValue(name, out v) ? (int)v : 0; }
-        public void SetFloat(string name, float value) { _parameters[name] = value; }
-        public float GetFloat(string name) { object v; return _parameters.TryGetValue(name, out v) ? (float)v : 0f; }
         public void SetTrigger(string name) { _parameters[name] = true; }
-        public void ResetTrigger(string name) { _parameters.Remove(name); }
-        public void Play(string stateName) { _parameters["$state"] = stateName; }
         public void Rebind() { _parameters.Clear(); }
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-        {
-            object v;
-            return new AnimatorStateInfo { fullPathHash = StringToHash(_parameters.TryGetValue("$state", out v) ? (string)v : null) };
-        }
     }
 
     public class StateMachineBehaviour : ScriptableObject
     {
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
         public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
     }
 
     public enum WrapMode

@@ -41,9 +41,7 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
-        public Vector2 deltaPosition;
         public TouchPhase phase;
     }
 
@@ -69,19 +67,15 @@ namespace UnityEngine
         private static readonly List<KeyValuePair<KeyCode, bool>> _pending = new List<KeyValuePair<KeyCode, bool>>();
         private static List<Touch> _touches = new List<Touch>();
         private static List<Touch> _pendingTouches;
-        private static List<AccelerationEvent> _acceleration = new List<AccelerationEvent>();
-        private static List<AccelerationEvent> _pendingAcceleration = new List<AccelerationEvent>();
-        private static string _pendingString = "";
 
         public static Vector3 mousePosition = Vector3.zero;
         public static readonly Gyroscope gyro = new Gyroscope();
-        public static string inputString { get; private set; }
+        /// <summary>No text is typed here.</summary>
+        public static string inputString { get { return ""; } }
 
         public static bool GetKey(KeyCode key) { return _held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return _down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return _up.Contains(key); }
-        public static bool anyKey { get { return _held.Count > 0; } }
-        public static bool anyKeyDown { get { return _down.Count > 0; } }
 
         public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
@@ -102,7 +96,8 @@ namespace UnityEngine
         public static Touch GetTouch(int index) { return _touches[index]; }
         public static Touch[] touches { get { return _touches.ToArray(); } }
 
-        public static AccelerationEvent[] accelerationEvents { get { return _acceleration.ToArray(); } }
+        /// <summary>No accelerometer here: no samples.</summary>
+        public static AccelerationEvent[] accelerationEvents { get { return new AccelerationEvent[0]; } }
 
         /// <summary>Stand-in only: presses (true) or releases (false) a key or mouse button from the next frame.</summary>
         public static void SimulateKey(KeyCode key, bool pressed) { _pending.Add(new KeyValuePair<KeyCode, bool>(key, pressed)); }
@@ -110,14 +105,7 @@ namespace UnityEngine
         /// <summary>Stand-in only: the touches seen from the next frame.</summary>
         public static void SimulateTouches(params Touch[] touches) { _pendingTouches = touches.ToList(); }
 
-        /// <summary>Stand-in only: the text typed in the next frame.</summary>
-        public static void SimulateString(string text) { _pendingString = text; }
 
-        /// <summary>Stand-in only: an acceleration sample seen in the next frame.</summary>
-        public static void SimulateAcceleration(Vector3 acceleration)
-        {
-            _pendingAcceleration.Add(new AccelerationEvent { acceleration = acceleration, deltaTime = Time.Step });
-        }
 
         internal static void BeginFrame()
         {
@@ -134,10 +122,6 @@ namespace UnityEngine
                 _touches = _pendingTouches;
                 _pendingTouches = null;
             }
-            inputString = _pendingString;
-            _pendingString = "";
-            _acceleration = _pendingAcceleration;
-            _pendingAcceleration = new List<AccelerationEvent>();
         }
 
         internal static void ResetAll()
@@ -148,9 +132,6 @@ namespace UnityEngine
             _pending.Clear();
             _touches = new List<Touch>();
             _pendingTouches = null;
-            _acceleration.Clear();
-            _pendingAcceleration.Clear();
-            inputString = "";
             mousePosition = Vector3.zero;
             gyro.enabled = false;
             gyro.attitude = Quaternion.identity;

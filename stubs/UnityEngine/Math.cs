@@ -238,7 +238,6 @@ namespace UnityEngine
             float m = (float)Math.Sqrt(Dot(r, r));
             return m > 0f ? new Quaternion(r.x / m, r.y / m, r.z / m, r.w / m) : identity;
         }
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t) { return Lerp(a, b, t); }
 
         public static Quaternion LookRotation(Vector3 forward, Vector3 up)
         {
@@ -314,10 +313,6 @@ namespace UnityEngine
         public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
         public static Color yellow { get { return new Color(1f, 0.92156863f, 0.015686275f, 1f); } }
         public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-        public static Color gray { get { return grey; } }
-        public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
-        public static Color cyan { get { return new Color(0f, 1f, 1f, 1f); } }
-        public static Color magenta { get { return new Color(1f, 0f, 1f, 1f); } }
 
         public static Color Lerp(Color x, Color y, float t)
         {
@@ -423,10 +418,6 @@ namespace UnityEngine
             Vector3 lo = min, hi = max;
             return p.x >= lo.x && p.x <= hi.x && p.y >= lo.y && p.y <= hi.y && p.z >= lo.z && p.z <= hi.z;
         }
-        public bool Intersects(Bounds o)
-        {
-            return min.x <= o.max.x && max.x >= o.min.x && min.y <= o.max.y && max.y >= o.min.y && min.z <= o.max.z && max.z >= o.min.z;
-        }
         public void Encapsulate(Vector3 p)
         {
             Vector3 lo = Vector3.Min(min, p), hi = Vector3.Max(max, p);
@@ -475,11 +466,6 @@ namespace UnityEngine
                                m10 * p.x + m11 * p.y + m12 * p.z + m13,
                                m20 * p.x + m21 * p.y + m22 * p.z + m23);
         }
-        public Vector3 MultiplyPoint3x4(Vector3 p) { return MultiplyPoint(p); }
-        public Vector3 MultiplyVector(Vector3 v)
-        {
-            return new Vector3(m00 * v.x + m01 * v.y + m02 * v.z, m10 * v.x + m11 * v.y + m12 * v.z, m20 * v.x + m21 * v.y + m22 * v.z);
-        }
     }
 
     public static class Mathf
@@ -507,7 +493,6 @@ namespace UnityEngine
         public static float Log(float f) { return (float)Math.Log(f); }
         public static float Log10(float f) { return (float)Math.Log10(f); }
         public static float Floor(float f) { return (float)Math.Floor(f); }
-        public static float Ceil(float f) { return (float)Math.Ceiling(f); }
         public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
         public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
@@ -542,10 +527,6 @@ namespace UnityEngine
         {
             if (Abs(target - current) <= maxDelta) return target;
             return current + Sign(target - current) * maxDelta;
-        }
-        public static bool Approximately(float a, float b)
-        {
-            return Abs(b - a) < Max(1E-06f * Max(Abs(a), Abs(b)), Epsilon * 8f);
         }
         public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
         {
@@ -583,8 +564,6 @@ namespace UnityEngine
     {
         // Seeded so that runs repeat; a test may reseed with InitState.
         private static System.Random _random = new System.Random(12345);
-
-        public static void InitState(int seed) { _random = new System.Random(seed); }
 
         public static float value { get { return (float)_random.NextDouble(); } }
 
@@ -656,11 +635,6 @@ namespace UnityEngine
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
             return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
-        }
-
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            return Linear(timeStart, valueStart, timeEnd, valueEnd);
         }
     }
 }

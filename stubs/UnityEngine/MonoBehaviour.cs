@@ -17,10 +17,7 @@ namespace UnityEngine
         {
             internal string Method;
             internal float Due;
-            internal float Rate;
         }
-
-        public bool useGUILayout = true;
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -67,12 +64,7 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time)
         {
-            _invokes.Add(new InvokeEntry { Method = methodName, Due = Time.time + time, Rate = -1f });
-        }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            _invokes.Add(new InvokeEntry { Method = methodName, Due = Time.time + time, Rate = repeatRate });
+            _invokes.Add(new InvokeEntry { Method = methodName, Due = Time.time + time });
         }
 
         public void CancelInvoke() { _invokes.Clear(); }
@@ -90,8 +82,7 @@ namespace UnityEngine
             foreach (InvokeEntry entry in _invokes.ToList())
             {
                 if (!_invokes.Contains(entry) || entry.Due > Time.time) continue;
-                if (entry.Rate > 0f) entry.Due += entry.Rate;
-                else _invokes.Remove(entry);
+                _invokes.Remove(entry);
                 PlayerLoop.Call(this, entry.Method, null);
             }
         }

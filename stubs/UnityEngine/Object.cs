@@ -36,7 +36,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { if (IsAlive(obj)) PlayerLoop.QueueDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { if (IsAlive(obj)) PlayerLoop.DestroyNow(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -138,8 +137,6 @@ namespace UnityEngine
                 PlayerLoop.OnEnabledChanged(this);
             }
         }
-
-        public bool isActiveAndEnabled { get { return _enabled && _gameObject != null && _gameObject.activeInHierarchy; } }
     }
 
     public class ScriptableObject : Object

@@ -21,7 +21,6 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float unscaledTime { get; internal set; }
         public static float realtimeSinceStartup { get { return unscaledTime; } }
-        public static float timeSinceLevelLoad { get { return time - PlayerLoop.LevelLoadTime; } }
         public static int frameCount { get; internal set; }
     }
 
@@ -30,7 +29,6 @@ namespace UnityEngine
         private static readonly List<GameObject> _objects = new List<GameObject>();
         private static readonly List<KeyValuePair<Object, float>> _destroyQueue = new List<KeyValuePair<Object, float>>();
         private static readonly Dictionary<string, MethodInfo> _methods = new Dictionary<string, MethodInfo>();
-        internal static float LevelLoadTime;
 
         /// <summary>Set by Application.Quit; host/ ends its loop when it is.</summary>
         public static bool QuitRequested { get; internal set; }
@@ -206,7 +204,6 @@ namespace UnityEngine
             {
                 if (!g._destroyed && g.transform._parent == null && !g._keptOnLoad) DestroyNow(g);
             }
-            LevelLoadTime = Time.time;
         }
 
         /// <summary>Stand-in only: destroys every object and resets time, input and scenes, so that a

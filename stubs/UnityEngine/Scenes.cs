@@ -16,7 +16,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public bool IsValid() { return name != null; }
     }
 
     public static class SceneManager
@@ -29,11 +28,8 @@ namespace UnityEngine.SceneManagement
         }
 
         private static readonly List<Pending> _pending = new List<Pending>();
-        private static Scene _active;
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
-
-        public static Scene GetActiveScene() { return _active; }
 
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
 
@@ -59,11 +55,7 @@ namespace UnityEngine.SceneManagement
             foreach (Pending p in loads)
             {
                 Debug.Log("[Scene] load " + p.Name + " (" + p.Mode + ")");
-                if (p.Mode == LoadSceneMode.Single)
-                {
-                    PlayerLoop.DestroySceneObjects();
-                    _active = new Scene { name = p.Name };
-                }
+                if (p.Mode == LoadSceneMode.Single) PlayerLoop.DestroySceneObjects();
                 if (sceneLoaded != null) sceneLoaded(new Scene { name = p.Name }, p.Mode);
                 if (p.Operation != null) p.Operation.Complete();
             }
@@ -72,7 +64,6 @@ namespace UnityEngine.SceneManagement
         internal static void ResetAll()
         {
             _pending.Clear();
-            _active = new Scene();
             sceneLoaded = null;
         }
     }
@@ -84,7 +75,6 @@ namespace UnityEngine
     {
         public bool isDone { get; private set; }
         public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation = true;
 
         internal void Complete() { isDone = true; }
     }

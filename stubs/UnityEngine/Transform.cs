@@ -40,8 +40,6 @@ namespace UnityEngine
 
         public Transform GetChild(int index) { return _children[index]; }
 
-        public int GetSiblingIndex() { return _parent != null ? _parent._children.IndexOf(this) : 0; }
-
         public void SetParent(Transform p) { SetParent(p, true); }
 
         public void SetParent(Transform p, bool worldPositionStays)
@@ -186,14 +184,6 @@ namespace UnityEngine
                 current = next;
             }
             return current;
-        }
-
-        public Transform FindChild(string n) { return Find(n); }
-
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t._parent) if (t == p) return true;
-            return false;
         }
 
         public IEnumerator GetEnumerator() { return new List<Transform>(_children).GetEnumerator(); }
