@@ -55,6 +55,7 @@ internal class Ben10TutorialState : AGameState
 		_scriptedLevel.Init();
 
 		_gm.AlienController.Init(GameData.AlienType.None);
+		_tutoPanel = Singleton<JalleTix>.Instance.UIManager.GetPanel<TutoBkPanel>()[0];
 	}
 
 	internal override int Manage ()

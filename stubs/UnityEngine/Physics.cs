@@ -129,15 +129,17 @@ namespace UnityEngine
             foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>()) body.Step(dt);
 
             Collider2D[] colliders = Object.FindObjectsOfType<Collider2D>();
+            Rigidbody2D[] attached = colliders.Select(c => c.attachedRigidbody).ToArray();
+            Rect[] rects = colliders.Select(c => c.WorldRect()).ToArray();
             HashSet<Tuple<Collider2D, Collider2D>> now = new HashSet<Tuple<Collider2D, Collider2D>>();
             for (int i = 0; i < colliders.Length; i++)
             {
                 for (int j = i + 1; j < colliders.Length; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    if (a.attachedRigidbody == null && b.attachedRigidbody == null) continue;
-                    if (a.attachedRigidbody != null && a.attachedRigidbody == b.attachedRigidbody) continue;
-                    if (!Overlaps(a.WorldRect(), b.WorldRect())) continue;
+                    if (attached[i] == null && attached[j] == null) continue;
+                    if (attached[i] != null && attached[i] == attached[j]) continue;
+                    if (!Overlaps(rects[i], rects[j])) continue;
                     Tuple<Collider2D, Collider2D> pair = Tuple.Create(a, b);
                     now.Add(pair);
                     if (_touching.Contains(pair)) continue;
