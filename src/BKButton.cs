@@ -298,10 +298,8 @@ public class BKButton : BKAEventButton
 						{
 							if (isIgnoringTimescale)
 							{
-							    // Dividing by timeScale gives real time, so charging keeps its
-							    // speed in slow motion. A timeScale of 0 makes this division blow
-							    // up.
-							    _rumbleTimeElapsed += Time.deltaTime/Time.timeScale;
+							    // Real time, so charging keeps its speed in slow motion and pause.
+							    _rumbleTimeElapsed += Time.unscaledDeltaTime;
 							}
 							else
 							{
@@ -341,7 +339,7 @@ public class BKButton : BKAEventButton
                         {
 							if (isIgnoringTimescale)
 							{
-							    _charge += (Time.deltaTime/Time.timeScale) * _chargeRate;
+							    _charge += Time.unscaledDeltaTime * _chargeRate;
 							}
 							else
 							{
@@ -377,7 +375,7 @@ public class BKButton : BKAEventButton
 							if (isIgnoringTimescale)
 							{
                             	// Discharge uses _chargeRate. _dischargeRate is never read.
-                            	_charge -= (Time.deltaTime/Time.timeScale) * _chargeRate;
+                            	_charge -= Time.unscaledDeltaTime * _chargeRate;
 							}
 							else
 							{

@@ -53,6 +53,7 @@ internal class Ben10ResultsState : AGameState
 		#endregion
 		_profil.Save();
 		Singleton<JalleTix>.Instance.ScoreManager.AddNewScoreForGameMode<BaseScoreData>(Ben10GameMode.Ben10ScoreKey, currentPi, gm.scoreData);
+		Singleton<JalleTix>.Instance.ScoreManager.Save();
 		// Stars are derived from the final score via the level's own thresholds, then stored with
 		// the score as the level's high score.
 		int newStar = _gameManageur.levelSelected.getStar(gm.scoreData.score);

@@ -61,6 +61,7 @@ public class ActionModeTests : GameTest
         MobController first = Mobs(EMobState.Run).First();
         Vector3 spot = Mode.PlatFormsManagerRef.GetNextSpawningPlatform(first.spawnSport).SpawnTransform.position;
         Assert.InRange(Vector3.Distance(spot, first.transform.position), 0f, 0.2f);
+        Assert.Same(GameObject.FindGameObjectWithTag("Scene").transform, first.transform.parent);
         Assert.InRange(int.Parse(ActionScene.Hud.MonsterCountLabel.text), (int)level.Waves[0].WaveTime - 3, (int)level.Waves[0].WaveTime - 1);
 
         Assert.True(RunUntil(() => Health < 100));
@@ -85,6 +86,7 @@ public class ActionModeTests : GameTest
 
         Assert.True(RunUntil(() => Mode.State == 4, Fight));
         Assert.Equal(2, waves);
+        Assert.NotEmpty(Mode.screenshotList);
         Assert.Equal(new[] { 2, 2017, 2, 2017, 2, 14, 4 }, _states.SkipWhile(s => s != 2).ToArray());
         WaveManagerNew.OnWaveBegan -= began;
         MobController.OnTriggerCollision -= escaping;
@@ -154,18 +156,152 @@ public class ActionModeTests : GameTest
     }
 
     [Fact]
-    public void Explore()
+    public void ABossAttacksLosesFiftyAHitAndItsDeathWinsTheLevel()
     {
-        ActionScene.Boot("W1L1", "Ben10TutoGameMode");
+        int projectiles = 0, bombs = 0, minions = 0;
+        Action<Projectile> shot = p => projectiles++;
+        Action<BombProjectile> bomb = b => bombs++;
+        Action<MobController> minion = m => minions++;
+        Projectile.OnTriggerCollision += shot;
+        BombProjectile.OnSmashed += bomb;
+        MobController.OnTriggerCollision += minion;
+        ActionScene.Boot("W1L3");
         ActionScene.RestHands();
-        ScriptedLevel sl = null;
-        for (int i = 0; i < 1500; i++)
+        Assert.True(RunUntil(() => Mode.State == 5));
+        IAController boss = GameObject.FindGameObjectWithTag("Boss").GetComponent<IAController>();
+        Assert.Equal(GameObject.FindGameObjectWithTag("BossSpot").transform.position, boss.transform.position);
+        Assert.True(RunUntil(() => ActionScene.MovePanel.gameObject.activeSelf));
+        MotionCapture.SimulatedTracker.SetRightHand(0.2f, 0.5f);
+        MotionCapture.SimulatedTracker.SetLeftHand(0.2f, 0.2f);
+        Assert.True(RunUntil(() => Mode.State == 6, limit: 100));
+        ActionScene.RestHands();
+
+        Assert.True(RunUntil(() => boss.State == EIAState.Recover, () =>
         {
-            if (Mode != null && Mode.State == 8) Fight();
-            RunFrames(1);
-            if (Mode == null) continue;
-            if (sl == null) sl = Object.FindObjectOfType<ScriptedLevel>();
-            if (i % 30 == 0) Console.WriteLine(i + " st=" + Mode.State + " tuto=" + (sl == null ? "-" : sl.TutoState.ToString()) + " ts=" + Time.timeScale + " pow=" + Mode.power + " hp=" + Health + " mobs=" + string.Join(",", Mobs(EMobState.Run, EMobState.Idle).Select(m => m.Type + "@" + m.transform.position.x.ToString("0.0"))) + " traps=" + Object.FindObjectsOfType<Traps>().Length);
-        }
+            BombProjectile b = Object.FindObjectOfType<BombProjectile>();
+            if (bombs == 0 && b != null && b.transform.position.y < -0.5f) ActionScene.Reach(b.transform.position); else ActionScene.RestHands();
+        }));
+        Assert.True(projectiles > 0 && bombs > 0 && minions > 0);
+        Assert.Equal(100 - 10 * (projectiles + bombs + minions), Health);
+
+        Assert.True(RunUntil(() => boss.GetComponent<HitPointsHandler>()._currentHitPoints < 150, () => ActionScene.Reach(boss.transform.position), 60));
+        Assert.Equal(100, boss.GetComponent<HitPointsHandler>()._currentHitPoints);
+        Assert.Equal(100f / 150f, ActionScene.BossHud.BossHealthBar.fillAmount, 3);
+
+        Assert.True(RunUntil(() => Mode.State == 4, () => { if (boss.State == EIAState.Recover) ActionScene.Reach(boss.transform.position); else ActionScene.RestHands(); }));
+        Assert.Equal(new[] { 6, 7, 4 }, _states.SkipWhile(s => s != 6).ToArray());
+        Assert.False(Mode.lose);
+        Assert.Equal(EIAState.Die, boss.State);
+        Assert.True(new HighScoreManager().getHighScore("W1L3") >= Mode.ValuesManager.BossScore);
+        AlienData next = JalleTix.Instance.GameManager.aliensData.GetAlienData(AlienType.DiamondHead);
+        Assert.True(RunUntil(() => !next.IsLocked, limit: 30));
+        next.IsLocked = true;
+        new DefaultProfileManager();
+        Assert.False(next.IsLocked);
+        Projectile.OnTriggerCollision -= shot;
+        BombProjectile.OnSmashed -= bomb;
+        MobController.OnTriggerCollision -= minion;
+    }
+
+    [Fact]
+    public void ResultsSaveStarsScoresAndUnlocksAndTheirButtonsRequestModes()
+    {
+        ActionScene.Boot("W2L1");
+        Ben10GameManager gm = JalleTix.Instance.GameManager;
+        Assert.True(RunUntil(() => Mode.scoreData.score >= 3000, Fight));
+        ActionScene.RestHands();
+        Assert.True(RunUntil(() => Mode.State == 4));
+        Assert.True(Mode.lose);
+        float score = Mode.scoreData.score;
+        int stars = gm.levelSelected.getStar(score);
+        Assert.True(stars >= 2);
+        Assert.True(RunUntil(() => !string.IsNullOrEmpty(ActionScene.Results.TitleLabel.text), limit: 30));
+        Assert.Equal(Localization.Get("GAME_HUB_LOOSE"), ActionScene.Results.TitleLabel.text);
+        Assert.Equal(string.Format("{0:n0}", score), ActionScene.Results.ScoreLabel.text);
+
+        HighScoreManager saved = new HighScoreManager();
+        Assert.Equal(score, saved.getHighScore("W2L1"));
+        Assert.Equal(stars, saved.getStarForLvl("W2L1"));
+        RunFrames(5);
+        ScoreManager history = new ScoreManager(5);
+        history.Load();
+        RunFrames(5);
+        Assert.Contains(history.GetScoresForGameMode<BaseScoreData>(0, "", 0), s => s.score == score);
+        gm.SetLevelLock("W2L2", true);
+        new DefaultProfileManager();
+        Assert.False(gm.lockedLevels.First(l => l.name == "W2L2").locked);
+
+        JalleTix.Instance.EventManager.FireEvent(BKEventType.QuitGame);
+        Assert.Equal("BKMenuGameMode", Mode.ExitState.GameModeName);
+        JalleTix.Instance.EventManager.FireEvent(BKEventType.PlayAgain);
+        Assert.Equal("Ben10GameMode", Mode.ExitState.GameModeName);
+        JalleTix.Instance.EventManager.FireEvent(BKEventType.Continue);
+        RunFrames(3);
+        Assert.Equal("Ben10GameMode", gm.GetCurrentGameModeName());
+        Assert.Equal("W2L2", gm.levelSelected.name);
+    }
+
+    [Fact]
+    public void AMonsterPunchedOutOnItsPlatformFreesItsSpot()
+    {
+        ActionScene.Boot("W1L1");
+        ActionScene.RestHands();
+        MobController monster = null;
+        Assert.True(RunUntil(() => (monster = Mobs(EMobState.Run).FirstOrDefault(m => m.Type == EMobType.Monster)) != null, Fight));
+        ESpot spot = monster.spawnSport;
+        Assert.True(RunUntil(() => monster.currentState == EMobState.Ejected, () => ActionScene.Reach(monster.transform.position), 60));
+        Assert.True(RunUntil(() => Mobs(EMobState.Run).Any(m => m.spawnSport == spot && m != monster), Fight, 600));
+    }
+
+    [Fact]
+    public void APausedGameResumesWithThePausePanelsMotionButton()
+    {
+        ActionScene.Boot("W1L1");
+        ActionScene.RestHands();
+        Assert.True(RunUntil(() => Mode.State == 2));
+        JalleTix.Instance.EventManager.FireEvent(BKEventType.TogglePause);
+        Assert.True(Mode.isInPause);
+        Assert.Equal(0f, Time.timeScale);
+        Vector3 button = ActionScene.ResumeButton.transform.position;
+        float start = Time.unscaledTime;
+        Assert.True(RunUntil(() => !Mode.isInPause, () => ActionScene.Reach(button), 90));
+        Assert.InRange(Time.unscaledTime - start, 1f, 2f);
+        Assert.Equal(Mode.timeScale, Time.timeScale);
+    }
+
+    [Fact]
+    public void WithAnAdLoadedTheReviveRestartsTheWave()
+    {
+        GoogleMobileAds.Common.StandInAdClient.SimulateNextLoadSucceeds();
+        ActionScene.Boot("W1L1");
+        ActionScene.RestHands();
+        Assert.True(RunUntil(() => Mode.State == 3));
+        Assert.Equal(0, Health);
+        Assert.Equal(0f, Time.timeScale);
+        int wave = Mode.WaveManagerRef.currentWaveIndex + 1;
+        JalleTix.Instance.EventManager.FireEvent(BKEventType.ConfirmAds);
+        Assert.True(RunUntil(() => Mode.State == 2, limit: 60));
+        Assert.Equal(new[] { 3, 2000, 2 }, _states.SkipWhile(s => s != 3).ToArray());
+        Assert.Equal(100, Health);
+        Assert.False(Mode.lose);
+        Assert.Equal(wave, Mode.WaveManagerRef.currentWaveIndex);
+        Assert.Equal(JalleTix.Instance.GameManager.levelSelected.Waves[wave].WaveTime, Mode.WaveManagerRef.waveTimer);
+        Assert.Equal(Mode.timeScale, Time.timeScale);
+    }
+
+    [Fact]
+    public void ThePunchAnimationPlaysAndItsEndReturnsTheCharacterToIdle()
+    {
+        ActionScene.Boot("W1L1");
+        ActionScene.RestHands();
+        Assert.True(RunUntil(() => Mode.State == 2));
+        CharacterCustomAnimator animator = Mode.AlienController.GetComponent<CharacterCustomAnimator>();
+        Assert.Equal(ECharacterState.Idle, animator.previousAnim.CharacterState);
+        Assert.True(RunUntil(() => animator.previousAnim.CharacterState != ECharacterState.Idle, Fight));
+        Assert.Contains(animator.previousAnim.CharacterState, new[] { ECharacterState.FightHigh, ECharacterState.FightLow });
+        ActionScene.RestHands();
+        float start = Time.time;
+        Assert.True(RunUntil(() => animator.previousAnim.CharacterState == ECharacterState.Idle, limit: 60));
+        Assert.InRange(Time.time - start, 0.4f - Time.deltaTime, 0.4f + Time.deltaTime);
     }
 }

@@ -13,11 +13,13 @@ using UnityEngine.SceneManagement;
 /// </summary>
 internal static class ActionScene
 {
-    internal static readonly string[] Panels = { "PlayPanel", "PausePanel", "HomeConfirmationPanel", "NewEndgameAdScreen", "ResultPanel", "CalibrationPanel", "TutoPanel", "BossIntroPanel", "MoveLeftBossPanel" };
+    internal static readonly string[] Panels = { "PlayPanel", "PausePanel", "HomeConfirmationPanel", "NewEndgameAdScreen", "ResultPanel", "CalibrationPanel", "TutoPanel", "BossIntroPanel", "MoveLeftBossPanel", "BossPlayPanel" };
 
     internal static Camera Cam;
     internal static MoveLeftBossPanel MovePanel;
     internal static PlayPanel Hud;
+    internal static BossPlayPanel BossHud;
+    internal static BKButton ResumeButton;
     internal static ResultPanel Results;
     internal static GameObject WarningPrefab;
 
@@ -209,8 +211,7 @@ internal static class ActionScene
         waves.SetActive(false);
         waves.transform.SetParent(scene.transform, false);
         PlatformsManager platforms = Add<PlatformsManager>(waves);
-        PlatformController[] spots = { Platform(scene, 1f, 0.5f, ESide.Right), Platform(scene, -1f, 0.5f, ESide.Left), Platform(scene, 1f, -0.5f, ESide.Right), Platform(scene, -1f, -0.5f, ESide.Left), Platform(scene, 1.2f, 0f, ESide.Right) };
-        spots[4].relevantRule = ERule.Special;
+        PlatformController[] spots = { Platform(scene, 1f, 0.5f, ESide.Right), Platform(scene, -1f, 0.5f, ESide.Left), Platform(scene, 1f, -0.5f, ESide.Right), Platform(scene, -1f, -0.5f, ESide.Left), Platform(scene, 1.2f, 0f, ESide.None) };
         Set(platforms, "platforms", spots);
         Set(platforms, "_groundPlatform", Child<SpriteRenderer>(waves, "Ground"));
         WaveManagerNew waveManager = Add<WaveManagerNew>(waves);
@@ -268,10 +269,10 @@ internal static class ActionScene
         State<Ben10TutorialState>(modeGo, resultTuto, "PlayPanel");
         State<ResultTutoBossState>(modeGo, null);
         Bn10BossFightEndState bossEnd = State<Bn10BossFightEndState>(modeGo, results);
-        Ben10BossFightState fight = State<Ben10BossFightState>(modeGo, bossEnd);
+        Ben10BossFightState fight = State<Ben10BossFightState>(modeGo, bossEnd, "BossPlayPanel");
         fight.LightningEffect = Fx(prefabs, "Lightning");
         fight.bossExplosion = Fx(prefabs, "BossExplosion");
-        State<Ben10BossFightStartState>(modeGo, fight);
+        State<Ben10BossFightStartState>(modeGo, fight, "BossPlayPanel");
         loading.OutState = intro;
         mode.EntryState = loading;
         mode.ExitState = Add<ExitState>(modeGo);
@@ -308,11 +309,11 @@ internal static class ActionScene
         Transform target = Node(scene, "Target", x, y).transform;
         GameObject go = new GameObject("Platform");
         go.SetActive(false);
-        go.transform.SetParent(scene.transform, false);
+        go.transform.SetParent(side == ESide.None ? target : scene.transform, false);
         PlatformController platform = Add<PlatformController>(go);
         Add<SpriteRenderer>(go);
         Add<EdgeCollider2D>(go).points = new[] { new Vector2(-0.8f, 0f), new Vector2(0.8f, 0f) };
-        platform.relevantRule = y > 0 ? ERule.UpperPlatform : ERule.LowerPlatform;
+        platform.relevantRule = side == ESide.None ? ERule.Special : y > 0 ? ERule.UpperPlatform : ERule.LowerPlatform;
         platform.TargetTransform = target;
         platform.SpawnTransform = Node(go, "Spawn").transform;
         platform.JumperTransform = Node(go, "Jumper").transform;
@@ -358,6 +359,10 @@ internal static class ActionScene
         Set(alien, "_projectile", punch);
         Set(alien, "_FXHitMinion", Fx(prefabs, "FXHitMinion"));
         Set(alien, "_FXHitBoss", Fx(prefabs, "FXHitBoss"));
+        Spine.Unity.SkeletonDataAsset skeleton = ScriptableObject.CreateInstance<Spine.Unity.SkeletonDataAsset>();
+        skeleton.animationDurations.Add(new Spine.Unity.SkeletonDataAsset.AnimationDuration { name = "FightHigh", duration = 0.4f });
+        skeleton.animationDurations.Add(new Spine.Unity.SkeletonDataAsset.AnimationDuration { name = "FightLow", duration = 0.4f });
+        Set(alien, "_skeletonDataAsset", skeleton);
     }
 
     private static MobController Mob(GameObject prefabs, EMobType type, int health)
@@ -400,12 +405,12 @@ internal static class ActionScene
         IAController boss = Child<IAController>(prefabs, "Boss");
         boss.gameObject.tag = "Boss";
         Box(boss.gameObject, 0.4f, 0.4f, false);
-        Add<HitPointsHandler>(boss.gameObject);
-        Add<Spine.Unity.SkeletonAnimator>(boss.gameObject);
-        Add<Animator>(boss.gameObject);
+        Set(boss, "_hitPointsHandler", Add<HitPointsHandler>(boss.gameObject));
+        Set(boss, "_skeletonAnimatorRef", Add<Spine.Unity.SkeletonAnimator>(boss.gameObject));
+        Set(boss, "_animatorRef", Add<Animator>(boss.gameObject));
         Set(boss, "_projectileSpot", Node(boss.gameObject, "ProjectileSpot").transform);
-        boss._bombprojectileMinFrequency = 2f;
-        boss._bombprojectileMaxFrequency = 2f;
+        boss._bombprojectileMinFrequency = 1f;
+        boss._bombprojectileMaxFrequency = 1f;
         return boss;
     }
 
@@ -438,6 +443,12 @@ internal static class ActionScene
                 break;
             case "PausePanel":
                 Add<PausePanel>(go).lockedButton = new UISprite[0];
+                ResumeButton = Child<BKButton>(go, "Resume", 0.5f, 0.5f);
+                ResumeButton.gameObject.SetActive(false);
+                ResumeButton.behaviour = BKButton.EButtonBehaviour.RumbleOnly;
+                ResumeButton.eventKey = BKEventType.TogglePause.ToString();
+                Add<BoxCollider>(ResumeButton.gameObject).size = new Vector3(0.3f, 0.3f, 0f);
+                ResumeButton.gameObject.SetActive(true);
                 break;
             case "HomeConfirmationPanel":
                 Add<HomeConfirmationPanel>(go).label = Child<UILabel>(go, "Label");
@@ -458,6 +469,8 @@ internal static class ActionScene
                 Results.starScore = new[] { Star(go), Star(go), Star(go) };
                 Results.btNext = new GameObject("Next");
                 Results.unlockAlienPopUp = Child<UnlockAlienPopUp>(go, "Unlock");
+                Results.unlockAlienPopUp.alienName = Child<UILabel>(go, "AlienName");
+                Results.unlockAlienPopUp.alienIcon = Child<UISprite>(go, "AlienIcon");
                 break;
             case "CalibrationPanel":
                 BKCalibrationPanel calibration = Add<BKCalibrationPanel>(go);
@@ -476,6 +489,15 @@ internal static class ActionScene
                 intro.FirstAnim.runtimeAnimatorController = new RuntimeAnimatorController();
                 intro.SecondAnim = Child<Animator>(go, "Second");
                 intro.SecondAnim.runtimeAnimatorController = new RuntimeAnimatorController();
+                break;
+            case "BossPlayPanel":
+                BossHud = Add<BossPlayPanel>(go);
+                BossHud.HealthBar = Child<UISprite>(go, "Health");
+                BossHud.BossHealthBar = Child<UISprite>(go, "BossHealth");
+                Set(BossHud, "_alienIcon", Child<UISprite>(go, "Icon"));
+                Set(BossHud, "_bossIcon", Child<UISprite>(go, "BossIcon"));
+                Set(BossHud, "_healthAnimator", Child<Animator>(go, "HealthAnim"));
+                Set(BossHud, "_bossHealthAnimator", Child<Animator>(go, "BossHealthAnim"));
                 break;
             case "MoveLeftBossPanel":
                 MovePanel = Add<MoveLeftBossPanel>(go);

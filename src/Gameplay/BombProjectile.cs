@@ -48,6 +48,7 @@ namespace Gameplay
 
         internal override void Init()
         {
+            base.Init();
             base.gameObject.SetActive(false);
             base.transform.SetParent(WaveManagerNew.sceneRef);
             if (!_rigidbody)

@@ -375,7 +375,9 @@ namespace Gameplay
 
 			if (State == GameData.EIAState.Recover)
 			{
-				ChangeState(GameData.EIAState.Hit);
+				// Not through ChangeState: its Hit event would make the fight deal this damage again.
+				_animatorRef.SetTrigger("hit");
+				State = GameData.EIAState.Hit;
 			}
 
 

@@ -454,7 +454,10 @@ namespace Gameplay
                 }
             }
 
-            if (currentState == GameData.EMobState.Run || currentState == GameData.EMobState.Idle)
+            // A monster is Slapped by the blow that kills it; where it was before tells whether it
+            // leaves its platform.
+            GameData.EMobState platformState = currentState == GameData.EMobState.Slapped ? interruptedState : currentState;
+            if (platformState == GameData.EMobState.Run || platformState == GameData.EMobState.Idle)
             {
                 if (OnMobLeftPlatform != null)
                 {

@@ -148,6 +148,10 @@ namespace Gameplay
             }
 
 
+            // Set before the spawners build their pools, which parent each mob to it. This throws
+            // if the scene has no object tagged "Scene".
+            sceneRef = GameObject.FindGameObjectWithTag("Scene").transform;
+
             //spaneur
 
             if (minionSpaneur == null)
@@ -174,12 +178,6 @@ namespace Gameplay
                 trapSpaneur = new TrapSpawner();
                 trapSpaneur.Init(_currentWorld);
             }
-
-
-            // This throws if the scene has no object tagged "Scene".
-            sceneRef = GameObject.FindGameObjectWithTag("Scene").transform;
-
-
         }
 
         internal void NextSequence()
