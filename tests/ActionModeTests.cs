@@ -10,6 +10,13 @@ using Object = UnityEngine.Object;
 public class ActionModeTests : GameTest
 {
     private readonly List<int> _states = new List<int>();
+    private readonly List<Action> _undo = new List<Action>();
+
+    public override void Dispose()
+    {
+        _undo.ForEach(a => a());
+        base.Dispose();
+    }
 
     private static Ben10GameMode Mode { get { return ActionScene.Mode; } }
 
@@ -53,6 +60,7 @@ public class ActionModeTests : GameTest
         WaveManagerNew.OnWaveBegan += began;
         MobController.OnTriggerCollision += escaping;
         MobController.OnMobReachItsGoal += escaped;
+        _undo.Add(() => { WaveManagerNew.OnWaveBegan -= began; MobController.OnTriggerCollision -= escaping; MobController.OnMobReachItsGoal -= escaped; });
         ActionScene.Boot("W1L1");
         ActionScene.RestHands();
         LevelData level = JalleTix.Instance.GameManager.levelSelected;
@@ -69,10 +77,16 @@ public class ActionModeTests : GameTest
         Assert.Equal(100 - level.MinionDamage, Health);
         Assert.Equal(0.9f, ActionScene.Hud.HealthBar.fillAmount, 3);
 
-        Assert.True(RunUntil(() => Mode.scoreData.score > 0, Fight));
-        Assert.Equal(Mode.ValuesManager.MinionScore, Mode.scoreData.score);
-        Assert.Equal(Mode.ValuesManager.MinionGainPower, Mode.power);
-        Assert.Equal("500", ActionScene.Hud.ScoreLabel.text);
+        float score = 0f, power = 0f, gained = 0f, charged = 0f;
+        Action<MobController> punched = m => { score = Mode.scoreData.score; power = Mode.power; };
+        Action<MobController> counted = m => { if (m.currentState == EMobState.Ejected && m.Type == EMobType.Minion) { gained = Mode.scoreData.score - score; charged = Mode.power - power; } };
+        MobController.OnMobSmashed += punched;
+        _undo.Add(() => MobController.OnMobSmashed -= punched);
+        Mode.UpdateView += counted;
+        Assert.True(RunUntil(() => gained != 0f, Fight));
+        Assert.Equal(Mode.ValuesManager.MinionScore, gained);
+        Assert.Equal(Mode.ValuesManager.MinionGainPower, charged);
+        Assert.Equal(string.Format("{0:n0}", Mode.scoreData.score), ActionScene.Hud.ScoreLabel.text);
 
         Assert.True(RunUntil(() => bonus != 0f, Fight));
         Assert.Equal(Mode.ValuesManager.HosatageBonusScore, bonus);
@@ -88,9 +102,6 @@ public class ActionModeTests : GameTest
         Assert.Equal(2, waves);
         Assert.NotEmpty(Mode.screenshotList);
         Assert.Equal(new[] { 2, 2017, 2, 2017, 2, 14, 4 }, _states.SkipWhile(s => s != 2).ToArray());
-        WaveManagerNew.OnWaveBegan -= began;
-        MobController.OnTriggerCollision -= escaping;
-        MobController.OnMobReachItsGoal -= escaped;
     }
 
     [Fact]
@@ -99,11 +110,17 @@ public class ActionModeTests : GameTest
         ActionScene.Boot("W1L1");
         ActionScene.RestHands();
         Assert.True(RunUntil(() => Mode.power >= Mode.maxPower, Fight));
-        Assert.True(RunUntil(() => Mobs(EMobState.Run).Count(m => m.Type != EMobType.Hostage) >= 2));
-        MobController[] targets = Mobs(EMobState.Run, EMobState.Idle).Where(m => m.Type != EMobType.Hostage).ToArray();
-        float score = Mode.scoreData.score;
+        Assert.True(RunUntil(() => Mode.WaveManagerRef.waveTimer > 3f && Mobs(EMobState.Run).Any(m => m.Type == EMobType.Monster), Fight));
         Vector3 button = ActionScene.Hud.SmachSuperpower.transform.position;
-        Assert.True(RunUntil(() => Mode.AlienController.IsInSuperPower, () => ActionScene.Reach(button), 150));
+        MobController[] targets = null;
+        float score = 0f;
+        Assert.True(RunUntil(() => Mode.AlienController.IsInSuperPower, () =>
+        {
+            targets = Mobs(EMobState.Run, EMobState.Idle, EMobState.Slapped).Where(m => m.Type != EMobType.Hostage).ToArray();
+            score = Mode.scoreData.score;
+            ActionScene.Reach(button);
+        }, 150));
+        Assert.NotEmpty(targets);
         ActionScene.RestHands();
         RunFrames(2);
         Assert.All(targets, m => Assert.Contains(m.currentState, new[] { EMobState.Ejected, EMobState.Destroyed }));
@@ -165,6 +182,7 @@ public class ActionModeTests : GameTest
         Projectile.OnTriggerCollision += shot;
         BombProjectile.OnSmashed += bomb;
         MobController.OnTriggerCollision += minion;
+        _undo.Add(() => { Projectile.OnTriggerCollision -= shot; BombProjectile.OnSmashed -= bomb; MobController.OnTriggerCollision -= minion; });
         ActionScene.Boot("W1L3");
         ActionScene.RestHands();
         Assert.True(RunUntil(() => Mode.State == 5));
@@ -198,9 +216,6 @@ public class ActionModeTests : GameTest
         next.IsLocked = true;
         new DefaultProfileManager();
         Assert.False(next.IsLocked);
-        Projectile.OnTriggerCollision -= shot;
-        BombProjectile.OnSmashed -= bomb;
-        MobController.OnTriggerCollision -= minion;
     }
 
     [Fact]
@@ -250,7 +265,8 @@ public class ActionModeTests : GameTest
         Assert.True(RunUntil(() => (monster = Mobs(EMobState.Run).FirstOrDefault(m => m.Type == EMobType.Monster)) != null, Fight));
         ESpot spot = monster.spawnSport;
         Assert.True(RunUntil(() => monster.currentState == EMobState.Ejected, () => ActionScene.Reach(monster.transform.position), 60));
-        Assert.True(RunUntil(() => Mobs(EMobState.Run).Any(m => m.spawnSport == spot && m != monster), Fight, 600));
+        Assert.True(RunUntil(() => Mode.State == 14 || Mobs(EMobState.Run).Any(m => m.spawnSport == spot && m.Type != EMobType.Monster), Fight));
+        Assert.NotEqual(14, Mode.State);
     }
 
     [Fact]

@@ -21,7 +21,6 @@ internal static class ActionScene
     internal static BossPlayPanel BossHud;
     internal static BKButton ResumeButton;
     internal static ResultPanel Results;
-    internal static GameObject WarningPrefab;
 
     internal static Ben10GameMode Mode { get { return JalleTix.Instance.GameManager.GetCurrentGameMode<Ben10GameMode>(); } }
 
@@ -102,19 +101,6 @@ internal static class ActionScene
         throw new MissingFieldException(target.GetType().Name, field);
     }
 
-    internal static object Get(object target, string field)
-    {
-        for (Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null)
-            {
-                return f.GetValue(target);
-            }
-        }
-        throw new MissingFieldException(target.GetType().Name, field);
-    }
-
     private static AnimationCurve Linear()
     {
         return new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
@@ -173,7 +159,7 @@ internal static class ActionScene
         conf.goodPrefab = FloatingText(prefabs, "GoodText");
         conf.badPrefab = FloatingText(prefabs, "BadText");
         conf.defaultPrefab = FloatingText(prefabs, "Text");
-        WarningPrefab = FloatingText(prefabs, "TrapWarning");
+        GameObject warning = FloatingText(prefabs, "TrapWarning");
         fb.SetActive(true);
 
         GameObject global = new GameObject("GlobalFeedback");
@@ -219,10 +205,10 @@ internal static class ActionScene
         Transform right = Node(scene, "TrapRight", 1f, -0.5f).transform;
         Transform top = Node(scene, "TrapTop", 1f, 0.5f).transform;
         waveManager.TrapsAnchor = new[] { left, right, top };
-        waveManager.warningPrefab = WarningPrefab;
+        waveManager.warningPrefab = warning;
         TrapManageur traps = Add<TrapManageur>(waves);
         traps.trapPos = new[] { TrapPos(InstanceTrapSide.Left, left), TrapPos(InstanceTrapSide.Right, right), TrapPos(InstanceTrapSide.Top, top) };
-        Set(traps, "_warningPrefab", WarningPrefab);
+        Set(traps, "_warningPrefab", warning);
         BossScriptManager boss = Add<BossScriptManager>(waves);
         boss.ObjectsToEnable = new GameObject[0];
         boss.ObjectsToDisable = new GameObject[0];
@@ -256,7 +242,7 @@ internal static class ActionScene
         Ben10LoadingState loading = Add<Ben10LoadingState>(modeGo);
         loading.panelsToLoad = new List<string>(Panels);
         Ben10IntroState intro = Add<Ben10IntroState>(modeGo);
-        Ben10GamePlayComeState come = State<Ben10GamePlayComeState>(modeGo, null, "PlayPanel");
+        State<Ben10GamePlayComeState>(modeGo, null, "PlayPanel");
         Ben10ResultsState results = State<Ben10ResultsState>(modeGo, null, "ResultPanel");
         Ben10GamePlayState play = State<Ben10GamePlayState>(modeGo, results, "PlayPanel");
         State<Ben10EndWaveState>(modeGo, null, "PlayPanel").pauseTime = 1f;
@@ -467,7 +453,7 @@ internal static class ActionScene
                 Results.screenshotPreview = Child<UITexture>(go, "Preview");
                 Results.screenshotPreviewMiniatures = new UITexture[0];
                 Results.starScore = new[] { Star(go), Star(go), Star(go) };
-                Results.btNext = new GameObject("Next");
+                Results.btNext = Node(go, "Next");
                 Results.unlockAlienPopUp = Child<UnlockAlienPopUp>(go, "Unlock");
                 Results.unlockAlienPopUp.alienName = Child<UILabel>(go, "AlienName");
                 Results.unlockAlienPopUp.alienIcon = Child<UISprite>(go, "AlienIcon");
