@@ -175,14 +175,16 @@ public class ActionModeTests : GameTest
     [Fact]
     public void ABossAttacksLosesFiftyAHitAndItsDeathWinsTheLevel()
     {
-        int projectiles = 0, bombs = 0, minions = 0;
+        int projectiles = 0, bombs = 0, minions = 0, traps = 0;
         Action<Projectile> shot = p => projectiles++;
         Action<BombProjectile> bomb = b => bombs++;
         Action<MobController> minion = m => minions++;
+        Action<GameObject> trap = t => traps++;
         Projectile.OnTriggerCollision += shot;
         BombProjectile.OnSmashed += bomb;
         MobController.OnTriggerCollision += minion;
-        _undo.Add(() => { Projectile.OnTriggerCollision -= shot; BombProjectile.OnSmashed -= bomb; MobController.OnTriggerCollision -= minion; });
+        TrapManageur.OnTrapTriggered += trap;
+        _undo.Add(() => { Projectile.OnTriggerCollision -= shot; BombProjectile.OnSmashed -= bomb; MobController.OnTriggerCollision -= minion; TrapManageur.OnTrapTriggered -= trap; });
         ActionScene.Boot("W1L3");
         ActionScene.RestHands();
         Assert.True(RunUntil(() => Mode.State == 5));
@@ -197,10 +199,13 @@ public class ActionModeTests : GameTest
         Assert.True(RunUntil(() => boss.State == EIAState.Recover, () =>
         {
             BombProjectile b = Object.FindObjectOfType<BombProjectile>();
-            if (bombs == 0 && b != null && b.transform.position.y < -0.5f) ActionScene.Reach(b.transform.position); else ActionScene.RestHands();
+            Traps t = Object.FindObjectOfType<Traps>();
+            if (bombs == 0 && b != null && b.transform.position.y < -0.5f) ActionScene.Reach(b.transform.position);
+            else if (traps == 0 && t != null) ActionScene.Reach(t.transform.position);
+            else ActionScene.RestHands();
         }));
-        Assert.True(projectiles > 0 && bombs > 0 && minions > 0);
-        Assert.Equal(100 - 10 * (projectiles + bombs + minions), Health);
+        Assert.True(projectiles > 0 && bombs > 0 && minions > 0 && traps > 0);
+        Assert.Equal(100 - 10 * (projectiles + bombs + minions) - 20 * traps, Health);
 
         Assert.True(RunUntil(() => boss.GetComponent<HitPointsHandler>()._currentHitPoints < 150, () => ActionScene.Reach(boss.transform.position), 60));
         Assert.Equal(100, boss.GetComponent<HitPointsHandler>()._currentHitPoints);
