@@ -40,6 +40,7 @@ internal class ResultTutoState : AGameState
         if (!this._gameManageur.GetCurrentGameMode<Ben10GameMode>().lose)
 		{
 			Singleton<JalleTix>.Instance.ScoreManager.AddNewScoreForGameMode<BaseScoreData>(Ben10GameMode.Ben10ScoreKey, currentProfileIdx, gm.scoreData);
+			Singleton<JalleTix>.Instance.ScoreManager.Save();
 			// The star count is kept on the high score manager for the result panel to read.
 			Singleton<JalleTix>.Instance.HighScoreManager.tmpStarForTuto = this._gameManageur.levelSelected.getStar(gm.scoreData.score);
 		}

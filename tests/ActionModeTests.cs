@@ -158,6 +158,7 @@ public class ActionModeTests : GameTest
         Assert.Equal(ETutoState.End, level.TutoState);
         Assert.True(settings.IsLevelTutoDisabled);
         Assert.Equal(JalleTix.Instance.GameManager.levelSelected.getStar(Mode.scoreData.score), JalleTix.Instance.HighScoreManager.tmpStarForTuto);
+        Assert.True(System.IO.File.Exists(System.IO.Path.Combine(DataDir, "scores", "scores.sav")));
     }
 
     [Fact]
