@@ -138,15 +138,15 @@ public class HighScoreManager
 			return null;
 		}
 
-		if(level.Contains("L1"))
+		if(level.Contains("1"))
 		{
 			result += "L1";
 		}
-		else if(level.Contains("L2"))
+		else if(level.Contains("2"))
 		{
 			result += "L2";
 		}
-		else if(level.Contains("L3"))
+		else if(level.Contains("3"))
 		{
 			result += "L3";
 		}

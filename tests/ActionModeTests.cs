@@ -259,7 +259,8 @@ public class ActionModeTests : GameTest
         JalleTix.Instance.EventManager.FireEvent(BKEventType.Continue);
         RunFrames(3);
         Assert.Equal("Ben10GameMode", gm.GetCurrentGameModeName());
-        Assert.Equal("W2L2", gm.levelSelected.name);
+        Assert.Equal("ClownWorld", gm.currentWorld.name);
+        Assert.Same(gm.currentWorld.Levels[1], gm.levelSelected);
     }
 
     [Fact]

@@ -565,6 +565,8 @@ namespace UnityEngine
         // Seeded so that runs repeat; a test may reseed with InitState.
         private static System.Random _random = new System.Random(12345);
 
+        public static void InitState(int seed) { _random = new System.Random(seed); }
+
         public static float value { get { return (float)_random.NextDouble(); } }
 
         /// <summary>Float range: max inclusive.</summary>
