@@ -60,12 +60,12 @@ public class AchievementTests : GameTest
     }
 
     [Fact]
-    public void StageAchievementsCompleteOnceEachRaisedTargetAndStop()
+    public async Task StageAchievementsCompleteOnceEachRaisedTargetAndStop()
     {
         StageAchievement stage = Build<StageAchievement>(false, 0);
-        Assert.True(Task.Run(() => Manager.TryUnlockAchievement(EAchievementKey.AchievementTest, 500f)).Wait(2000));
+        await UnlockWithin2s(500f);
         Assert.Equal(1, stage.data.completionCount);
-        Assert.False(Task.Run(() => Manager.TryUnlockAchievement(EAchievementKey.AchievementTest, 500f)).Result);
+        Assert.False(await UnlockWithin2s(500f));
 
         System.IO.File.Delete(System.IO.Path.Combine(DataDir, "Profile0.sav"));
         Singleton<JalleTix>.Instance.Initialize();
@@ -77,7 +77,13 @@ public class AchievementTests : GameTest
         System.IO.File.Delete(System.IO.Path.Combine(DataDir, "Profile0.sav"));
         Singleton<JalleTix>.Instance.Initialize();
         accumulation = Build<AccumulationStageAchievement>(false, 0);
-        Assert.True(Task.Run(() => Manager.TryUnlockAchievement(EAchievementKey.AchievementTest, 500f)).Wait(2000));
+        await UnlockWithin2s(500f);
         Assert.Equal(1, accumulation.data.completionCount);
+    }
+
+    /// <summary>A loop that never ends fails the test instead of hanging it.</summary>
+    private static Task<bool> UnlockWithin2s(float score)
+    {
+        return Task.Run(() => Manager.TryUnlockAchievement(EAchievementKey.AchievementTest, score)).WaitAsync(System.TimeSpan.FromSeconds(2));
     }
 }
