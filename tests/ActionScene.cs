@@ -5,6 +5,7 @@ using Gameplay;
 using GameData;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using static SceneFields;
 
 /// <summary>
 /// Does the part of the action mode's scenes (Ben10GameMode, Ben10BossGameMode, Ben10TutoGameMode),
@@ -86,20 +87,6 @@ internal static class ActionScene
         return Node(parent, name, x, y).AddComponent<T>();
     }
 
-    /// <summary>Sets a serialized field that only the scene or prefab sets.</summary>
-    internal static void Set(object target, string field, object value)
-    {
-        for (Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null)
-            {
-                f.SetValue(target, value);
-                return;
-            }
-        }
-        throw new MissingFieldException(target.GetType().Name, field);
-    }
 
     private static AnimationCurve Linear()
     {

@@ -12,17 +12,6 @@ public class InputTests : GameTest
 
     private Camera _guiCam;
 
-    private static GameObject Inactive(string name, Transform parent = null)
-    {
-        GameObject go = new GameObject(name);
-        go.SetActive(false);
-        if (parent != null)
-        {
-            go.transform.SetParent(parent);
-        }
-        return go;
-    }
-
     /// <summary>An input type under the settings, with a Horizontal action read from a gesture.</summary>
     private static InputAction AddInput<T>(GameObject settings, Type gesture) where T : AInputType
     {

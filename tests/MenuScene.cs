@@ -5,6 +5,7 @@ using System.Reflection;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using static SceneFields;
 
 /// <summary>
 /// Does the scenes' part for the menu: on SceneManager.sceneLoaded it builds what "LoadingScreen",
@@ -117,19 +118,6 @@ internal class MenuScene
         return c;
     }
 
-    internal static void Set(object o, string field, object value)
-    {
-        for (Type t = o.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null)
-            {
-                f.SetValue(o, value);
-                return;
-            }
-        }
-        throw new MissingFieldException(o.GetType().Name, field);
-    }
 
     internal static GameObject Child(GameObject parent, string name)
     {

@@ -17,13 +17,6 @@ public class SaveTests : GameTest
     static Ben10Profil Profile { get { return (Ben10Profil)Game.ProfileManager.GetCurrentProfile(); } }
     static MainMenuGameMode Menu { get { return Manager.GetCurrentGameMode<MainMenuGameMode>(); } }
 
-    static GameObject Inactive(string name)
-    {
-        GameObject go = new GameObject(name);
-        go.SetActive(false);
-        return go;
-    }
-
     /// <summary>
     /// Starts the program (boot object, managers reading the save folder) and builds the scenes it
     /// loads: the menu mode loads its panels, then asks for the language once, then shows settings.

@@ -109,21 +109,13 @@ namespace GoogleMobileAds.Common
         /// </summary>
         private void NextFrame(Action action)
         {
-            int frame = Time.frameCount;
-            Action run = null;
-            run = delegate
+            PlayerLoop.AtNextFrameEnd(delegate
             {
-                if (Time.frameCount <= frame)
-                {
-                    return;
-                }
-                PlayerLoop.FrameEnded -= run;
                 if (!_destroyed)
                 {
                     action();
                 }
-            };
-            PlayerLoop.FrameEnded += run;
+            });
         }
     }
 }

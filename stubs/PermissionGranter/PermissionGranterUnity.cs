@@ -50,21 +50,13 @@ namespace PartaGames.Android
                 _requestCounts[permission] = count + 1;
                 Debug.Log("[Permissions] request " + permission);
             }
-            int frame = Time.frameCount;
-            Action run = null;
-            run = delegate
+            PlayerLoop.AtNextFrameEnd(delegate
             {
-                if (Time.frameCount <= frame)
-                {
-                    return;
-                }
-                PlayerLoop.FrameEnded -= run;
                 foreach (string permission in permissions)
                 {
                     callback(permission, IsPermissionGranted(permission));
                 }
-            };
-            PlayerLoop.FrameEnded += run;
+            });
         }
     }
 }

@@ -77,6 +77,21 @@ namespace UnityEngine
         /// with time hook it).</summary>
         public static event Action FrameEnded;
 
+        /// <summary>Stand-in only: runs an action at the end of the next frame, as a device's or a
+        /// service's answer arrives.</summary>
+        public static void AtNextFrameEnd(Action action)
+        {
+            int frame = Time.frameCount;
+            Action run = null;
+            run = delegate
+            {
+                if (Time.frameCount <= frame) return;
+                FrameEnded -= run;
+                action();
+            };
+            FrameEnded += run;
+        }
+
         private static bool Runs(MonoBehaviour b)
         {
             return !b._destroyed && b._started && b.enabled && b.gameObject.activeInHierarchy;
