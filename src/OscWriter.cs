@@ -24,11 +24,6 @@ internal class OscWriter
 		_message.values.Add(a_value);
 	}
 
-	internal void Write(float a_value)
-	{
-		_message.values.Add(a_value);
-	}
-
 	internal void Write(string a_value)
 	{
 		_message.values.Add(a_value);

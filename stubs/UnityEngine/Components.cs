@@ -19,7 +19,6 @@ namespace UnityEngine
         public float pitch = 1f;
         public bool loop;
         public bool mute;
-        public bool playOnAwake = true;
         public float time;
         [NonSerialized] private bool _playing;
         [NonSerialized] private bool _paused;
@@ -71,16 +70,9 @@ namespace UnityEngine
     {
         public int width;
         public int height;
-        public TextureWrapMode wrapMode;
 
         /// <summary>No graphics device here: the handle is the object's instance id.</summary>
         public IntPtr GetNativeTexturePtr() { return new IntPtr(GetInstanceID()); }
-    }
-
-    public enum TextureWrapMode
-    {
-        Repeat,
-        Clamp
     }
 
     public enum TextureFormat
@@ -122,8 +114,6 @@ namespace UnityEngine
             _pixels[y * width + x] = color;
         }
 
-        public Color[] GetPixels() { return (Color[])_pixels.Clone(); }
-
         public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
         {
             Color[] block = new Color[blockWidth * blockHeight];
@@ -134,13 +124,6 @@ namespace UnityEngine
         }
 
         public void SetPixels(Color[] colors) { Array.Copy(colors, _pixels, Math.Min(colors.Length, _pixels.Length)); }
-
-        public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
-        {
-            for (int j = 0; j < blockHeight; j++)
-                for (int i = 0; i < blockWidth; i++)
-                    SetPixel(x + i, y + j, colors[j * blockWidth + i]);
-        }
 
         public void Apply() { }
 
@@ -161,19 +144,12 @@ namespace UnityEngine
         public bool LoadImage(byte[] data) { return Png.Decode(data, this); }
     }
 
-    public class RenderTexture : Texture
-    {
-    }
-
     public class Sprite : Object
     {
-        public Texture2D texture;
-        public Rect rect;
     }
 
     public class Shader : Object
     {
-        public static Shader Find(string name) { return new Shader { name = name }; }
     }
 
     public class Material : Object
@@ -184,12 +160,6 @@ namespace UnityEngine
         [NonSerialized] private readonly Dictionary<string, object> _properties = new Dictionary<string, object>();
 
         public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source)
-        {
-            color = source.color;
-            mainTexture = source.mainTexture;
-            shader = source.shader;
-        }
 
         public void SetTextureOffset(string propertyName, Vector2 offset) { _properties[propertyName + ".offset"] = offset; }
         public void SetTextureScale(string propertyName, Vector2 scale) { _properties[propertyName + ".scale"] = scale; }
@@ -197,12 +167,10 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public Material material;
         public Material sharedMaterial;
         public bool receiveShadows;
         public bool castShadows;
-        public Bounds bounds;
     }
 
     public class MeshRenderer : Renderer
@@ -216,7 +184,6 @@ namespace UnityEngine
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
-        public Color color = Color.white;
         public bool flipX;
     }
 
@@ -261,13 +228,11 @@ namespace UnityEngine
     public class Light : Behaviour
     {
         public float intensity = 1f;
-        public Color color = Color.white;
     }
 
     public class TextMesh : Component
     {
         public string text = "";
-        public Color color = Color.white;
     }
 
     public class GUIText : Behaviour
@@ -289,13 +254,8 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        [NonSerialized] private bool _playing;
-
-        public bool isPlaying { get { return _playing; } }
-        public void Play() { _playing = true; }
-        public void Stop() { _playing = false; }
-        public void Clear() { }
-        public bool IsAlive(bool withChildren) { return _playing; }
+        /// <summary>No particles are simulated here: a system is never alive.</summary>
+        public bool IsAlive(bool withChildren) { return false; }
     }
 
     public struct Ray
@@ -311,8 +271,6 @@ namespace UnityEngine
     {
         public float orthographicSize = 5f;
         public float aspect = 16f / 9f;
-        public float depth;
-        public Color backgroundColor = Color.black;
 
         public static Camera main
         {
@@ -373,9 +331,7 @@ namespace UnityEngine
         public static int StringToHash(string name) { return name == null ? 0 : name.GetHashCode(); }
 
         public void SetBool(string name, bool value) { _parameters[name] = value; }
-        public bool GetBool(string name) { object v; return _parameters.TryGetValue(name, out v) && (bool)v; }
         public void SetInteger(string name, int value) { _parameters[name] = value; }
-        public int GetInteger(string name) { object v; return _parameters.TryGetValue(name, out v) ? (int)v : 0; }
         public void SetTrigger(string name) { _parameters[name] = true; }
         public void Rebind() { _parameters.Clear(); }
     }
@@ -433,8 +389,5 @@ namespace UnityEngine
             return clip != null;
         }
 
-        public bool Play(string animation) { return Play(); }
-
-        public void Stop() { _endTime = -1f; }
     }
 }

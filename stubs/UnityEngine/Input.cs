@@ -94,7 +94,6 @@ namespace UnityEngine
 
         public static int touchCount { get { return _touches.Count; } }
         public static Touch GetTouch(int index) { return _touches[index]; }
-        public static Touch[] touches { get { return _touches.ToArray(); } }
 
         /// <summary>No accelerometer here: no samples.</summary>
         public static AccelerationEvent[] accelerationEvents { get { return new AccelerationEvent[0]; } }

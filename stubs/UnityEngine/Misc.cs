@@ -87,7 +87,6 @@ namespace UnityEngine
 
         public static void Label(Rect position, string text, GUIStyle style) { }
         public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) { return value; }
-        public static void DrawTexture(Rect position, Texture image) { }
         public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { }
         public static bool Button(Rect position, string text) { return false; }
     }
@@ -126,10 +125,8 @@ namespace UnityEngine
 
         public T Call<T>(string methodName, params object[] args) { return Default<T>(); }
         public void Call(string methodName, params object[] args) { }
-        public T Get<T>(string fieldName) { return Default<T>(); }
         public T GetStatic<T>(string fieldName) { return Default<T>(); }
         public T CallStatic<T>(string methodName, params object[] args) { return Default<T>(); }
-        public void CallStatic(string methodName, params object[] args) { }
 
         internal static T Default<T>()
         {

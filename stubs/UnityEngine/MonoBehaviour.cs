@@ -28,35 +28,6 @@ namespace UnityEngine
             return c;
         }
 
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            object result = PlayerLoop.Call(this, methodName, value);
-            return StartCoroutine(result as IEnumerator);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null) routine.Stop();
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in _coroutines.ToList())
-            {
-                if (c.Routine == routine) c.Stop();
-            }
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            foreach (Coroutine c in _coroutines.ToList())
-            {
-                if (c.MethodName == methodName) c.Stop();
-            }
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in _coroutines.ToList()) c.Stop();
@@ -68,12 +39,6 @@ namespace UnityEngine
         }
 
         public void CancelInvoke() { _invokes.Clear(); }
-
-        public void CancelInvoke(string methodName) { _invokes.RemoveAll(i => i.Method == methodName); }
-
-        public bool IsInvoking(string methodName) { return _invokes.Any(i => i.Method == methodName); }
-
-        public bool IsInvoking() { return _invokes.Count > 0; }
 
         public static void print(object message) { Debug.Log(message); }
 
@@ -106,10 +71,6 @@ namespace UnityEngine
     {
     }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
     public sealed class WaitForSeconds : YieldInstruction
     {
         internal readonly float Seconds;
@@ -117,29 +78,10 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { Seconds = seconds; }
     }
 
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        private readonly float _until;
-
-        public WaitForSecondsRealtime(float time) { _until = Time.realtimeSinceStartup + time; }
-
-        public override bool keepWaiting { get { return Time.realtimeSinceStartup < _until; } }
-    }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
-
     /// <summary>A running coroutine: a stack of enumerators stepped by the player loop.</summary>
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour Owner;
-        internal readonly IEnumerator Routine;
-        internal readonly string MethodName;
         private readonly Stack<IEnumerator> _stack = new Stack<IEnumerator>();
         private object _waitingOn;
         private float _resumeAt;
@@ -149,8 +91,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             Owner = owner;
-            Routine = routine;
-            MethodName = routine.GetType().Name.Split('>')[0].TrimStart('<');
             _stack.Push(routine);
         }
 
@@ -169,7 +109,6 @@ namespace UnityEngine
             if (_waitingOn is Coroutine) return ((Coroutine)_waitingOn).Done;
             if (_waitingOn is AsyncOperation) return ((AsyncOperation)_waitingOn).isDone;
             if (_waitingOn is WWW) return ((WWW)_waitingOn).isDone;
-            if (_waitingOn is CustomYieldInstruction) return !((CustomYieldInstruction)_waitingOn).keepWaiting;
             return true;
         }
 
@@ -197,7 +136,7 @@ namespace UnityEngine
                 }
                 object y = top.Current;
                 _startFrame = Time.frameCount;
-                if (y is IEnumerator && !(y is CustomYieldInstruction))
+                if (y is IEnumerator)
                 {
                     _stack.Push((IEnumerator)y);
                     continue;

@@ -96,25 +96,17 @@ namespace UnityEngine
         public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
         public override string name { get { return _gameObject != null ? _gameObject.name : base.name; } set { if (_gameObject != null) _gameObject.name = value; else base.name = value; } }
 
-        public bool CompareTag(string t) { return _gameObject.CompareTag(t); }
-
         public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
-        public Component GetComponent(string type) { return _gameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return _gameObject.GetComponentInChildren<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive) { return _gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return _gameObject.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return _gameObject.GetComponentInParent<T>(); }
 
         public void SendMessage(string methodName) { _gameObject.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { _gameObject.SendMessage(methodName, value); }
         public void SendMessageUpwards(string methodName) { _gameObject.SendMessageUpwards(methodName); }
         public void SendMessageUpwards(string methodName, object value) { _gameObject.SendMessageUpwards(methodName, value); }
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) { _gameObject.SendMessageUpwards(methodName, null, options); }
         public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { _gameObject.SendMessageUpwards(methodName, value, options); }
-        public void BroadcastMessage(string methodName) { _gameObject.BroadcastMessage(methodName); }
     }
 
     public enum SendMessageOptions
@@ -166,11 +158,6 @@ namespace UnityEngine
 
         public GameObject(string name) : this(name, true) { }
 
-        public GameObject(string name, params Type[] components) : this(name, true)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
-
         internal GameObject(string name, bool register)
         {
             this.name = name;
@@ -181,7 +168,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return _transform; } }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return _activeSelf; } }
         public bool activeInHierarchy
         {
@@ -195,7 +181,6 @@ namespace UnityEngine
                 return true;
             }
         }
-        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
         public void SetActive(bool value)
         {
@@ -218,8 +203,6 @@ namespace UnityEngine
                 foreach (GameObject g in child.gameObject.Subtree()) yield return g;
             }
         }
-
-        public bool CompareTag(string t) { return tag == t; }
 
         public Component AddComponent(Type type)
         {
@@ -250,7 +233,6 @@ namespace UnityEngine
         public T GetComponent<T>() { object c = Alive().FirstOrDefault(x => x is T); return c == null ? default(T) : (T)c; }
         public Component GetComponent(string type) { return Alive().FirstOrDefault(c => c.GetType().Name == type || c.GetType().FullName == type); }
         public T[] GetComponents<T>() { return Alive().OfType<T>().ToArray(); }
-        public Component[] GetComponents(Type type) { return Alive().Where(c => type.IsInstanceOfType(c)).ToArray(); }
 
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
@@ -287,10 +269,6 @@ namespace UnityEngine
             {
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
             }
-        }
-        public void BroadcastMessage(string methodName)
-        {
-            foreach (GameObject g in Subtree().ToList()) g.SendMessage(methodName);
         }
 
         public static GameObject Find(string name)

@@ -84,18 +84,6 @@ namespace UnityEngine
         }
     }
 
-    public class CircleCollider2D : Collider2D
-    {
-        public float radius = 0.5f;
-
-        internal override Rect WorldRect()
-        {
-            Vector3 c = transform.TransformPoint(offset);
-            float r = radius * Math.Abs(transform.lossyScale.x);
-            return new Rect(c.x - r, c.y - r, 2f * r, 2f * r);
-        }
-    }
-
     public class EdgeCollider2D : Collider2D
     {
         public Vector2[] points = { new Vector2(-0.5f, 0f), new Vector2(0.5f, 0f) };
@@ -112,8 +100,6 @@ namespace UnityEngine
     {
         public Collider2D collider { get; internal set; }
         public Collider2D otherCollider { get; internal set; }
-        public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
     }
 
     public static class Physics2D
@@ -203,13 +189,11 @@ namespace UnityEngine
         public Vector3 point;
         public float distance;
         public Collider collider;
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
     }
 
     public class BoxCollider : Collider
@@ -220,7 +204,5 @@ namespace UnityEngine
 
     public class Collision
     {
-        public Collider collider { get; internal set; }
-        public GameObject gameObject { get { return collider.gameObject; } }
     }
 }

@@ -38,8 +38,6 @@ namespace UnityEngine.SceneManagement
             _pending.Add(new Pending { Name = sceneName, Mode = mode });
         }
 
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
-
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
             AsyncOperation op = new AsyncOperation();
@@ -74,7 +72,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; private set; }
-        public float progress { get { return isDone ? 1f : 0f; } }
 
         internal void Complete() { isDone = true; }
     }
