@@ -5,7 +5,7 @@ using Gameplay;
 using GameData;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using static SceneFields;
+using static TestScene;
 
 /// <summary>
 /// Does the part of the action mode's scenes (Ben10GameMode, Ben10BossGameMode, Ben10TutoGameMode),
@@ -104,20 +104,10 @@ internal static class ActionScene
     private static void BuildMode()
     {
         Ben10GameManager gm = JalleTix.Instance.GameManager;
-        GameObject root = new GameObject("UIRoot");
-        root.SetActive(false);
-        UIRoot uiRoot = Add<UIRoot>(root);
-        GameObject camGo = new GameObject("Camera");
-        camGo.tag = "MainCamera";
-        camGo.transform.SetParent(root.transform, false);
-        Cam = Add<Camera>(camGo);
+        Cam = BuildUIRoot();
         Cam.orthographicSize = 1f;
-        Add<UICamera>(camGo);
-        CameraShaker shaker = Add<CameraShaker>(camGo);
-        BKUIRoot bkRoot = Add<BKUIRoot>(root);
-        bkRoot.guiCam = Cam;
-        bkRoot.uiRoot = uiRoot;
-        root.SetActive(true);
+        Cam.gameObject.tag = "MainCamera";
+        CameraShaker shaker = Add<CameraShaker>(Cam.gameObject);
 
         GameObject input = new GameObject("InputSettings");
         input.SetActive(false);

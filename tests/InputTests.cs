@@ -50,16 +50,8 @@ public class InputTests : GameTest
     /// <summary>The UI root with its GUI camera (orthographic size 1, as the UI library sets it).</summary>
     private void BuildUIRoot()
     {
-        GameObject cam = Inactive("GUICamera");
-        _guiCam = cam.AddComponent<Camera>();
+        _guiCam = TestScene.BuildUIRoot();
         _guiCam.orthographicSize = 1f;
-        cam.AddComponent<UICamera>();
-        cam.SetActive(true);
-        GameObject root = Inactive("UIRoot");
-        BKUIRoot bkRoot = root.AddComponent<BKUIRoot>();
-        bkRoot.guiCam = _guiCam;
-        bkRoot.uiRoot = root.AddComponent<UIRoot>();
-        root.SetActive(true);
     }
 
     /// <summary>The world point under a place of the camera image (x left to right, y top to bottom).</summary>

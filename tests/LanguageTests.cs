@@ -6,25 +6,6 @@ using Xunit;
 /// <summary>What the UI and mode scenes hold, for the language, screenshot and gallery tests.</summary>
 internal static class MiscScene
 {
-    /// <summary>The UI root that panels are parked under (BKUIRoot with its camera).</summary>
-    internal static void BuildRoot()
-    {
-        GameObject root = new GameObject("UIRoot");
-        root.SetActive(false);
-        BKUIRoot bk = root.AddComponent<BKUIRoot>();
-        bk.uiRoot = root.AddComponent<UIRoot>();
-        bk.guiCam = Child<Camera>(root, "Camera");
-        bk.guiCam.gameObject.AddComponent<UICamera>();
-        root.SetActive(true);
-    }
-
-    internal static T Child<T>(GameObject parent, string name) where T : Component
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go.AddComponent<T>();
-    }
-
     /// <summary>Requests the panel scenes as the loading state does, then builds each panel as its
     /// scene holds it: a root object with its UIPanel and panel script, fields set before Awake, named
     /// after its script unless the build names it.</summary>
@@ -71,13 +52,13 @@ public class LanguageTests : GameTest
     {
         SettingsPanel settings = null;
         LanguageSelectionPanel languages = null;
-        MiscScene.BuildRoot();
+        TestScene.BuildUIRoot();
         MiscScene.Panels(go =>
         {
             settings = go.AddComponent<SettingsPanel>();
             settings.NoEntry = new[] { new GameObject("NoMusic"), new GameObject("NoSfx") };
-            settings.copyrightLabel = MiscScene.Child<UILabel>(go, "Copyright");
-            MiscScene.Child<UILabel>(go, "Lock").gameObject.AddComponent<UILocalize>().key = "MENU_LOCK";
+            settings.copyrightLabel = TestScene.Child<UILabel>(go, "Copyright");
+            TestScene.Child<UILabel>(go, "Lock").gameObject.AddComponent<UILocalize>().key = "MENU_LOCK";
             return settings;
         }, go =>
         {
@@ -86,8 +67,8 @@ public class LanguageTests : GameTest
             languages.Buttons = new CarouselButton[3];
             for (int i = 0; i < 3; i++)
             {
-                LanguageSelectionButton button = MiscScene.Child<LanguageSelectionButton>(go, "Flag" + i);
-                button.sprite = MiscScene.Child<UISprite>(button.gameObject, "Sprite");
+                LanguageSelectionButton button = TestScene.Child<LanguageSelectionButton>(go, "Flag" + i);
+                button.sprite = TestScene.Child<UISprite>(button.gameObject, "Sprite");
                 button.eventKey = "Next";
                 languages.Buttons[i] = button;
             }
@@ -124,24 +105,24 @@ public class DebugToolsTests : GameTest
     public void DebugToolsStartWithTheBootObjectAndShowTheirValues()
     {
         GameObject boot = Boot.BuildEntryPoint();
-        UILabel fps = MiscScene.Child<UILabel>(boot, "FpsDisplay");
+        UILabel fps = TestScene.Child<UILabel>(boot, "FpsDisplay");
         fps.gameObject.AddComponent<FpsDisplay>();
         boot.GetComponent<DebugSettings>().FpsDisplay = fps.gameObject;
-        GUIText build = MiscScene.Child<GUIText>(boot, "BuildDisplay");
+        GUIText build = TestScene.Child<GUIText>(boot, "BuildDisplay");
         build.gameObject.AddComponent<BuildDisplay>();
         GameObject inputs = new GameObject("InputSettings");
         inputs.transform.parent = boot.transform;
         inputs.SetActive(false);
-        InputCamera camera = MiscScene.Child<InputCamera>(inputs, "Camera");
+        InputCamera camera = TestScene.Child<InputCamera>(inputs, "Camera");
         camera.startsActive = true;
-        InputAction arms = MiscScene.Child<InputAction>(camera.gameObject, "Arms");
+        InputAction arms = TestScene.Child<InputAction>(camera.gameObject, "Arms");
         arms.gesture = arms.gameObject.AddComponent<ArmsPositionGesture>();
         inputs.AddComponent<InputSettings>();
         inputs.SetActive(true);
-        DebugDisplay display = MiscScene.Child<UILabel>(boot, "DebugLabel").gameObject.AddComponent<DebugDisplay>();
+        DebugDisplay display = TestScene.Child<UILabel>(boot, "DebugLabel").gameObject.AddComponent<DebugDisplay>();
         display.label = display.GetComponent<UILabel>();
         display.slider = display.gameObject.AddComponent<UISlider>();
-        MiscScene.Child<InputDebugGesture>(boot, "DebugGesture").debugDisplay = display;
+        TestScene.Child<InputDebugGesture>(boot, "DebugGesture").debugDisplay = display;
         RunFrames(3);
         Assert.Equal("Build 1.1", build.text);
         Assert.False(fps.gameObject.activeSelf);

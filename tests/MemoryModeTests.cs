@@ -5,6 +5,7 @@ using MotionCapture;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static TestScene;
 
 /// <summary>
 /// The memory mode, started as the program starts a mode, with what its scenes held built on
@@ -131,14 +132,7 @@ public class MemoryModeTests : GameTest
 
     private void BuildMode()
     {
-        GameObject root = new GameObject("UI Root");
-        root.SetActive(false);
-        BKUIRoot ui = root.AddComponent<BKUIRoot>();
-        ui.uiRoot = root.AddComponent<UIRoot>();
-        ui.guiCam = Child<Camera>(root, "Camera");
-        ui.guiCam.orthographicSize = 1f;
-        ui.guiCam.gameObject.AddComponent<UICamera>();
-        root.SetActive(true);
+        BuildUIRoot().orthographicSize = 1f;
 
         GameObject input = new GameObject("InputSettings");
         input.SetActive(false);
@@ -202,13 +196,6 @@ public class MemoryModeTests : GameTest
         if (fill != null) fill(panel, go);
         go.SetActive(true);
         return panel;
-    }
-
-    private static T Child<T>(GameObject parent, string name) where T : Component
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent.transform);
-        return go.AddComponent<T>();
     }
 
     private static T Tween<T>(GameObject go) where T : UITweener

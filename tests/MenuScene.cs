@@ -5,7 +5,7 @@ using System.Reflection;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using static SceneFields;
+using static TestScene;
 
 /// <summary>
 /// Does the scenes' part for the menu: on SceneManager.sceneLoaded it builds what "LoadingScreen",
@@ -185,14 +185,7 @@ internal class MenuScene
 
     private void BuildBKMenuGameMode()
     {
-        GameObject root = new GameObject("UI Root");
-        root.SetActive(false);
-        GameObject cam = Child(root, "Camera");
-        Add<UICamera>(cam);
-        BKUIRoot bkRoot = Add<BKUIRoot>(root);
-        bkRoot.guiCam = Add<Camera>(cam);
-        bkRoot.uiRoot = Add<UIRoot>(root);
-        root.SetActive(true);
+        BuildUIRoot();
 
         GameObject go = new GameObject("MainMenuGameMode");
         go.SetActive(false);

@@ -46,12 +46,7 @@ public class SaveTests : GameTest
         }
         else if (name == "BKMenuGameMode")
         {
-            GameObject root = Inactive("UIRoot");
-            BKUIRoot bkRoot = root.AddComponent<BKUIRoot>();
-            bkRoot.uiRoot = root.AddComponent<UIRoot>();
-            bkRoot.guiCam = root.AddComponent<Camera>();
-            root.AddComponent<UICamera>();
-            root.SetActive(true);
+            TestScene.BuildUIRoot();
 
             MainMenuGameMode menu = go.AddComponent<MainMenuGameMode>();
             menu.LevelData = new LevelSelectionData();

@@ -22,10 +22,10 @@ public class ScreenshotTests : GameTest
     {
         Boot.BuildEntryPoint();
         RunFrames(3);
-        MiscScene.BuildRoot();
+        TestScene.BuildUIRoot();
         GameObject inputs = new GameObject("InputSettings");
         inputs.SetActive(false);
-        MiscScene.Child<InputCamera>(inputs, "Camera");
+        TestScene.Child<InputCamera>(inputs, "Camera");
         inputs.AddComponent<InputSettings>();
         inputs.SetActive(true);
         Singleton<JalleTix>.Instance.GameManager.SetLevelSelected("W1L1");
@@ -51,20 +51,20 @@ public class ScreenshotTests : GameTest
         MiscScene.Panels(go =>
         {
             results = go.AddComponent<ResultPanel>();
-            results.ScoreLabel = MiscScene.Child<UILabel>(go, "Score");
-            results.HighScorePointLabel = MiscScene.Child<UILabel>(go, "HighScore");
-            results.TitleLabel = MiscScene.Child<UILabel>(go, "Title");
-            results.screenshotPreview = MiscScene.Child<UITexture>(go, "Preview");
+            results.ScoreLabel = TestScene.Child<UILabel>(go, "Score");
+            results.HighScorePointLabel = TestScene.Child<UILabel>(go, "HighScore");
+            results.TitleLabel = TestScene.Child<UILabel>(go, "Title");
+            results.screenshotPreview = TestScene.Child<UITexture>(go, "Preview");
             results.screenshotPreviewMiniatures = new UITexture[2];
             for (int i = 0; i < 2; i++)
             {
-                results.screenshotPreviewMiniatures[i] = MiscScene.Child<UITexture>(new GameObject("Slot" + i), "Miniature");
+                results.screenshotPreviewMiniatures[i] = TestScene.Child<UITexture>(new GameObject("Slot" + i), "Miniature");
                 results.screenshotPreviewMiniatures[i].transform.parent.parent = go.transform;
                 results.screenshotPreviewMiniatures[i].gameObject.AddComponent<BKButton>().eventKey = "SelectScreenshot";
             }
             results.starScore = new UISprite[0];
-            results.tweenPanel = MiscScene.Child<TweenAlpha>(go, "PreviewTween");
-            results.saveButton = MiscScene.Child<BKButton>(go, "Save");
+            results.tweenPanel = TestScene.Child<TweenAlpha>(go, "PreviewTween");
+            results.saveButton = TestScene.Child<BKButton>(go, "Save");
             results.saveButton.eventKey = "SaveScreen";
             results.arrowsScreenShot = new[] { new GameObject("Back"), new GameObject("Forward") };
             return results;
@@ -94,19 +94,19 @@ public class ScreenshotTests : GameTest
     public void GalleryShowsTheSavedPhotosBrowsesThemAndTellsWhenNoneIsSaved()
     {
         GalleryPanel gallery = null;
-        MiscScene.BuildRoot();
+        TestScene.BuildUIRoot();
         MiscScene.Panels(go =>
         {
             gallery = go.AddComponent<GalleryPanel>();
-            gallery.screenShotView = MiscScene.Child<UITexture>(go, "View");
-            gallery.screenSHotViewTween = MiscScene.Child<TweenAlpha>(go, "ViewTween");
+            gallery.screenShotView = TestScene.Child<UITexture>(go, "View");
+            gallery.screenSHotViewTween = TestScene.Child<TweenAlpha>(go, "ViewTween");
             gallery.photoContener = new GameObject("Photos");
             gallery.photoContener.transform.parent = go.transform;
             gallery.prefab = new GameObject("Preview");
-            MiscScene.Child<UITexture>(gallery.prefab, "Photo");
-            MiscScene.Child<BKButton>(gallery.prefab, "Button").eventKey = "SelectScreenshot";
-            gallery.labelNoDirectory = MiscScene.Child<UILabel>(go, "NoPhoto");
-            gallery.scrollbar = MiscScene.Child<UIScrollBar>(go, "Scroll");
+            TestScene.Child<UITexture>(gallery.prefab, "Photo");
+            TestScene.Child<BKButton>(gallery.prefab, "Button").eventKey = "SelectScreenshot";
+            gallery.labelNoDirectory = TestScene.Child<UILabel>(go, "NoPhoto");
+            gallery.scrollbar = TestScene.Child<UIScrollBar>(go, "Scroll");
             gallery.arrows = new[] { new GameObject("Previous"), new GameObject("Next") };
             return gallery;
         });
