@@ -28,7 +28,7 @@ namespace UnityEngine
     {
         private static readonly List<GameObject> _objects = new List<GameObject>();
         private static readonly List<KeyValuePair<Object, float>> _destroyQueue = new List<KeyValuePair<Object, float>>();
-        private static readonly Dictionary<string, MethodInfo> _methods = new Dictionary<string, MethodInfo>();
+        private static readonly Dictionary<Tuple<Type, string, int>, MethodInfo> _methods = new Dictionary<Tuple<Type, string, int>, MethodInfo>();
 
         /// <summary>Set by Application.Quit; host/ ends its loop when it is.</summary>
         public static bool QuitRequested { get; internal set; }
@@ -239,7 +239,7 @@ namespace UnityEngine
 
         private static MethodInfo FindMethod(Type type, string name, int argCount)
         {
-            string key = type.FullName + ":" + name + ":" + argCount;
+            Tuple<Type, string, int> key = Tuple.Create(type, name, argCount);
             MethodInfo found;
             if (_methods.TryGetValue(key, out found)) return found;
             for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
@@ -252,33 +252,46 @@ namespace UnityEngine
             return found;
         }
 
-        /// <summary>Calls a message method by name at any access level; with a value, a one-parameter
-        /// form is tried first, then the parameterless one.</summary>
+        /// <summary>The message method by name at any access level; with a value, a one-parameter form
+        /// is tried first, then the parameterless one; without, the parameterless one first.</summary>
+        private static MethodInfo Resolve(Type type, string name, object value, out object[] args)
+        {
+            MethodInfo m = value != null ? FindMethod(type, name, 1) : null;
+            args = new object[] { value };
+            if (m != null) return m;
+            m = FindMethod(type, name, 0);
+            if (m != null)
+            {
+                args = null;
+                return m;
+            }
+            return value == null ? FindMethod(type, name, 1) : null;
+        }
+
+        /// <summary>Calls a message method (see Resolve); null when there is none.</summary>
         internal static object Call(object target, string name, object value)
         {
-            MethodInfo m = value != null ? FindMethod(target.GetType(), name, 1) : null;
-            object[] args = null;
-            if (m != null) args = new object[] { value };
-            else
-            {
-                m = FindMethod(target.GetType(), name, 0);
-                if (m == null && value == null)
-                {
-                    m = FindMethod(target.GetType(), name, 1);
-                    if (m != null) args = new object[] { null };
-                }
-            }
-            if (m == null) return null;
+            object result;
+            Invoke(target, name, value, out result);
+            return result;
+        }
+
+        private static bool Invoke(object target, string name, object value, out object result)
+        {
+            object[] args;
+            MethodInfo m = Resolve(target.GetType(), name, value, out args);
+            result = null;
+            if (m == null) return false;
             try
             {
-                return m.Invoke(target, args);
+                result = m.Invoke(target, args);
             }
             catch (TargetInvocationException e)
             {
                 Debug.LogException(e.InnerException);
                 if (ThrowOnScriptError) throw new ScriptException(e.InnerException);
-                return null;
             }
+            return true;
         }
 
         /// <summary>Stand-in only: a test sets this so that an exception in a script fails it instead
@@ -289,10 +302,8 @@ namespace UnityEngine
 
         internal static bool SendToObject(object target, string name, object value)
         {
-            bool has = (value != null && FindMethod(target.GetType(), name, 1) != null) || FindMethod(target.GetType(), name, 0) != null
-                       || (value == null && FindMethod(target.GetType(), name, 1) != null);
-            if (has) Call(target, name, value);
-            return has;
+            object result;
+            return Invoke(target, name, value, out result);
         }
     }
 
