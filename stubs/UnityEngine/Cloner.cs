@@ -10,12 +10,11 @@ namespace UnityEngine
 {
     internal static class Cloner
     {
+        /// <summary>The copy keeps the original's local position, rotation and scale under parent.</summary>
         internal static Object Clone(Object original, Transform parent)
         {
-            GameObject go = SourceObject(original);
-            if (go == null) return CloneAsset(original);
-            Transform t = go.transform;
-            return Clone(original, parent, parent != null ? parent.TransformPoint(t.localPosition) : t.localPosition, t.localRotation, false);
+            if (SourceObject(original) == null) return CloneAsset(original);
+            return Clone(original, parent, Vector3.zero, Quaternion.identity, false);
         }
 
         internal static Object Clone(Object original, Transform parent, Vector3 position, Quaternion rotation)
@@ -53,9 +52,11 @@ namespace UnityEngine
             }
             root._activeSelf = false;
             if (parent != null) root.transform.SetParent(parent, false);
-            if (world) root.transform.position = position;
-            else root.transform.localPosition = parent != null ? parent.InverseTransformPoint(position) : position;
-            root.transform.rotation = rotation;
+            if (world)
+            {
+                root.transform.position = position;
+                root.transform.rotation = rotation;
+            }
             root.SetActive(source._activeSelf);
             return (Object)map[original];
         }
@@ -103,11 +104,11 @@ namespace UnityEngine
             foreach (FieldInfo f in SerializedFields(from.GetType()))
             {
                 object value;
-                if (TryCopy(f.GetValue(from), f.FieldType, map, out value)) f.SetValue(to, value);
+                if (TryCopy(f.GetValue(from), map, out value)) f.SetValue(to, value);
             }
         }
 
-        private static bool TryCopy(object value, Type declared, Dictionary<object, object> map, out object result)
+        private static bool TryCopy(object value, Dictionary<object, object> map, out object result)
         {
             result = value;
             if (value == null) return true;
@@ -127,7 +128,7 @@ namespace UnityEngine
                 for (int i = 0; i < src.Length; i++)
                 {
                     object e;
-                    TryCopy(src.GetValue(i), type.GetElementType(), map, out e);
+                    TryCopy(src.GetValue(i), map, out e);
                     dst.SetValue(e, i);
                 }
                 result = dst;
@@ -140,7 +141,7 @@ namespace UnityEngine
                 foreach (object item in src)
                 {
                     object e;
-                    TryCopy(item, type.GetGenericArguments()[0], map, out e);
+                    TryCopy(item, map, out e);
                     dst.Add(e);
                 }
                 result = dst;
