@@ -49,12 +49,7 @@ public static class NGUITools
     /// <summary>The first T on the object or one of its parents.</summary>
     public static T FindInParents<T>(GameObject go) where T : Component
     {
-        for (Transform t = go != null ? go.transform : null; t != null; t = t.parent)
-        {
-            T found = t.GetComponent<T>();
-            if (found != null) return found;
-        }
-        return null;
+        return go != null ? go.GetComponentInParent<T>() : null;
     }
 }
 

@@ -38,7 +38,7 @@ public class UIWidget : UIRect
         set
         {
             _width = value;
-            if (_keepAspectRatio == AspectRatioSource.BasedOnWidth && _aspectRatio > 0f) _height = Mathf.RoundToInt(value / _aspectRatio);
+            FitHeight();
         }
     }
 
@@ -63,8 +63,13 @@ public class UIWidget : UIRect
         set
         {
             _aspectRatio = value;
-            if (_keepAspectRatio == AspectRatioSource.BasedOnWidth && value > 0f) _height = Mathf.RoundToInt(_width / value);
+            FitHeight();
         }
+    }
+
+    private void FitHeight()
+    {
+        if (_keepAspectRatio == AspectRatioSource.BasedOnWidth && _aspectRatio > 0f) _height = Mathf.RoundToInt(_width / _aspectRatio);
     }
 
     /// <summary>Gives the widget its content's native size; a widget with no pixel content keeps its size.</summary>
