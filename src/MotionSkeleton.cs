@@ -264,7 +264,7 @@ public static class MotionSkeleton
 	/// </summary>
 	public static int getActisRHandUp(int frames)
 	{
-		return MotionSkeletonProxy._getActisRHandUp != null ? MotionSkeletonProxy._getActisRHandUp(frames) : 0;
+		return Call(MotionSkeletonProxy._getActisRHandUp, frames);
 	}
 
 	/// <summary>
@@ -272,7 +272,7 @@ public static class MotionSkeleton
 	/// </summary>
 	public static int getActisLHandUp(int frames)
 	{
-		return MotionSkeletonProxy._getActisLHandUp != null ? MotionSkeletonProxy._getActisLHandUp(frames) : 0;
+		return Call(MotionSkeletonProxy._getActisLHandUp, frames);
 	}
 
 	/// <summary>
@@ -298,7 +298,7 @@ public static class MotionSkeleton
 	/// </summary>
 	public static float testHotSpot(int hotSpotID)
 	{
-		return MotionSkeletonProxy._testHotSpot != null ? MotionSkeletonProxy._testHotSpot(hotSpotID) : 0f;
+		return Call(MotionSkeletonProxy._testHotSpot, hotSpotID);
 	}
 
 	/// <summary>
@@ -319,8 +319,13 @@ public static class MotionSkeleton
 		return getter != null ? getter() : 0;
 	}
 
-	private static float Call(Func<int, float> getter, int frames)
+	private static float Call(Func<int, float> getter, int argument)
 	{
-		return getter != null ? getter(frames) : 0f;
+		return getter != null ? getter(argument) : 0f;
+	}
+
+	private static int Call(Func<int, int> getter, int argument)
+	{
+		return getter != null ? getter(argument) : 0;
 	}
 }
