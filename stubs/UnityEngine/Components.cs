@@ -19,45 +19,44 @@ namespace UnityEngine
         public float pitch = 1f;
         public bool loop;
         public bool mute;
-        public float time;
         [NonSerialized] private bool _playing;
         [NonSerialized] private bool _paused;
+        [NonSerialized] private float _playedBeforePause;
+        [NonSerialized] private float _runStart;
 
-        public AudioSource() { PlayerLoop.FrameEnded += Advance; }
+        /// <summary>Playing from Play until Stop, Pause or, unless it loops, the clip's end.</summary>
+        public bool isPlaying
+        {
+            get
+            {
+                if (!_playing || _paused) return false;
+                float length = clip != null ? clip.length : 0f;
+                return loop && length > 0f || Played() < length;
+            }
+        }
 
-        public bool isPlaying { get { return _playing && !_paused; } }
+        /// <summary>Seconds of the clip played, in unscaled time at the pitch.</summary>
+        private float Played() { return _playedBeforePause + (Time.unscaledTime - _runStart) * Math.Abs(pitch); }
 
         public void Play()
         {
             _playing = true;
             _paused = false;
-            time = 0f;
+            _playedBeforePause = 0f;
+            _runStart = Time.unscaledTime;
         }
 
         public void Stop()
         {
             _playing = false;
             _paused = false;
-            time = 0f;
         }
 
-        public void Pause() { _paused = true; }
-
-        private void Advance()
+        public void Pause()
         {
-            if (_destroyed)
-            {
-                PlayerLoop.FrameEnded -= Advance;
-                return;
-            }
             if (!_playing || _paused) return;
-            time += Time.unscaledDeltaTime * Math.Abs(pitch);
-            float length = clip != null ? clip.length : 0f;
-            if (time >= length)
-            {
-                if (loop && length > 0f) time %= length;
-                else Stop();
-            }
+            _playedBeforePause = Played();
+            _paused = true;
         }
     }
 
