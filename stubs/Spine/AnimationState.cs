@@ -13,16 +13,12 @@ namespace Spine
 	/// </summary>
 	public class TrackEntry
 	{
-		internal readonly int TrackIndex;
-		internal readonly string AnimationName;
 		internal readonly bool Loop;
 		internal readonly float Duration;
 		internal float TrackTime;
 
-		internal TrackEntry(int trackIndex, string animationName, bool loop, float duration)
+		internal TrackEntry(bool loop, float duration)
 		{
-			TrackIndex = trackIndex;
-			AnimationName = animationName;
 			Loop = loop;
 			Duration = duration;
 		}
@@ -57,7 +53,7 @@ namespace Spine
 				_tracks.Add(null);
 			}
 
-			TrackEntry entry = new TrackEntry(trackIndex, animationName, loop, SkeletonDataAsset.DurationOf(_data, animationName));
+			TrackEntry entry = new TrackEntry(loop, SkeletonDataAsset.DurationOf(_data, animationName));
 			_tracks[trackIndex] = entry;
 			return entry;
 		}
