@@ -68,35 +68,10 @@ namespace UnityEngine
 
         private static float Div(float a, float b) { return b != 0f ? a / b : a; }
 
+        /// <summary>Position, rotation and lossy scale in one matrix (no skew is kept).</summary>
         public Matrix4x4 localToWorldMatrix
         {
-            get
-            {
-                Matrix4x4 local = Matrix4x4.TRS(localPosition, localRotation, localScale);
-                if (_parent == null) return local;
-                Matrix4x4 p = _parent.localToWorldMatrix;
-                return Multiply(p, local);
-            }
-        }
-
-        private static Matrix4x4 Multiply(Matrix4x4 a, Matrix4x4 b)
-        {
-            Matrix4x4 r = new Matrix4x4();
-            float[,] A = ToArray(a), B = ToArray(b), R = new float[4, 4];
-            for (int i = 0; i < 4; i++)
-                for (int j = 0; j < 4; j++)
-                    for (int k = 0; k < 4; k++)
-                        R[i, j] += A[i, k] * B[k, j];
-            r.m00 = R[0, 0]; r.m01 = R[0, 1]; r.m02 = R[0, 2]; r.m03 = R[0, 3];
-            r.m10 = R[1, 0]; r.m11 = R[1, 1]; r.m12 = R[1, 2]; r.m13 = R[1, 3];
-            r.m20 = R[2, 0]; r.m21 = R[2, 1]; r.m22 = R[2, 2]; r.m23 = R[2, 3];
-            r.m30 = R[3, 0]; r.m31 = R[3, 1]; r.m32 = R[3, 2]; r.m33 = R[3, 3];
-            return r;
-        }
-
-        private static float[,] ToArray(Matrix4x4 m)
-        {
-            return new float[,] { { m.m00, m.m01, m.m02, m.m03 }, { m.m10, m.m11, m.m12, m.m13 }, { m.m20, m.m21, m.m22, m.m23 }, { m.m30, m.m31, m.m32, m.m33 } };
+            get { return Matrix4x4.TRS(position, rotation, lossyScale); }
         }
 
         public Vector3 position
@@ -124,7 +99,8 @@ namespace UnityEngine
 
         public Vector3 TransformPoint(Vector3 p)
         {
-            return localToWorldMatrix.MultiplyPoint(p);
+            Vector3 inParent = localPosition + localRotation * Vector3.Scale(localScale, p);
+            return _parent == null ? inParent : _parent.TransformPoint(inParent);
         }
 
         public Vector3 InverseTransformPoint(Vector3 p)
