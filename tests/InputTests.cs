@@ -165,6 +165,27 @@ public class InputTests : GameTest
         Assert.Equal(-1f, input.GetInputValue(EInputAction.Horizontal));
     }
 
+    [Fact]
+    public void TypedKeysRaiseTheKeyboardActivityAndItFallsWithoutThem()
+    {
+        GameObject go = Inactive("InputSettings");
+        go.AddComponent<InputSettings>().defaultInputType = EInputType.Keyboard;
+        AddGeneric(go, EInputType.Keyboard, typeof(KeyboardActivityGesture), true, true)
+            .GetComponentInChildren<InputAction>(true).action = EInputAction.Activity;
+        go.SetActive(true);
+        InputManager input = Game.InputManager;
+
+        foreach (KeyCode key in new[] { KeyCode.A, KeyCode.F, KeyCode.Alpha1, KeyCode.Space })
+        {
+            Press(key);
+        }
+        Assert.Equal(0.4f, input.GetInputValue(EInputAction.Activity));
+        RunFrames(5);
+        Assert.InRange(input.GetInputValue(EInputAction.Activity), 0.05f, 0.35f);
+        RunFrames(5);
+        Assert.Equal(0f, input.GetInputValue(EInputAction.Activity));
+    }
+
     private static MotionAction Action(GameObject go, MotionGesture gesture, float trigger)
     {
         MotionAction action = go.AddComponent<MotionAction>();

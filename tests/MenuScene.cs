@@ -16,7 +16,7 @@ internal class MenuScene
     internal static readonly string[] PanelScenes =
     {
         "LanguageSelectionPanel", "MainMenuPanel", "PopUpTermOfUsePanel", "MenuCameraPermission", "MenuStoragePermission",
-        "AlienSelectionPanel", "LevelSelectionPanel", "QuitPanel", "SettingsPanel", "RestConfirmationPanel",
+        "MenuCameraLocked",        "AlienSelectionPanel", "LevelSelectionPanel", "QuitPanel", "SettingsPanel", "RestConfirmationPanel",
         "NewLanguageSelectionPanel", "PrivacyPolicyPanel", "CreditsPanel", "BKSettingsPanel",
     };
 
@@ -264,6 +264,11 @@ internal class MenuScene
     private void BuildMenuStoragePermission()
     {
         Panel<MenuStoragePermission>("MenuStoragePermission", null);
+    }
+
+    private void BuildMenuCameraLocked()
+    {
+        Panel<MenuCameraLocked>("MenuCameraLocked", null);
     }
 
     private void BuildQuitPanel()

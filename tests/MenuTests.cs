@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -65,6 +66,29 @@ public class MenuTests : GameTest
         Assert.Equal("Ben10TutoGameMode", _scene.Loaded[_scene.Loaded.Count - 1]);
         Assert.Same(JalleTix.Instance.GameManager.currentWorld.Levels[0], JalleTix.Instance.GameManager.levelSelected);
         Assert.Equal("AnimalFarmWorld", JalleTix.Instance.GameManager.currentWorld.name);
+    }
+
+    [Fact]
+    public void FromAndroid6NextAsksForTheCameraAndARefusalKeepsTheTutorialClosed()
+    {
+        Environment.SetEnvironmentVariable("GAME_ANDROID_SDK", "23");
+        Environment.SetEnvironmentVariable("GAME_PERMISSIONS_DENIED", "CAMERA");
+        _scene.Returning();
+        JalleTix.Instance.GameManager.TutorialSettings.IsFirstTimeLevelTuto = true;
+        Boot();
+        MenuScene.Fire("Next");
+        RunFrames(2);
+        Assert.False(_scene.Panel<MenuCameraLocked>().gameObject.activeSelf);
+        MenuScene.Fire("Next");
+        RunFrames(15);
+        Assert.True(_scene.Panel<MenuCameraLocked>().gameObject.activeSelf);
+        Assert.Equal((int)EMenuStateID.MainMenu, State);
+        Assert.DoesNotContain("Ben10TutoGameMode", _scene.Loaded);
+
+        Environment.SetEnvironmentVariable("GAME_PERMISSIONS_DENIED", null);
+        MenuScene.Fire("Next");
+        RunFrames(2);
+        Assert.Equal("Ben10TutoGameMode", _scene.Loaded[_scene.Loaded.Count - 1]);
     }
 
     [Fact]

@@ -67,11 +67,12 @@ namespace UnityEngine
         private static readonly List<KeyValuePair<KeyCode, bool>> _pending = new List<KeyValuePair<KeyCode, bool>>();
         private static List<Touch> _touches = new List<Touch>();
         private static List<Touch> _pendingTouches;
+        private static string _typed = "";
 
         public static Vector3 mousePosition = Vector3.zero;
         public static readonly Gyroscope gyro = new Gyroscope();
-        /// <summary>No text is typed here.</summary>
-        public static string inputString { get { return ""; } }
+        /// <summary>The characters of the keys that went down this frame.</summary>
+        public static string inputString { get { return _typed; } }
 
         public static bool GetKey(KeyCode key) { return _held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return _down.Contains(key); }
@@ -110,9 +111,14 @@ namespace UnityEngine
         {
             _down.Clear();
             _up.Clear();
+            _typed = "";
             foreach (KeyValuePair<KeyCode, bool> p in _pending)
             {
-                if (p.Value && _held.Add(p.Key)) _down.Add(p.Key);
+                if (p.Value && _held.Add(p.Key))
+                {
+                    _down.Add(p.Key);
+                    _typed += Typed(p.Key);
+                }
                 if (!p.Value && _held.Remove(p.Key)) _up.Add(p.Key);
             }
             _pending.Clear();
@@ -123,8 +129,17 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>As the engine types them: letters lower case, digits, space, and "\n" for Return.</summary>
+        private static string Typed(KeyCode key)
+        {
+            int c = (int)key;
+            if (key == KeyCode.Return) return "\n";
+            return c == ' ' || (c >= '0' && c <= '9') || (c >= 'a' && c <= 'z') ? ((char)c).ToString() : "";
+        }
+
         internal static void ResetAll()
         {
+            _typed = "";
             _held.Clear();
             _down.Clear();
             _up.Clear();

@@ -1,6 +1,7 @@
 // Stand-in for the engine's editor attributes, debug drawing (Gizmos, GUI: nothing is drawn), the
 // movie player, asset bundles and the Android bridge. The bridge answers as a device that has none
-// of the asked Java classes: objects are returned, values are defaults.
+// of the asked Java classes: objects are returned, values are defaults, but for Build.VERSION.SDK_INT,
+// which comes from the setting GAME_ANDROID_SDK (default 22).
 using System;
 
 namespace UnityEngine
@@ -125,7 +126,12 @@ namespace UnityEngine
 
         public T Call<T>(string methodName, params object[] args) { return Default<T>(); }
         public void Call(string methodName, params object[] args) { }
-        public T GetStatic<T>(string fieldName) { return Default<T>(); }
+        public T GetStatic<T>(string fieldName)
+        {
+            if (fieldName != "SDK_INT") return Default<T>();
+            string sdk = Environment.GetEnvironmentVariable("GAME_ANDROID_SDK");
+            return (T)(object)(string.IsNullOrEmpty(sdk) ? 22 : int.Parse(sdk));
+        }
         public T CallStatic<T>(string methodName, params object[] args) { return Default<T>(); }
 
         internal static T Default<T>()
