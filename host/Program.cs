@@ -1,9 +1,14 @@
-// The start: the engine player's part. It builds what the boot scene held, then runs frames; each
-// line of standard input names a key (Return, Escape, UpArrow …) pressed for one frame.
+// The start: the engine player's part. It builds what the boot scene held, then runs a frame every
+// fixed step of real time; each line of standard input, read beside it, names a key (Return,
+// Escape, UpArrow …) pressed for one frame.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 
 public static class Boot
 {
@@ -34,28 +39,60 @@ public static class Boot
         MotionCapture.SimulatedTracker.Install();
         Debug.Log("[Host] boot");
         BuildEntryPoint();
-        Run(SettleFrames);
-        string line;
-        while (!PlayerLoop.QuitRequested && (line = Console.ReadLine()) != null)
+        ConcurrentQueue<string> lines = new ConcurrentQueue<string>();
+        Thread reader = new Thread(delegate ()
         {
-            KeyCode key;
-            if (!Enum.TryParse(line.Trim(), true, out key))
+            string read;
+            while ((read = Console.ReadLine()) != null) lines.Enqueue(read);
+            lines.Enqueue(null);
+        });
+        reader.IsBackground = true;
+        reader.Start();
+        Run(SettleFrames);
+        // Once standard input has ended, the settle frames left before the end.
+        int left = -1;
+        while (!PlayerLoop.QuitRequested && left != 0)
+        {
+            string line;
+            KeyCode key = KeyCode.None;
+            if (left < 0 && lines.TryDequeue(out line))
             {
-                Debug.LogWarning("[Host] unknown key " + line.Trim());
-                continue;
+                if (line == null)
+                {
+                    left = SettleFrames;
+                }
+                else if (!Enum.TryParse(line.Trim(), true, out key))
+                {
+                    Debug.LogWarning("[Host] unknown key " + line.Trim());
+                }
+                else
+                {
+                    Debug.Log("[Host] key " + key);
+                    Input.SimulateKey(key, true);
+                }
             }
-            Debug.Log("[Host] key " + key);
-            Input.SimulateKey(key, true);
-            PlayerLoop.RunFrame();
-            Input.SimulateKey(key, false);
-            Run(SettleFrames);
+            Frame();
+            if (key != KeyCode.None) Input.SimulateKey(key, false);
+            if (left > 0) left--;
         }
         Debug.Log("[Host] end after " + Time.frameCount + " frames");
         return 0;
     }
 
+    private static readonly Stopwatch _clock = Stopwatch.StartNew();
+    private static long _frames;
+
+    /// <summary>Runs one frame, then waits until the next fixed step of real time.</summary>
+    private static void Frame()
+    {
+        PlayerLoop.RunFrame();
+        _frames++;
+        int wait = (int)(_frames * Time.Step * 1000f - _clock.ElapsedMilliseconds);
+        if (wait > 0) Thread.Sleep(wait);
+    }
+
     private static void Run(int frames)
     {
-        for (int i = 0; i < frames && !PlayerLoop.QuitRequested; i++) PlayerLoop.RunFrame();
+        for (int i = 0; i < frames && !PlayerLoop.QuitRequested; i++) Frame();
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for the engine's scene loading and Application. Scenes have no content here: host/ and
-// tests build, on SceneManager.sceneLoaded, the objects a scene would hold.
+// Stand-in for the engine's scene loading and Application. Scenes have no content here: in host/ the
+// mode scenes are empty; the tests build, on SceneManager.sceneLoaded, the objects a scene would hold.
 using System;
 using System.Collections.Generic;
 using System.IO;
