@@ -16,7 +16,7 @@ internal class MenuScene
     internal static readonly string[] PanelScenes =
     {
         "LanguageSelectionPanel", "MainMenuPanel", "PopUpTermOfUsePanel", "MenuCameraPermission", "MenuStoragePermission",
-        "MenuCameraLocked",        "AlienSelectionPanel", "LevelSelectionPanel", "QuitPanel", "SettingsPanel", "RestConfirmationPanel",
+        "MenuCameraLocked", "AlienSelectionPanel", "LevelSelectionPanel", "QuitPanel", "SettingsPanel", "RestConfirmationPanel",
         "NewLanguageSelectionPanel", "PrivacyPolicyPanel", "CreditsPanel", "BKSettingsPanel",
     };
 
