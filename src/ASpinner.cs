@@ -84,8 +84,7 @@ internal abstract class ASpinner : MonoBehaviour
 
 	internal virtual void OnLessButtonPress()
 	{
-		// DecreaseRate is added, and its default is +1, so this only lowers the value when a
-		// subclass returns a negative rate.
+		// DecreaseRate is added, so it is a signed rate; its default is -1, which lowers the value.
 		_value += DecreaseRate;
 		if (isRepeating && _value < Min)
 		{
@@ -119,7 +118,7 @@ internal abstract class ASpinner : MonoBehaviour
 	{
 		get
 		{
-			return 1;
+			return -1;
 		}
 	}
 
