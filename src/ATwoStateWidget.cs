@@ -147,7 +147,11 @@ internal class ATwoStateWidget : BKAEventButton
 		// does not restart them.
 		foreach (UITweener dualTween in dualTweens)
 		{
-			// Unlike selectTweens, dual tweens have no null check, so a null entry throws.
+			// Like selectTweens, empty dual tween slots are skipped.
+			if (dualTween == null)
+			{
+				continue;
+			}
 			if (a_instant)
 			{
 				dualTween.Sample(1f, true);
@@ -182,6 +186,10 @@ internal class ATwoStateWidget : BKAEventButton
 		}
 		foreach (UITweener dualTween in dualTweens)
 		{
+			if (dualTween == null)
+			{
+				continue;
+			}
 			if (a_instant)
 			{
 				dualTween.Sample(0f, true);
