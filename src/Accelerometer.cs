@@ -243,7 +243,7 @@ internal class Accelerometer
         Vector3 referenceUp = ReferenceRotation * Vector3.up;
 
         Vector3 rotatedUpInverted = new Vector3(rotatedUp.x, rotatedUp.y, 0);
-        Vector2 referenceUpInverted = new Vector3(referenceUp.x, referenceUp.y, 0);
+        Vector3 referenceUpInverted = new Vector3(referenceUp.x, referenceUp.y, 0);
 
         referenceUpInverted.Normalize();
         rotatedUpInverted.Normalize();
@@ -260,7 +260,7 @@ internal class Accelerometer
         angle = AngleRatio(angle);
 
         rotatedUpInverted = new Vector3(rotatedUp.x, 0, rotatedUp.z);
-        referenceUpInverted = new Vector3(referenceUp.x, referenceUp.y, 0);;
+        referenceUpInverted = new Vector3(referenceUp.x, 0, referenceUp.z);
 
         referenceUpInverted.Normalize();
         rotatedUpInverted.Normalize();
