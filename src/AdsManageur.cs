@@ -81,8 +81,8 @@ class AdsManageur {
 	void callRewardAdWatched ()
 	{
 		if (RewardAdWached != null) {
-			// This runs when the ad is closed, whether or not the reward event fired, so listeners
-			// treat every close as a watched video.
+			// This runs when the ad is closed after the reward event fired, so listeners
+			// only see fully watched videos.
 			RewardAdWached ();
 		}
 	}
@@ -111,11 +111,15 @@ class AdsManageur {
 
 	public void HandleRewardBasedVideoClosed (object sender, System.EventArgs args) {
 
-		callRewardAdWatched ();
+		if (lastRewardBasedVideoRewarded) {
+			lastRewardBasedVideoRewarded = false;
+			callRewardAdWatched ();
+		}
 	}
 
 	public void HandleRewardBasedVideoRewarded (object sender, Reward args)
 	{
+		lastRewardBasedVideoRewarded = true;
 	}
 
 	public void HandleRewardBasedVideoLeftApplication (object sender, System.EventArgs args)
