@@ -19,7 +19,8 @@ class AudioDataBase
 	}
 
 	internal void UnregisterAudioData(AudioData ad) {
-		if(ad != null) {
+		AudioData current = null;
+		if(ad != null && AudioFX.TryGetValue(ad.name, out current) && current == ad) {
 			AudioFX.Remove(ad.name);
 		}
 	}
