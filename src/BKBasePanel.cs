@@ -129,6 +129,7 @@ internal class BKBasePanel : MonoBehaviour
 
         foreach (UITweener tween in showTweens)
         {
+            tween.ResetToBeginning();
             tween.PlayForward();
         }
 
@@ -153,6 +154,7 @@ internal class BKBasePanel : MonoBehaviour
 
         foreach (UITweener tween in hideTweens)
         {
+            tween.ResetToBeginning();
             tween.PlayForward();
         }
 

@@ -156,6 +156,7 @@ internal class BKPanel : MonoBehaviour
 
         foreach (UITweener tween in showTweens)
         {
+            tween.ResetToBeginning();
             tween.PlayForward();
         }
 
@@ -181,6 +182,7 @@ internal class BKPanel : MonoBehaviour
 
         foreach (UITweener tween in hideTweens)
         {
+            tween.ResetToBeginning();
             tween.PlayForward();
         }
 
