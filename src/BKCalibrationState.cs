@@ -103,9 +103,9 @@ class BKCalibrationState : AGameState
             else
             {
                 // Leaving the zone drains progress gradually rather than zeroing it, so a brief
-                // slip only costs the time spent outside. The upper bound keeps the value from
-                // going negative or above failTimeLapse plus one.
-                _timeInZoneElapsed = Mathf.Clamp(_timeInZoneElapsed-Time.deltaTime,0,steps[_currentStepIndex].failTimeLapse+1);
+                // slip only costs the time spent outside. The bounds keep the value from
+                // going negative or, for a step that can fail, above failTimeLapse plus one.
+                _timeInZoneElapsed = Mathf.Clamp(_timeInZoneElapsed-Time.deltaTime,0,steps[_currentStepIndex].failTimeLapse == -1 ? float.MaxValue : steps[_currentStepIndex].failTimeLapse+1);
                 _timeInStepElapsed += Time.deltaTime;
 
                 // A failTimeLapse of -1 means the step never fails, however long the player stays
