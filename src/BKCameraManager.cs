@@ -70,7 +70,7 @@ class BKCameraManager : Singleton<BKCameraManager>
     public void SwitchCamera(string camName, Action onAnimDone)
     {
         // If the camera is not found, onAnimDone runs at once. If the new camera has no Animation,
-        // it is never invoked.
+        // it is also invoked at once.
         if (SwitchCamera(camName))
         {
             Animation anim = currentCamera.GetComponent<Animation>();
@@ -82,6 +82,10 @@ class BKCameraManager : Singleton<BKCameraManager>
 
                 //enable the coroutine
                 Singleton<JalleTix>.Instance.GetScheduler().StartCoroutine(WaitAnimEnd(anim, onAnimDone));
+            }
+            else
+            {
+                onAnimDone();
             }
         }
         else
