@@ -6,7 +6,7 @@ using UnityEngine;
 internal class BKGameSelectionState : BKMenuState
 {
     /// <summary>
-    /// Never cleared, so after the first Next press any later entry to this state leaves at once.
+    /// Set when Next is pressed and cleared when the state leaves on it.
     /// </summary>
     private bool nextMenu;
 
@@ -26,7 +26,10 @@ internal class BKGameSelectionState : BKMenuState
     {
         // Takes priority over the quit check in BKMenuState.Manage; needs OutState set.
         if (nextMenu)
+        {
+            nextMenu = false;
             return OutState.stateID;
+        }
 
         return base.Manage();
     }
