@@ -32,11 +32,18 @@ internal class Ben10IntroState : AGameState
     {
         base.Enter();
 
+        timer = 0f;
+
         gm = JalleTix.Instance.GameManager.GetCurrentGameMode<Ben10GameMode>();
 
         if (JalleTix.Instance.GameManager.levelSelected.IsBossFightLevel)
         {
-            // The boss music starts without stopping gm.musicID first, unlike the normal branch.
+            // The boss music starts after stopping gm.musicID, like the normal branch.
+            if (gm.musicID != -1)
+            {
+                JalleTix.Instance.AudioManager.StopSound(gm.musicID);
+            }
+
             gm.musicID = JalleTix.Instance.AudioManager.Play2DSound(bossMusicName, true);
         }
         else
