@@ -97,6 +97,7 @@ class BossPlayPanel : BKPanel
 
     protected void RegisterForEvents()
     {
+        UnregisterForEvents();
         HealthManager.OnHealthChanged += UpdateHealth;
         HitPointsHandler.OnBossHealthChanged += UpdateBossHealth;
     }
@@ -105,6 +106,11 @@ class BossPlayPanel : BKPanel
     {
         HealthManager.OnHealthChanged -= UpdateHealth;
         HitPointsHandler.OnBossHealthChanged -= UpdateBossHealth;
+    }
+
+    void OnEnable()
+    {
+        RegisterForEvents();
     }
 
     void OnDisable()
