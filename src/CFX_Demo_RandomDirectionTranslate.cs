@@ -13,7 +13,7 @@ public class CFX_Demo_RandomDirectionTranslate : MonoBehaviour
 	{
 		// Each random angle is turned into a unit vector, then masked per component by axis, so a
 		// zero in axis removes motion on that axis.
-		dir = new Vector3(Random.Range(0.0f,360.0f), Random.Range(0.0f,360.0f), Random.Range(0.0f,360.0f)).normalized;
+		dir = new Vector3(Random.Range(-180.0f,180.0f), Random.Range(-180.0f,180.0f), Random.Range(-180.0f,180.0f)).normalized;
 		dir.Scale(axis);
 		// baseDir is added after scaling, so it biases the direction and is not affected by axis.
 		dir += baseDir;
