@@ -244,9 +244,13 @@ abstract internal class CarouselBase : BKMenuPanel
 
           
         }       
-        // A first drag call at startup puts the carousel in the sliding state and clears
-        // FirstDrag's effect on the tween factor before any real input arrives.
+        // A first drag call at startup clears FirstDrag's effect on the tween factor before any
+        // real input arrives; the drag flags and sliding state it sets are then reset to idle.
         Dragging(new Vector2(10, 10));
+        IsDragging = false;
+        DragComputed = true;
+        CurrentSpeed = 0.0f;
+        CarouselState = CarouselStates.CS_Idle;
 
     }
 

@@ -84,6 +84,12 @@ public class LanguageTests : GameTest
         Singleton<JalleTix>.Instance.EventManager.FireEvent(BKEventType.SettingsLanguages, new BKEventParameter { strArgs = "" });
         RunFrames(15);
         Assert.Equal("Flag_Arabic", languages.Buttons[0].sprite.spriteName);
+        languages.GoNext();
+        RunFrames(15);
+        Assert.Equal("Flag_English", languages.Buttons[0].sprite.spriteName);
+        languages.GoPrevious();
+        RunFrames(15);
+        Assert.Equal("Flag_Arabic", languages.Buttons[0].sprite.spriteName);
         languages.Buttons[0].SendMessage("OnClick");
         RunFrames(15);
 
