@@ -19,6 +19,7 @@ public class FeedbackTexture : MonoBehaviour
     private Vector3 prevParentScale;
     private Vector3 localScale;
     private Vector3 localPosition;
+    private Material feedbackMaterial;
 
     void Start()
     {
@@ -52,16 +53,20 @@ public class FeedbackTexture : MonoBehaviour
             MeshRenderer a = GetComponent<MeshRenderer>();
             if (a != null)
             {
-                a.material = TextureMaterial;
-                a.material.mainTexture = newTexture;
-                a.material.SetTextureScale("_MainTex", TextureSize);
-                a.material.SetTextureOffset("_MainTex", TextureOffset);
+                if (feedbackMaterial == null)
+                    feedbackMaterial = new Material(TextureMaterial);
+                a.sharedMaterial = feedbackMaterial;
+                feedbackMaterial.mainTexture = newTexture;
+                feedbackMaterial.SetTextureScale("_MainTex", TextureSize);
+                feedbackMaterial.SetTextureOffset("_MainTex", TextureOffset);
             }
         }
 
-        // Once this turns the object off, Update stops running, so it does not reactivate itself
-        // from here.
-        gameObject.SetActive(DisplayTexture);
+        // Only the visual component is hidden, so Update keeps running and can show it again.
+        if (visageTexture != null)
+            visageTexture.enabled = DisplayTexture;
+        else if (GetComponent<MeshRenderer>() != null)
+            GetComponent<MeshRenderer>().enabled = DisplayTexture;
     }
 
     public Vector2 GetMainGameViewSize()

@@ -160,12 +160,21 @@ namespace UnityEngine
 
         public Material(Shader shader) { this.shader = shader; }
 
+        public Material(Material source)
+        {
+            color = source.color;
+            mainTexture = source.mainTexture;
+            shader = source.shader;
+            _properties = new Dictionary<string, object>(source._properties);
+        }
+
         public void SetTextureOffset(string propertyName, Vector2 offset) { _properties[propertyName + ".offset"] = offset; }
         public void SetTextureScale(string propertyName, Vector2 scale) { _properties[propertyName + ".scale"] = scale; }
     }
 
     public class Renderer : Component
     {
+        public bool enabled = true;
         public Material material;
         public Material sharedMaterial;
         public bool receiveShadows;
