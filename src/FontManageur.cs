@@ -51,7 +51,8 @@ class FontManageur : MonoBehaviour
     {
         if (_currentFont != null)
         {
-            Resources.UnloadAsset(_currentFont);
+            _currentFont = null;
+            Resources.UnloadUnusedAssets();
         }
     }
     /// <summary>
