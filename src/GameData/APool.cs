@@ -12,10 +12,10 @@ namespace GameData
         internal int Amount;
 
         [SerializeField]
-        internal readonly EMobType Type;
+        internal EMobType Type;
 
         [SerializeField]
-        internal readonly TouchableObject Prefab;
+        internal TouchableObject Prefab;
 
         [SerializeField]
         List<TouchableObject> prefabs;
