@@ -58,10 +58,10 @@ namespace Gameplay
 			internal int Amount;
 
 			[SerializeField]
-			internal readonly EMobType TypeOfMob;
+			internal EMobType TypeOfMob;
 
 			[SerializeField]
-			internal readonly MobController Prefab;
+			internal MobController Prefab;
 
 			[SerializeField]
 			List<MobController> mobs;
