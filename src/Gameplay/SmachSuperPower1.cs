@@ -70,5 +70,10 @@ namespace Gameplay
         {
             tweenOnFull.enabled = false;
         }
+
+        void OnDestroy()
+        {
+            Singleton<JalleTix>.Instance.EventManager.UnregisterForEvent(BKEventType.SuperPowerRumble, OnSuperPowerButtonPressed);
+        }
     }
 }
