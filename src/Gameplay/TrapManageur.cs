@@ -151,6 +151,7 @@ namespace Gameplay
 
 			// The released event fires this many seconds after the spawn.
 			_trapEventTimer = _trapEventDelay;
+			_trapSide = trapSide;
 
 			ActiveTraptrap = newTrap.GetComponent<Traps>();
 			return ActiveTraptrap;
