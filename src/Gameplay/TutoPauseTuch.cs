@@ -19,6 +19,7 @@ namespace Gameplay
 
         public TutoPauseTuch(TutoBkPanel viewPanel)
         {
+            _tutoPanel = viewPanel;
             _isDone = TutorialManager.Settings.IsTutoValidated(Id);
 
             if (!_isDone)
