@@ -154,6 +154,9 @@ public class ActionModeTests : GameTest
         Assert.True(RunUntil(() => Object.FindObjectsOfType<Traps>().Any()));
         Assert.Equal(Mode.trapManageur.trapPos[(int)InstanceTrapSide.Right].transform.position, Object.FindObjectOfType<Traps>().transform.position);
         Assert.True(RunUntil(() => level.TutoState == ETutoState.LeftTrap));
+        Assert.True(settings.IsTutoValidated(ETutoID.TrapRightReleased));
+        Assert.True(RunUntil(() => settings.IsTutoValidated(ETutoID.TrapLeftReleased)));
+        Assert.Equal(ETutoState.LeftTrap, level.TutoState);
         Assert.True(RunUntil(() => Mode.State == 11));
         Assert.Equal(ETutoState.End, level.TutoState);
         Assert.True(settings.IsLevelTutoDisabled);

@@ -77,15 +77,17 @@ namespace Gameplay
 
         protected override void RegisterForEvents()
         {
-            // Only the warning is subscribed; the release handler is attached nowhere in this
-            // class.
             if (!_isDone)
+            {
                 TrapManageur.OnTrapWarning += HandleTrapImpending;
+                TrapManageur.OnTrapReleased += HandleTrapReleased;
+            }
         }
 
         protected override void UnregisterForEvents()
         {
             TrapManageur.OnTrapWarning -= HandleTrapImpending;
+            TrapManageur.OnTrapReleased -= HandleTrapReleased;
         }
 
         internal override void DoUpdate(float dt)

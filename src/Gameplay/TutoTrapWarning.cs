@@ -92,12 +92,14 @@ namespace Gameplay
             if (!_isDone)
             {
                 TrapManageur.OnTrapWarning += HandleTrapImpending;
+                TrapManageur.OnTrapReleased += HandleTrapReleased;
             }
         }
 
         protected override void UnregisterForEvents()
         {
             TrapManageur.OnTrapWarning -= HandleTrapImpending;
+            TrapManageur.OnTrapReleased -= HandleTrapReleased;
             
         }
         internal override void DoUpdate(float dt)
