@@ -68,18 +68,18 @@ internal class InputAction : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Reads only the inspector gesture, never overridenGesture, unlike CurrentGesture.
+	/// Reads the current gesture, which is overridenGesture when one is set.
 	/// </summary>
 	internal virtual float Value
 	{
 		get
 		{
-			if(gesture == null)
+			if(CurrentGesture == null)
 			{
 				return 0;
 			}
 			
-			return gesture.GetGestureValue();
+			return CurrentGesture.GetGestureValue();
 		}
 	}
 
