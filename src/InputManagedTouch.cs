@@ -16,7 +16,7 @@ internal class InputManagedTouch : InputManagedEvent {
 	
 	protected override bool IsPressedUp ()
 	{
-		// Ended is checked only on touch 0. A release that is never seen leaves IsPressed true.
-		return IsPressed && Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended;
+		// Ended or Canceled is checked only on touch 0. A release that is never seen leaves IsPressed true.
+		return IsPressed && Input.touchCount > 0 && (Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Canceled);
 	}
 }
