@@ -15,9 +15,9 @@ class MemoryManageur {
     internal void SetRandomList(int lenght) {
         chaine = new List<int>(lenght);
         for (int a = 0; a < lenght; a++) {
-            // Random.Range with ints excludes its upper bound, so nb_option - 1 is never picked;
-            // with 3 options only 0 and 1 appear.
-            chaine.Add(Random.Range(0, (nb_option - 1)));
+            // Random.Range with ints excludes its upper bound, so passing nb_option
+            // yields indices from 0 to nb_option - 1.
+            chaine.Add(Random.Range(0, nb_option));
         }
     }
 
