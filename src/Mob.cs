@@ -127,6 +127,7 @@ internal class Mob : MonoBehaviour
 		// while not frozen, and Pick freezes the mob on its last hit point.
 		if (slapTimer >= slapDelay)
 		{
+			slapTimer = 0f;
 			curState = EState.ejected;
 		}
 		
@@ -172,6 +173,7 @@ internal class Mob : MonoBehaviour
 
 			case EState.ejected:
 
+				curState = EState.run;
 				Singleton<JalleTix>.Instance.AudioManager.Play2DSound(SfxHitName);
 				Pick();
 				break;
@@ -232,8 +234,8 @@ internal class Mob : MonoBehaviour
 	{
 		healthPoints--;
 
-        // While health is left, the stuffSlapped pieces are detached and destroyed. Both branches
-        // push along -forward with the same force.
+        // While health is left, the stuffSlapped pieces are detached and destroyed. The body is
+        // pushed along its right axis away from the centre.
         if (healthPoints > 0)
         {
             foreach (GameObject go in stuffSlapped)
@@ -242,13 +244,14 @@ internal class Mob : MonoBehaviour
                 Destroy(go);
 
             }
+            stuffSlapped = new GameObject[0];
             if (trMob.position.x < 0)
             {
-                riMob.AddForce(trMob.forward * -speed, ForceMode2D.Impulse);
+                riMob.AddForce(trMob.right * -speed, ForceMode2D.Impulse);
             }
             else
             {
-                riMob.AddForce(trMob.forward * -speed, ForceMode2D.Impulse);
+                riMob.AddForce(trMob.right * speed, ForceMode2D.Impulse);
             }
 
         }
