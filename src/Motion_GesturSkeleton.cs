@@ -457,14 +457,16 @@ class Process_RatioSmooth : AProcess_Gesture
 	{
 		base.OnEnable();
 		arythmeticToProcess.enabled = true;
-		arithmeticSmoothRatio.enabled = true;
+		if (arithmeticSmoothRatio != null)
+			arithmeticSmoothRatio.enabled = true;
 	}
 
 	protected override void OnDisable()
 	{
 		base.OnDisable();
 		arythmeticToProcess.enabled = false;
-		arithmeticSmoothRatio.enabled = false;
+		if (arithmeticSmoothRatio != null)
+			arithmeticSmoothRatio.enabled = false;
 	}
 
 }
