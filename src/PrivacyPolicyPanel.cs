@@ -94,7 +94,7 @@ internal class PrivacyPolicyPanel : BKMenuPanel
 			// download at 123 still runs every time the device is online.
 			if (!File.Exists(Application.persistentDataPath + '/' + this._menuGameMode.requestedWebVew.ToString() + '/' + this.langue + ".html"))
 			{
-				WWW data = new WWW(Application.persistentDataPath + '/' + this._menuGameMode.requestedWebVew.ToString() + '/' + this.langue + ".html");
+				WWW data = new WWW(this.GetRightUrl());
 				if (!Directory.Exists(Application.persistentDataPath + '/' + this._menuGameMode.requestedWebVew.ToString()))
 				{
 					Directory.CreateDirectory(Application.persistentDataPath + '/' + this._menuGameMode.requestedWebVew.ToString());
@@ -130,7 +130,7 @@ internal class PrivacyPolicyPanel : BKMenuPanel
 				{
 					Directory.CreateDirectory(Application.persistentDataPath + '/' + this._menuGameMode.requestedWebVew.ToString());
 				}
-				File.WriteAllBytes(string.Concat(new string[]
+				base.StartCoroutine(this.UpdateLocalHtml(data, string.Concat(new string[]
 				{
 					Application.persistentDataPath,
 					"/",
@@ -138,7 +138,7 @@ internal class PrivacyPolicyPanel : BKMenuPanel
 					"/",
 					this.langue,
 					".html"
-				}), data.bytes);
+				})));
 			}
 			// Runs whether or not the file already existed, so every online visit refreshes the
 			// offline copy.
