@@ -34,10 +34,12 @@ public class PunchManager : MonoBehaviour
     {
         Vector3 dir = _punchLocation - transform.position;
         float magnitude = dir.magnitude;
-        // Angle in degrees from +x to the punch direction, 0..180; acos drops the sign of y, so
-        // points above and below give the same angle. A location equal to this position gives
+        // Angle in degrees from +x to the punch direction, -180..180; points below this position
+        // give a negative angle. A location equal to this position gives
         // magnitude 0 and a NaN angle.
         float angle = Mathf.Acos((_punchLocation.x - transform.position.x) / magnitude) * Mathf.Rad2Deg;
+        if (dir.y < 0f)
+            angle = -angle;
 
         // Read before instantiating, because parenting the clone changes its localScale.
         Vector3 originalPunchScale = _missilePrefab.transform.localScale;
