@@ -82,6 +82,7 @@ internal class ResultPanel : BKPanel
                 // The thumbnail index travels as a string and is parsed back with int.Parse when
                 // the thumbnail is selected.
                 screenshotPreviewMiniatures[i].GetComponent<BKButton>().strArg = i+"";
+                screenshotPreviewMiniatures[i].transform.parent.gameObject.SetActive(true);
             
             }
             else
@@ -259,7 +260,7 @@ internal class ResultPanel : BKPanel
     {
         string language = Localization.Get("COMMON_LOGO");
         // The logo path is built from a localized key, so each language can have its own logo.
-        Texture2D myLogo = Resources.Load<Texture2D>("Miteza\\Logo\\"+language);
+        Texture2D myLogo = Resources.Load<Texture2D>("Miteza/Logo/"+language);
         return myLogo;
     }
 
@@ -278,6 +279,7 @@ internal class ResultPanel : BKPanel
     {
         indexCurrrentSelectedScreenshot++;
         setScreenshotView();
+        saveButton.strArg = indexCurrrentSelectedScreenshot.ToString();
         saveButton.gameObject.SetActive(true);
     }
 
@@ -285,6 +287,7 @@ internal class ResultPanel : BKPanel
     {
         indexCurrrentSelectedScreenshot--;
         setScreenshotView();
+        saveButton.strArg = indexCurrrentSelectedScreenshot.ToString();
         saveButton.gameObject.SetActive(true);
     }
 
