@@ -87,6 +87,7 @@ internal class ResultTutoPanel : BKPanel
                 // The slot index goes into the button argument, and the select and save handlers
                 // later parse it back with int.Parse.
                 screenshotPreviewMiniatures[i].GetComponent<BKButton>().strArg = i.ToString();
+                screenshotPreviewMiniatures[i].transform.parent.gameObject.SetActive(true);
             }
             else
             {
@@ -224,9 +225,8 @@ internal class ResultTutoPanel : BKPanel
         string logoName;
         Texture2D logo;
         logoName = Localization.Get("COMMON_LOGO");
-        // The backslash path depends on COMMON_LOGO being localized. A missing texture returns
-        // null.
-        logo = Resources.Load<Texture2D>("Miteza\\Logo\\" + logoName);
+        // The path depends on COMMON_LOGO being localized. A missing texture returns null.
+        logo = Resources.Load<Texture2D>("Miteza/Logo/" + logoName);
         return logo;
     }
 
@@ -234,6 +234,7 @@ internal class ResultTutoPanel : BKPanel
     {
         this.indexCurrrentSelectedScreenshot++;
         this.setScreenshotView();
+        this.saveButton.strArg = this.indexCurrrentSelectedScreenshot.ToString();
         this.saveButton.gameObject.SetActive(true);
     }
 
@@ -241,6 +242,7 @@ internal class ResultTutoPanel : BKPanel
     {
         this.indexCurrrentSelectedScreenshot--;
         this.setScreenshotView();
+        this.saveButton.strArg = this.indexCurrrentSelectedScreenshot.ToString();
         this.saveButton.gameObject.SetActive(true);
     }
 
