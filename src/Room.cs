@@ -131,10 +131,11 @@ internal class Room : IOscSerializable
 
 	public void OscSerialize(OscWriter a_writer)
 	{
-		a_writer.Write(_slots.Length);
+		a_writer.Write(TotalPlayers);
 		foreach(BKNetworkPlayer player in _slots)
 		{
-			player.OscSerialize(a_writer);
+			if(player != null)
+				player.OscSerialize(a_writer);
 		}
 	}
 
