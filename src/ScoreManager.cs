@@ -444,6 +444,11 @@ internal class ScoreManager
             }
             writer.CloseTag("e");
         }
+
+        if (_asyncCount == 0)
+        {
+            _state = EState.Idle;
+        }
     }
 	
 	///load.
