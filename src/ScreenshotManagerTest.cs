@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -38,8 +39,18 @@ internal class ScreenshotManagerTest : MonoBehaviour
 			Directory.CreateDirectory (dir);
 			Debug.Log(path + " + " + dir);
 
-			Application.CaptureScreenshot("./" + directoryName + "/" + file);
-			obj.CallStatic<int>("addImageToGallery", path);
+			StartCoroutine(CaptureAndAddToGallery(path));
 		}
+	}
+
+	private IEnumerator CaptureAndAddToGallery(string path)
+	{
+		yield return new WaitForEndOfFrame();
+		Texture2D tex = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
+		tex.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
+		tex.Apply();
+		File.WriteAllBytes(path, tex.EncodeToPNG());
+		Destroy(tex);
+		obj.CallStatic<int>("addImageToGallery", path);
 	}
 }
