@@ -123,6 +123,9 @@ internal class SerializerEx
 		}
 		catch (Exception ex)
 		{
+				if (stream != null)
+					stream.Close();
+				stream = null;
 				string strError = ex.Message;
 				while (ex.InnerException != null)
 				{
