@@ -10,9 +10,11 @@ public class SpotsManager : MonoBehaviour
 
 	void OnEnable()
 	{
-		// Rebuilds the toggle list empty, with capacity only; the entry count is not kept in step
+		// Rebuilds the toggle list with one entry per spot, each toggled on, so it stays in step
 		// with Spots.
 		IsToggled = new List<bool>(Spots.Count);
+		for (int i = 0; i < Spots.Count; i++)
+			IsToggled.Add(true);
 	}
 
 	public void AddSpot()
