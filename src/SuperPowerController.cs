@@ -119,10 +119,12 @@ class SuperPowerController : MonoBehaviour
             GameObject _missileObject = (GameObject)Instantiate(_punch);
             _missileObject.GetComponent<PunchController>().OnPunchFinished += HandlePunchFinished;
             PunchController p = _missileObject.GetComponent<PunchController>();
-            // The angle uses the target's world x, not its offset from this position, so it
-            // matches the real direction only when this transform is at x = 0. x /
-            // DistanceToBlastCenter outside -1..1 gives NaN.
-            p.Init(transform.position, _projectileTarget[i], Mathf.Acos(_projectileTarget[i].x / DistanceToBlastCenter) * Mathf.Rad2Deg);
+            // The angle uses the target's x offset from this position over DistanceToBlastCenter,
+            // kept within -1..1; targets below this position give a negative angle.
+            float angle = Mathf.Acos(Mathf.Clamp((_projectileTarget[i].x - transform.position.x) / DistanceToBlastCenter, -1f, 1f)) * Mathf.Rad2Deg;
+            if (_projectileTarget[i].y < transform.position.y)
+                angle = -angle;
+            p.Init(transform.position, _projectileTarget[i], angle);
         }
     }
 
