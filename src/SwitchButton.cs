@@ -22,11 +22,15 @@ public class SwitchButtonController : MonoBehaviour
     }
 
     /// <summary>
-    /// OnToggle is static, so this runs for switches in any controller, but only this controller's
-    /// buttons are turned off.
+    /// OnToggle is static, so this runs for switches in any controller; a switch of another
+    /// controller is ignored, and only this controller's buttons are turned off.
     /// </summary>
     void HandleToggle(SwitchButton switchButton)
     {
+        if (Array.IndexOf(Buttons, switchButton) < 0)
+        {
+            return;
+        }
         foreach (SwitchButton button in Buttons)
         {
             if (!button.Equals(switchButton))
@@ -101,7 +105,7 @@ internal class SwitchButton : BKButton
 
         IsOn = true;
         spriteUnSelected.SetActive(false);
-        // Throws if no controller is subscribed, since the event is invoked without a null check.
-        OnToggle.Invoke(this);
+        // No controller may be subscribed, so the event is invoked with a null check.
+        OnToggle?.Invoke(this);
     }
 }
