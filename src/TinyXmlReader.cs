@@ -189,14 +189,18 @@ public class TinyXmlReader
         return false;
     }
     /// <summary>
-    /// Returns true when the next tag is the matching close or input has ended. Any other tag read
-    /// here is used up.
+    /// Returns true when the next tag, or the one a failed TryParse kept, is the matching close or
+    /// input has ended. Any other tag is used up.
     /// </summary>
     internal bool TryCloseTag(string tag)
     {
         bool ok = false;
 
-        ok = ReadUntil(tag) == false;
+        if (readNextData)
+            ok = ReadUntil(tag) == false;
+        else
+            ok = idx == -1 || (tagName == tag && !isOpeningTag);
+        readNextData = true;
 
         return ok;
     }
