@@ -72,7 +72,7 @@ public class TrackAction : TrackEvent
 				OnActionScore(EScore.Mellatro, TrackEventId, _trackTime);
 				return true;
 			}
-			if(deltaTime >= HotBeforeSec && deltaTime <= HotAfterSec &&  deltaTime > MellatroAfterSec)
+			if(deltaTime >= HotBeforeSec && deltaTime <= HotAfterSec)
 			{
 				if(timeA > 0.4f)
 				{
@@ -83,7 +83,7 @@ public class TrackAction : TrackEvent
 				}
 				return true;
 			}
-			if(deltaTime >= NiceBeforeSec && deltaTime <= NiceAfterSec && deltaTime > HotAfterSec)
+			if(deltaTime >= NiceBeforeSec && deltaTime <= NiceAfterSec)
 			{
 				OnActionScore(EScore.Nice, TrackEventId, _trackTime);
 				return true;
