@@ -78,8 +78,8 @@ class TweenerAction
                 break;
             case EMotion.Toggle:
                 tween.Toggle();
-                // After Toggle, a Once style moves to the end, any other style to the start.
-                if (tween.State == UITweener.Style.Once)
+                // After Toggle, a forward direction moves to the end, a reverse one to the start.
+                if (tween.direction == AnimationOrTween.Direction.Forward)
                 {
                     tween.PlayForward();
                     tween.Sample(1, true);

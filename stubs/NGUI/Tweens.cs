@@ -35,9 +35,6 @@ public abstract class UITweener : MonoBehaviour
 
     public Direction direction { get { return _sign < 0f ? Direction.Reverse : Direction.Forward; } }
 
-    /// <summary>The play style, under the name TweenerAction reads it by.</summary>
-    public Style State { get { return style; } }
-
     private void Update()
     {
         float now = ignoreTimeScale ? Time.unscaledTime : Time.time;
