@@ -222,12 +222,21 @@ internal class UIManager
 
 	/// <summary>
 	/// Only panels that were requested and not yet registered are accepted; others are ignored, so
-	/// a scene loaded outside a request adds nothing.
+	/// a scene loaded outside a request adds nothing, and a second copy of a registered panel is
+	/// destroyed.
 	/// </summary>
 	internal void AddToPanelList(BKPanel a_panelToAdd)
 	{
 		if (_panels.ContainsKey(a_panelToAdd.name))
 		{
+			if (_panels[a_panelToAdd.name] != a_panelToAdd)
+			{
+				UnityEngine.Object.Destroy(a_panelToAdd.gameObject);
+			}
+			if (_panelsToBeLoaded.Remove(a_panelToAdd.name) && _panelsToBeLoaded.Count == 0)
+			{
+				Singleton<JalleTix>.Instance.EventManager.FireEvent(BKEventType.UILoadingComplete);
+			}
 			return;
 		}
 		if (!_panelsToBeLoaded.Contains(a_panelToAdd.name))
