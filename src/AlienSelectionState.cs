@@ -6,7 +6,7 @@ using System.Collections;
 /// </summary>
 internal class AlienSelectionState : BKMenuState
 {
-	internal override int stateID { get { return 1009; } }
+	internal override int stateID { get { return (int)EMenuStateID.AlienSelection; } }
 	
 	internal override void Enter()
 	{
@@ -56,6 +56,6 @@ internal class AlienSelectionState : BKMenuState
 	protected override void OnBackButtonPressed(BKEventParameter args)
 	{
 		// Back goes to a fixed state ID instead of the previous state.
-		RequestState(1011);
+		RequestState((int)EMenuStateID.MainMenu);
 	}
 }

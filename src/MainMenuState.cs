@@ -29,7 +29,7 @@ internal class MainMenuState : BKMenuState
 
     internal override int stateID
     {
-        get { return 1011; }
+        get { return (int)EMenuStateID.MainMenu; }
     }
 
     /// <summary>
@@ -95,7 +95,7 @@ internal class MainMenuState : BKMenuState
             if (Input.GetKeyDown(KeyCode.Escape))
             {
                 // Escape leads to state 1003 instead of the base handling.
-                return 1003;
+                return (int)EMenuStateID.Quit;
             }
             return base.Manage();
         }
@@ -174,7 +174,7 @@ internal class MainMenuState : BKMenuState
             _gmm.requestedWebVew = MainMenuGameMode.ERequestedWebVew.TOS;
         }
 
-        _gmm.GetCurrentState().RequestState(1015);
+        _gmm.GetCurrentState().RequestState((int)EMenuStateID.PrivacyPolicy);
 
     }
 
