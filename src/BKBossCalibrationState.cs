@@ -39,7 +39,7 @@ class BKBossCalibrationState : AGameState
     /// <inheritdoc/>
     internal override int stateID
     {
-        get { return 2001; }
+        get { return (int)EState.CalibrationSpe; }
     }
 
     /// <inheritdoc/>

@@ -39,7 +39,7 @@ class BKCalibrationState : AGameState
     /// <inheritdoc/>
     internal override int stateID
     {
-        get { return 2000; }
+        get { return (int)EState.Calibration; }
     }
 
     /// <inheritdoc/>

@@ -15,7 +15,7 @@ public class BKLoadingState : AGameState
     private float _postLoadTimeElapsed;
 
     /// <inheritdoc/>
-    internal override int stateID { get { return 2010; } }
+    internal override int stateID { get { return (int)EState.Loading; } }
 
     /// <inheritdoc/>
     internal override void Enter()

@@ -14,7 +14,7 @@ class BKTipsLoadingState : BKLoadingState
 	{
 		// This uses the same ID as BKLoadingState, so both cannot be registered as separate
 		// states.
-		get { return 2010; }
+		get { return (int)EState.Loading; }
 	}
 
     /// <inheritdoc/>

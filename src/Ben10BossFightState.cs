@@ -74,7 +74,7 @@ public class Ben10BossFightState : AGameState
 
     private int powerSoundIndex = -1;
 
-    internal override int stateID => 6;
+    internal override int stateID => (int)Ben10GameMode.EBen10State.BossFight;
 
     internal override bool Pausable => true;
 

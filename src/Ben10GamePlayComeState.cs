@@ -24,7 +24,7 @@ internal class Ben10GamePlayComeState : AGameState
     #endregion Private interface
 
 
-    internal override int stateID => 1;
+    internal override int stateID => (int)Ben10GameMode.EBen10State.Come;
 
     internal override bool Pausable => true;
 

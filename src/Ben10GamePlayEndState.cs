@@ -64,7 +64,7 @@ internal class Ben10GamePlayEndState : AGameState
         gm._adsManageur.RequestPrerollAd();
         OnRestartWave?.Invoke();
         // The revive restores health, time and the loss flag before requesting state 2000.
-        RequestState(2000);
+        RequestState((int)EState.Calibration);
     }
 
     protected override void UnregisterForEvents()

@@ -138,7 +138,7 @@ internal class Ben10GamePlayState : AGameState
         exit.GameModeName = "BKMenuGameMode";
 
         JalleTix.Instance.GameManager.ResetVariableWhenQuitTheGame();
-        RequestState(2012);
+        RequestState((int)EState.Exit);
     }
 
     private void HandleCharacterDied(bool notUsed)

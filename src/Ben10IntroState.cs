@@ -24,7 +24,7 @@ internal class Ben10IntroState : AGameState
     private Ben10GameMode gm;
     private bool firstTime = true;
 
-    internal override int stateID => 2002;
+    internal override int stateID => (int)EState.Intro;
 
     internal override bool Pausable => false;
 
@@ -77,12 +77,12 @@ internal class Ben10IntroState : AGameState
             if (JalleTix.Instance.GameManager.TutorialSettings.IsLevelTutoDisabled)
             {
                 JalleTix.Instance.GameManager.isATutoLevel = false;
-                RequestState(1);
+                RequestState((int)Ben10GameMode.EBen10State.Come);
             }
             else
             {
                 JalleTix.Instance.GameManager.isATutoLevel = true;
-                RequestState(8);
+                RequestState((int)Ben10GameMode.EBen10State.Tutorial);
             }
         }
         else

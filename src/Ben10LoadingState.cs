@@ -7,7 +7,7 @@ using UnityEngine;
 internal class Ben10LoadingState : BKLoadingState
 {
     private Ben10GameMode _gm;
-    internal override int stateID => 2010;
+    internal override int stateID => (int)EState.Loading;
 
     internal override void Enter()
     {

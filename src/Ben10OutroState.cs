@@ -8,7 +8,7 @@
 /// </summary>
 internal class Ben10OutroState : AGameState
 {
-    internal override int stateID => 2006;
+    internal override int stateID => (int)EState.Outro;
 
     internal override bool Pausable => true;
 
@@ -24,7 +24,7 @@ internal class Ben10OutroState : AGameState
             return OutState.stateID;
         }
 
-        return 2008;
+        return (int)EState.Result;
     }
 
     internal override void Exit()

@@ -13,7 +13,7 @@ internal class Ben10ResultsState : AGameState
 	{
 		get
 		{
-			return 4;
+			return (int)Ben10GameMode.EBen10State.Results;
 		}
 	}
 	private Ben10GameMode gm;
@@ -109,7 +109,7 @@ internal class Ben10ResultsState : AGameState
 		ExitState LExit = _gameMode.ExitState;
 		LExit.GameModeName = "BKMenuGameMode";
 		// 2012 is the exit state; the game mode name set just above decides where it leads.
-		RequestState(2012);
+		RequestState((int)EState.Exit);
 	}
 
 
@@ -121,7 +121,7 @@ internal class Ben10ResultsState : AGameState
 		}else{
 			LExit.GameModeName = "Ben10BossGameMode";
 		}
-		RequestState(2012);
+		RequestState((int)EState.Exit);
 
 	}
 
@@ -146,7 +146,7 @@ internal class Ben10ResultsState : AGameState
 			LExit.GameModeName="Ben10BossGameMode";
 		}
 
-		RequestState(2012);
+		RequestState((int)EState.Exit);
 
 	}
 	#endregion

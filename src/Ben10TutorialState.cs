@@ -25,7 +25,7 @@ internal class Ben10TutorialState : AGameState
 	{
 		get
 		{
-			return 8;
+			return (int)Ben10GameMode.EBen10State.Tutorial;
 		}
 	}
 
@@ -67,7 +67,7 @@ internal class Ben10TutorialState : AGameState
 			return OutState.stateID;
 
 		if(_skypeTuto){
-			return 2002;
+			return (int)EState.Intro;
 		}
 
 		return base.Manage();

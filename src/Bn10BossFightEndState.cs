@@ -11,7 +11,7 @@ public class Bn10BossFightEndState : AGameState
 	{
 		get
 		{
-			return 7;
+			return (int)Ben10GameMode.EBen10State.BossFightEnd;
 		}
 	}
 
@@ -51,7 +51,7 @@ public class Bn10BossFightEndState : AGameState
 		if (_next) {
 			// Tutorial levels go to state 13 instead of the usual OutState.
 			if (Singleton<JalleTix>.Instance.GameManager.isATutoLevel) {
-				return 13;
+				return (int)Ben10GameMode.EBen10State.ResultTutoBoss;
 			}
 			return OutState.stateID;
 		}

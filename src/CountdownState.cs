@@ -18,7 +18,7 @@ public class CountdownState : AGameState
     /// <inheritdoc/>
     internal override int stateID
     {
-        get { return 2003; }
+        get { return (int)EState.Countdown; }
     }
 
     /// <summary>

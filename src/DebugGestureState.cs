@@ -10,7 +10,7 @@ class DebugGestureState : AGameState
 	DebugPanel debugPanel;
 
     /// <inheritdoc/>
-	internal override int stateID { get { return 2004; } }
+	internal override int stateID { get { return (int)EState.Play; } }
 
     /// <inheritdoc/>
 	internal override void Enter()

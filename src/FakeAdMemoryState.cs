@@ -32,7 +32,7 @@ internal class FakeAdMemoryState : AGameState
 		MemoryGameMode m = Singleton<JalleTix>.Instance.GameManager.GetCurrentGameMode<MemoryGameMode>();
 		m.NbLife = 5;
 		UnityEngine.Time.timeScale=1;
-		RequestState(2000);
+		RequestState((int)EState.Calibration);
 	}
 	#endregion
 }

@@ -4,7 +4,7 @@ internal class FakeAdState : AGameState
 	{
 		get
 		{
-			return 12;
+			return (int)Ben10GameMode.EBen10State.FakeAd;
 		}
 	}
 
@@ -33,7 +33,7 @@ internal class FakeAdState : AGameState
 		ben.AlienController.ResetHealth();
 		UnityEngine.Time.timeScale=1;
 		ben.lose=false;
-		RequestState(2000);
+		RequestState((int)EState.Calibration);
 	}
 	#endregion
 }

@@ -28,7 +28,7 @@ internal class FirstCalibrationState : BKCalibrationState
 	private float timeSinceLastWrongActivity;
 	private float rumbleTimer;
 
-	internal override int stateID { get { return 2022; } }
+	internal override int stateID { get { return (int)EState.FirstCalibration; } }
 	internal override void Enter()
 	{
 		_panel = Singleton<JalleTix>.Instance.UIManager.GetPanel ("NewCalibrationPanel") as BKCalibrationPanel;

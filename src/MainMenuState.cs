@@ -285,7 +285,7 @@ internal class MainMenuState : BKMenuState
         // The exit state is pointed at the tutorial game mode before the switch to state 2012.
         Singleton<JalleTix>.Instance.GameManager.GetCurrentGameMode<GameMode>().ExitState.GameModeName =
             "Ben10TutoGameMode";
-        RequestState(2012);
+        RequestState((int)EState.Exit);
     }
     /// <summary>
     /// Does nothing until the terms are accepted. Missing permissions stop the flow here, and the

@@ -59,7 +59,7 @@ internal class MemoryShowAdState : AGameState {
             OnRestartWave();
         }
 
-        RequestState(2000);
+        RequestState((int)EState.Calibration);
     }
 
     private void OnConfirmAds(BKEventParameter a_args)

@@ -12,7 +12,7 @@ internal class ResultTutoBossState : ResultTutoState
     {
         get
         {
-            return 13;
+            return (int)Ben10GameMode.EBen10State.ResultTutoBoss;
         }
     }
 

@@ -26,7 +26,7 @@ internal class ResultTutoState : AGameState
 	{
 		get
 		{
-			return 11;
+			return (int)Ben10GameMode.EBen10State.ResultTuto;
 		}
 	}
 
@@ -96,14 +96,14 @@ internal class ResultTutoState : AGameState
 
         // All three buttons request the same exit state. Only GameModeName decides where the game
         // goes next.
-        this.RequestState(2012);
+        this.RequestState((int)EState.Exit);
 	}
 
 	internal virtual void OnPlayAgainButtonPressed(BKEventParameter args)
 	{
 		ExitState exitState = this._gameMode.ExitState;
 		exitState.GameModeName = "Ben10GameMode";
-        this.RequestState(2012);
+        this.RequestState((int)EState.Exit);
     }
 	
 	private void OnNextLevelButtonPressed(BKEventParameter args)
@@ -112,6 +112,6 @@ internal class ResultTutoState : AGameState
         this._gameManageur.SetLevelSelected("W1L3");
 		ExitState exitState = this._gameMode.ExitState;
 		exitState.GameModeName = "Ben10BossGameMode";
-		this.RequestState(2012);
+		this.RequestState((int)EState.Exit);
 	}
 }
