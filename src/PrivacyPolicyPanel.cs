@@ -91,7 +91,7 @@ internal class PrivacyPolicyPanel : BKMenuPanel
 		{
 			text = this.GetRightUrl();
 			// This seeds a cache file only when none exists yet for this page and language; the
-			// download at 123 still runs every time the device is online.
+			// download below still runs every time the device is online.
 			if (!File.Exists(Application.persistentDataPath + '/' + this._menuGameMode.requestedWebVew.ToString() + '/' + this.langue + ".html"))
 			{
 				WWW data = new WWW(this.GetRightUrl());
