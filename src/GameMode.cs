@@ -351,9 +351,9 @@ public abstract class GameMode : BKMonoBehaviour
             AGameState contain;
             // If two components share a stateID, the first one found wins and the others never get
             // entered.
-            if (!GameStates.TryGetValue((int)state.stateID, out contain))
+            if (!GameStates.TryGetValue(state.stateID, out contain))
             {
-                GameStates.Add((int)state.stateID, state);
+                GameStates.Add(state.stateID, state);
             }
         }
 
