@@ -45,9 +45,11 @@ public class FeedbackTexture : MonoBehaviour
         Texture2D newTexture = MotionSkeleton.GetPreviewTexture();
         DisplayTexture = (newTexture != null);
 
+        // Only the visual component is hidden, so Update keeps running and can show it again.
         if (visageTexture != null)
         {
             visageTexture.mainTexture = newTexture;
+            visageTexture.enabled = DisplayTexture;
         }else
         {
             MeshRenderer a = GetComponent<MeshRenderer>();
@@ -59,14 +61,9 @@ public class FeedbackTexture : MonoBehaviour
                 feedbackMaterial.mainTexture = newTexture;
                 feedbackMaterial.SetTextureScale("_MainTex", TextureSize);
                 feedbackMaterial.SetTextureOffset("_MainTex", TextureOffset);
+                a.enabled = DisplayTexture;
             }
         }
-
-        // Only the visual component is hidden, so Update keeps running and can show it again.
-        if (visageTexture != null)
-            visageTexture.enabled = DisplayTexture;
-        else if (GetComponent<MeshRenderer>() != null)
-            GetComponent<MeshRenderer>().enabled = DisplayTexture;
     }
 
     public Vector2 GetMainGameViewSize()
