@@ -40,7 +40,6 @@ class BossPlayPanel : BKPanel
 
     void Start()
     {
-        RegisterForEvents();
         // Runs in Start rather than Awake, so the panel's GlobalFeedback objects exist before the
         // feedback manager looks them up.
         _currentGameMode.feedBackManageur.SetupUIReferences();
@@ -97,7 +96,6 @@ class BossPlayPanel : BKPanel
 
     protected void RegisterForEvents()
     {
-        UnregisterForEvents();
         HealthManager.OnHealthChanged += UpdateHealth;
         HitPointsHandler.OnBossHealthChanged += UpdateBossHealth;
     }
