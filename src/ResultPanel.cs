@@ -279,7 +279,6 @@ internal class ResultPanel : BKPanel
     {
         indexCurrrentSelectedScreenshot++;
         setScreenshotView();
-        saveButton.strArg = indexCurrrentSelectedScreenshot.ToString();
         saveButton.gameObject.SetActive(true);
     }
 
@@ -287,7 +286,6 @@ internal class ResultPanel : BKPanel
     {
         indexCurrrentSelectedScreenshot--;
         setScreenshotView();
-        saveButton.strArg = indexCurrrentSelectedScreenshot.ToString();
         saveButton.gameObject.SetActive(true);
     }
 
@@ -326,6 +324,7 @@ internal class ResultPanel : BKPanel
         Texture texture2D = currentGameMode.screenshotList[indexCurrrentSelectedScreenshot];
         screenshotPreview.mainTexture = texture2D;
         texture.mainTexture = texture2D;
+        saveButton.strArg = indexCurrrentSelectedScreenshot.ToString();
     }
 
     public void PlaySoundStar()

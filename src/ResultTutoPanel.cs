@@ -234,7 +234,6 @@ internal class ResultTutoPanel : BKPanel
     {
         this.indexCurrrentSelectedScreenshot++;
         this.setScreenshotView();
-        this.saveButton.strArg = this.indexCurrrentSelectedScreenshot.ToString();
         this.saveButton.gameObject.SetActive(true);
     }
 
@@ -242,7 +241,6 @@ internal class ResultTutoPanel : BKPanel
     {
         this.indexCurrrentSelectedScreenshot--;
         this.setScreenshotView();
-        this.saveButton.strArg = this.indexCurrrentSelectedScreenshot.ToString();
         this.saveButton.gameObject.SetActive(true);
     }
 
@@ -265,6 +263,7 @@ internal class ResultTutoPanel : BKPanel
 
         // With an empty list, count - 1 is -1, and indexing the list here throws.
         this.screenshotPreview.mainTexture = this.currentGameMode.screenshotList[this.indexCurrrentSelectedScreenshot];
+        this.saveButton.strArg = this.indexCurrrentSelectedScreenshot.ToString();
     }
 
     public void PlaySoundStar()
