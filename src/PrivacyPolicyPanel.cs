@@ -90,11 +90,10 @@ internal class PrivacyPolicyPanel : BKMenuPanel
 		if (this.IsConnectedOnInternet())
 		{
 			text = this.GetRightUrl();
-			// This seeds a cache file only when none exists yet for this page and language; the
-			// download below still runs every time the device is online.
+			// When no cache file exists yet for this page and language, its folder is made here; the
+			// download below writes the file every time the device is online.
 			if (!File.Exists(Application.persistentDataPath + '/' + this._menuGameMode.requestedWebVew.ToString() + '/' + this.langue + ".html"))
 			{
-				WWW data = new WWW(this.GetRightUrl());
 				if (!Directory.Exists(Application.persistentDataPath + '/' + this._menuGameMode.requestedWebVew.ToString()))
 				{
 					Directory.CreateDirectory(Application.persistentDataPath + '/' + this._menuGameMode.requestedWebVew.ToString());
@@ -130,15 +129,6 @@ internal class PrivacyPolicyPanel : BKMenuPanel
 				{
 					Directory.CreateDirectory(Application.persistentDataPath + '/' + this._menuGameMode.requestedWebVew.ToString());
 				}
-				base.StartCoroutine(this.UpdateLocalHtml(data, string.Concat(new string[]
-				{
-					Application.persistentDataPath,
-					"/",
-					this._menuGameMode.requestedWebVew.ToString(),
-					"/",
-					this.langue,
-					".html"
-				})));
 			}
 			// Runs whether or not the file already existed, so every online visit refreshes the
 			// offline copy.
