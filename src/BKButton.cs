@@ -158,7 +158,8 @@ public class BKButton : BKAEventButton
             }
         }
 
-        // Update reads hotspot without a null check, so motion mode must always end up with one.
+        // Update runs the motion logic only when a hotspot exists, so motion mode must always end up
+        // with one.
         if(!hotspot)
         {
             InstantiateHotspot();
@@ -266,8 +267,9 @@ public class BKButton : BKAEventButton
     {
         if (behaviour == EButtonBehaviour.ClickAndRumble || behaviour == EButtonBehaviour.RumbleOnly)
         {
-            // Only do something if on motion control
-            if (Singleton<JalleTix>.Instance.InputManager.IsMotion)
+            // Only do something if on motion control, and only on a button set up for it: one
+            // made in touch mode has no hotspot.
+            if (Singleton<JalleTix>.Instance.InputManager.IsMotion && hotspot)
             {
                 // Once a triggerOnlyOnce button has fired, charging stops. Auto-repeat and the
                 // gauge update below still run.

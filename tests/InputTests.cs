@@ -260,7 +260,11 @@ public class InputTests : GameTest
     public void MotionButtonsHeldByAHandChargeThenFireAlsoInPause()
     {
         BuildUIRoot();
-        CameraSettings(true).SetActive(true);
+        CameraSettings(false).SetActive(true);
+        GameObject touchGo = Inactive("TouchMadeButton");
+        touchGo.AddComponent<BKButton>().behaviour = BKButton.EButtonBehaviour.ClickAndRumble;
+        touchGo.SetActive(true);
+        Game.InputManager.SwitchToInput(EInputType.Camera, EInputSwitchMode.Exclusive);
         GameObject rumbleGo = Inactive("Rumble");
         rumbleGo.transform.position = World(0.3f, 0.3f);
         rumbleGo.AddComponent<UISprite>();
