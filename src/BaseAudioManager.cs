@@ -66,8 +66,10 @@ class BaseAudioManager<T> where T : BaseOptionData, new()
             {
                 return -1;
             }
+            // A sound that ended on its own left its 3D link; the new sound on this ID is not linked.
+            Audio3DLinks.RemoveAll(entry => entry.soundID == soundID);
             // A single clip can loop on the source itself; with several clips, Update replays the
-            // sound by name.
+            // sound on its source.
             if(ad.GetClipCount() == 1)
                 AudioSources[soundID].src.loop = loop;
             else if(loop)
@@ -91,7 +93,7 @@ class BaseAudioManager<T> where T : BaseOptionData, new()
                 }
             }
             AudioSourceWrapper wrp = AudioSources[soundID];
-            wrp.src.loop = loop;
+            wrp.src.loop = loop && ad.GetClipCount() == 1;
             if (fadeIn)
             {
                 // Fade in starts silent; the coroutine adds 0.1 every 0.1 s, reaching full volume
@@ -176,8 +178,10 @@ class BaseAudioManager<T> where T : BaseOptionData, new()
 	internal bool PauseSound(int soundID) {
 		if(soundID < 0 || soundID >= AudioSources.Count)
 			return false;
-		// Does not set the paused flag, so ResumeAudio does not restart this source.
+		// The paused flag keeps AssignAudioSource from handing the source to another sound;
+		// ResumeAudio restarts it.
 		if(AudioSources[soundID]!= null && AudioSources[soundID].src.isPlaying){
+			AudioSources[soundID].paused = true;
 			AudioSources[soundID].src.Pause();
 		}
 		return true;
@@ -310,7 +314,7 @@ class BaseAudioManager<T> where T : BaseOptionData, new()
     int lastSoundId = -1;
 	/// <summary>
 	/// Round-robin: the search starts after the last assigned index and then wraps, so with 5
-	/// sources and last 2 it checks 3, 4, 0, 1.
+	/// sources and last 2 it checks 3, 4, 0, 1, 2.
 	/// </summary>
 	protected int AssignAudioSource(AudioData ad)
 	{
@@ -326,7 +330,7 @@ class BaseAudioManager<T> where T : BaseOptionData, new()
                 return i;
             }
         }
-        for(int i = 0; i < lastSoundId; i++)
+        for(int i = 0; i <= lastSoundId; i++)
         {
             if (AudioSources[i].src.clip == null ||
                 (!AudioSources[i].src.isPlaying && !AudioSources[i].paused))
@@ -409,8 +413,10 @@ class BaseAudioManager<T> where T : BaseOptionData, new()
 		foreach(FxLoopEntry entry in AudioCustomLoops) {
 			if(AudioSources[entry.soundID].src.clip != null && 
 				!AudioSources[entry.soundID].src.isPlaying && Time.timeScale > 0f) {
-				// Replays with loop false, so no entry is added to the list being iterated.
-				Play2DSound(entry.soundName);
+				// Replays the sound's next clip on the same source, so the ID the caller holds stays
+				// the loop's and no entry is added to the list being iterated.
+				AudioSources[entry.soundID].src.clip = AudioSources[entry.soundID].data.GetClip();
+				AudioSources[entry.soundID].src.Play();
 			}
 		}
 		// update 3D links

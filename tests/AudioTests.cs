@@ -56,6 +56,16 @@ public class AudioTests : GameTest
         Assert.True(fading.isPlaying);
         Assert.Equal(0.4f, fading.volume, 3);
 
+        AudioData pair = Sound<AudioData>("MUS_Pair", AudioCategory.Music, 1f, 0.6f);
+        pair.clipType = AudioData.EAudioClip.SequentialClip;
+        pair.clips.Add(new AudioClip { name = "MUS_Pair2", length = 0.6f });
+        Audio.Play2DSound("SFX_Good");
+        int pairId = Audio.Play2DSound("MUS_Pair", true);
+        RunFrames(27);
+        Assert.Equal("MUS_Pair2", Audio.GetAudioSource(pairId).src.clip.name);
+        Assert.Single(Object.FindObjectsOfType<AudioSource>(), s => s.isPlaying && s.clip.name.StartsWith("MUS_Pair"));
+        Audio.StopSound(pairId);
+
         GameObject fire = Sound<AudioData3D>("SFX_Fire", AudioCategory.Ambient, 1f, 1f).gameObject;
         RunFrames(1);
         fire.transform.position = new Vector3(3f, 2f, 0f);
@@ -63,6 +73,22 @@ public class AudioTests : GameTest
         AudioSource fireSource = Object.FindObjectsOfType<AudioSource>().Single(s => s.clip != null && s.clip.name == "SFX_Fire");
         Assert.True(fireSource.isPlaying);
         Assert.Equal(3f, fireSource.transform.position.x);
+
+        GameObject torch = new GameObject("Torch");
+        torch.transform.position = new Vector3(5f, 0f, 0f);
+        int linked = Audio.Play3DSound("SFX_Good", torch);
+        while (Audio.Play2DSound("MUS_Menu", true) != -1) { }
+        RunFrames(45);
+        Assert.Equal(linked, Audio.Play2DSound("SFX_Good"));
+        torch.transform.position = new Vector3(7f, 0f, 0f);
+        RunFrames(1);
+        Assert.Equal(5f, Audio.GetAudioSource(linked).src.transform.position.x);
+        Audio.StopSound(linked);
+        Assert.Equal(linked, Audio.Play2DSound("SFX_Good"));
+        Audio.PauseSound(linked);
+        Assert.Equal(-1, Audio.Play2DSound("SFX_Good"));
+        Audio.ResumeAudio();
+        Assert.True(Audio.GetAudioSource(linked).src.isPlaying);
     }
 
     [Fact]
