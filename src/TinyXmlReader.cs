@@ -57,9 +57,9 @@ public class TinyXmlReader
         if (strContents.StartsWith("[CPR]"))
         {
             strContents = strContents.Remove(0, 5);
-            // Compressed bytes go through a UTF-8 string on both the write and read side, so this
-            // step must mirror TinyXmlWriter.Close exactly.
-            byte[] compressedData = System.Text.Encoding.UTF8.GetBytes(strContents);
+            // Compressed bytes are stored as Base64 text, which keeps every byte; this step must
+            // mirror TinyXmlWriter.Close exactly.
+            byte[] compressedData = Convert.FromBase64String(strContents);
             compressedData = CLZF.Decompress(compressedData);
             strContents = System.Text.Encoding.UTF8.GetString(compressedData);
         }

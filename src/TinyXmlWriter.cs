@@ -108,7 +108,7 @@ public class TinyXmlWriter
         if (Compress)
         {
             byte[] compressedData = CLZF.Compress(System.Text.Encoding.UTF8.GetBytes(xmlString));
-            xmlString = "[CPR]" + System.Text.Encoding.UTF8.GetString(compressedData);
+            xmlString = "[CPR]" + Convert.ToBase64String(compressedData);
         }
         xmlString = SerializerEx.Encrypt(xmlString);
         if (_writer != null)
