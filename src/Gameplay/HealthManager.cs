@@ -79,14 +79,14 @@ namespace Gameplay
 
 		internal void TakeHealing(int amount, bool isHealingToFull)
 		{
-			// Listeners are notified before clamping, so they can see health above max.
+			// Listeners are notified after clamping, so they never see health above max.
 			_currentHealth += amount;
-			OnHealthChanged?.Invoke(this);
 
 			if (_currentHealth > _maxHealth || isHealingToFull == true)
 			{
 				_currentHealth = _maxHealth;
 			}
+			OnHealthChanged?.Invoke(this);
 		}
 	}
 }

@@ -280,7 +280,7 @@ namespace Gameplay
                     {
                         Kill();
                     }
-                    if (destroyTimer <= 0)
+                    else if (destroyTimer <= 0)
                     {
                         Kill();
                     }
