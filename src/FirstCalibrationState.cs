@@ -177,6 +177,14 @@ internal class FirstCalibrationState : BKCalibrationState
 		}
 
 		_currentStepIndex++;
+		// Outside tutorial levels steps 11 to 20 are skipped by jumping to 21; steps must hold at
+		// least 22 entries or the index ends past the length and the completion test never becomes
+		// true. The jump comes before the panel and the expected button are set for the step.
+		if(Singleton<JalleTix>.Instance.GameManager.isATutoLevel == false && _currentStepIndex == 11)
+		{
+			_currentStepIndex = 21;
+		}
+
 		if(_currentStepIndex < steps.Length)
 		{
 			_panel.SetTarget(steps[_currentStepIndex]);
@@ -206,14 +214,6 @@ internal class FirstCalibrationState : BKCalibrationState
 					expectedButtonId = -1;
 					break;
 			}
-		}
-
-		// Outside tutorial levels steps 11 to 20 are skipped by jumping to 21; steps must hold at
-		// least 22 entries or the index ends past the length and the completion test never becomes
-		// true.
-		if(Singleton<JalleTix>.Instance.GameManager.isATutoLevel == false && _currentStepIndex == 11)
-		{
-			_currentStepIndex = 21;
 		}
 
 		return _currentStepIndex == steps.Length;

@@ -385,6 +385,21 @@ public class InputTests : GameTest
         float average = Game.ProfileManager.GetCurrentProfile().ActivityAverage;
         Assert.True(average > 0f);
         Assert.Equal(average, new DefaultProfileManager().GetCurrentProfile().ActivityAverage);
+
+        // Outside a tutorial level the twelfth step jumps to the twenty-second, whose button is the one expected.
+        Game.GameManager.isATutoLevel = false;
+        calibration.steps = new CalibrationStep[22];
+        for (int i = 0; i < 22; i++) calibration.steps[i] = Step(i == 11 ? ECalibrationStep.TopLeftButtonTriggeur : i == 21 ? ECalibrationStep.TopRightButtonTriggeur : ECalibrationStep.Great, 0f);
+        SimulatedTracker.SetRightHand(0.2f, 0.8f);
+        next.duration = 0f;
+        next.OutState = calibration;
+        RunFrames(2);
+        Assert.Equal(calibration.stateID, mode.State);
+        next.duration = 100f;
+        RunFrames(30);
+        SimulatedTracker.SetRightHand(0.8f, 0.2f);
+        RunFrames(20);
+        Assert.Equal(next.stateID, mode.State);
     }
 
     [Fact]
