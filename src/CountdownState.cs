@@ -67,6 +67,10 @@ public class CountdownState : AGameState
             {
                 lastCount = (int)(countdownDuration - timer);
             }
+            // The band's colour blends towards the next band's by overIndex; the last band, and
+            // lerpValue 1 just past it, keep the last colour.
+            int nextIndex = Mathf.Min(colorIndex + 1, colorLerp.Length - 1);
+            panel.SetCount(lastCount, Color.Lerp(colorLerp[Mathf.Min(colorIndex, nextIndex)], colorLerp[nextIndex], overIndex));
         }
         else if(!didStart)
         {
