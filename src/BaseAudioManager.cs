@@ -193,8 +193,8 @@ class BaseAudioManager<T> where T : BaseOptionData, new()
 		{
 			if(src.src.isPlaying)
 			{
-				// The flag marks sources paused globally, so ResumeAudio restarts only these and
-				// AssignAudioSource skips them.
+				// The flag marks paused sources, here and in PauseSound, so ResumeAudio restarts
+				// only these and AssignAudioSource skips them.
 				src.paused = true;
 				src.src.Pause();
 			}
@@ -320,7 +320,7 @@ class BaseAudioManager<T> where T : BaseOptionData, new()
 	{
         for(int i = lastSoundId + 1; i < AudioSources.Count; i++)
         {
-            // A source is free if it has no clip, or is neither playing nor globally paused.
+            // A source is free if it has no clip, or is neither playing nor paused.
             if (AudioSources[i].src.clip == null || 
                 (!AudioSources[i].src.isPlaying && !AudioSources[i].paused))
             {
