@@ -70,7 +70,7 @@ public class CountdownState : AGameState
             // The band's colour blends towards the next band's by overIndex; the last band, and
             // lerpValue 1 just past it, keep the last colour.
             int nextIndex = Mathf.Min(colorIndex + 1, colorLerp.Length - 1);
-            panel.SetCount(lastCount, Color.Lerp(colorLerp[Mathf.Min(colorIndex, nextIndex)], colorLerp[nextIndex], overIndex));
+            panel.SetCount(lastCount, Color.Lerp(colorLerp[Mathf.Min(colorIndex, colorLerp.Length - 1)], colorLerp[nextIndex], overIndex));
         }
         else if(!didStart)
         {
